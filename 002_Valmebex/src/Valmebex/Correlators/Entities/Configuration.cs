@@ -76,7 +76,7 @@ namespace Valmebex.Correlators.Entities {
         /// <param name="receiver">Receiver</param>
         /// <param name="strMethod">Method name</param>
         /// <param name="args">Parameters</param>
-        public static void Perform(object receiver, string strMethod, object[] args) {
+        public static void Perform(object receiver, string strMethod, params object[] args) {
             // Non-public instance methods are included.
             MethodInfo[] methods = receiver.GetType().GetMethods( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy );
             foreach ( MethodInfo info in methods ) {

@@ -246,8 +246,8 @@ namespace Valmebex.Correlators.Entities
 
             // An editor-set filter overrides the material filters. With no sections and no editor
             // filter, the default material's accelerometer filter is used.
-            Filter filter = Common.FilterSettings.SetByEditorS ?
-                            Common.FilterSettings.Current.m_Filter1 :
+            Filter filter = FilterSettings.SetByEditorS ?
+                            FilterSettings.Current.m_Filter1 :
                             m_PipeSections.Count > 0 ? m_PipeSections[0].Material.GetFilter(transducerType) : null;
 
             if (filter == null)
