@@ -10,7 +10,11 @@ namespace Valmebex.Common
             Feet,
             Centimeters,
             Millimeters,
-            Inches
+            Inches,
+            eMetres = Metres, meter = Metres, Metric = Metres, eLength = Metres, MetreSecond = Metres,
+            eFeet = Feet, foot = Feet, Imperial = Feet, ePipeLengthImperial = Feet, FootSecond = Feet,
+            eMillimetres = Millimeters, Millimetre = Millimeters, millimeter = Millimeters,
+            eInch = Inches, Inch = Inches, inch = Inches
         };
 
         public enum eUnits

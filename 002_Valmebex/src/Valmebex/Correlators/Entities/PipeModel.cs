@@ -14,14 +14,22 @@ namespace Valmebex.Correlators.Entities
         {
             Selected,
             Changed,
-            TransducersChanged
+            TransducersChanged,
+            END_LENGTH,
+            MaterialChange,
+            Selection = Selected,
+            NumPipes = Changed, PipeComponentsChange = Changed, PipeModelChange_Length = Changed, Setup = Changed,
+            TransducerType = TransducersChanged, TransducersChange = TransducersChanged
         }
 
         public enum eCorrelationMode
         {
             LocateLeaksTwoSensor,
             LocateLeaksThreeSensor,
-            Unknown
+            Unknown,
+            TwoChannel = LocateLeaksTwoSensor, TwoTransducers = LocateLeaksTwoSensor,
+            ThreeChannel = LocateLeaksThreeSensor, ThreeTransducers = LocateLeaksThreeSensor, eCorrelateExternal = LocateLeaksThreeSensor, FormulaC = LocateLeaksThreeSensor,
+            Undefined = Unknown
         }
 
         public enum eCalculationMode

@@ -15,7 +15,8 @@ namespace Valmebex.Correlators.Entities
         /// <summary>
         /// The different types of transducer we expect to find.
         /// </summary>
-        public enum TransducerTypeEnum { InternalAccelerometer = 0, Accelerometer, Hydrophone, NoTransducerConnected, Unknown };
+        public enum TransducerTypeEnum { InternalAccelerometer = 0, Accelerometer, Hydrophone, NoTransducerConnected, Unknown,
+            SoundDraw = 5, LeakPoint = 6, ContactNoise = 7, Eureka2 = 8, Pulse = 9, Pulse_Over_Eureka2 = 10 };
 
         /// <summary>
         /// The colour ID used to identify a given transducer.
@@ -26,7 +27,7 @@ namespace Valmebex.Correlators.Entities
         /// The acceleromter's theorised relative position to one another.
         /// There is no data given with regards to absolute distance and they are not yet defined in the GUI/reports.
         /// </summary>
-        public enum Position { left, middle, right, none };
+        public enum Position { left, middle, right, none, eLeft = left, eMiddle = middle, eRight = right, LeftFar = left, RightFar = right };
 
         /// <summary>
         /// The type of transducer e.g. 'wall mounted' or 'hydrophone'
