@@ -18,6 +18,7 @@ namespace Valmebex.Correlators.Controls
 		{
 			None,
 			Enabled,
+			Disabled = None,
 		}
 		
 		public enum DisplayModeEnum
@@ -26,7 +27,8 @@ namespace Valmebex.Correlators.Controls
 			Area,
 			Bar,
 
-			Unknown
+			Unknown,
+			Lines = Line, AlwaysShowData = Line
 		}
 
 		public enum CursorModeEnum
@@ -35,18 +37,21 @@ namespace Valmebex.Correlators.Controls
 			TrackingLine,
 			FixedLine,	
 			IndicatorLine,
+			Invisible = None, Vertical = FixedLine,
 		}
 		
 		public enum CursorMoveModeEnum
 		{
 			Graph,
 			Handle,
+			Free = Graph, Snap = Graph, None = Graph,
 		}
 
 		public enum OriginModeEnum
 		{
 			LeftOrigin,
 			CentreOrigin,
+			Left = LeftOrigin, Centre = CentreOrigin, Center = CentreOrigin,
 		}
 
 
