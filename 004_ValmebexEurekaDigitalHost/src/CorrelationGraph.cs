@@ -315,15 +315,15 @@ namespace Valmebex.EurekaDigital.Host
 					float maximum = (float)Math.Max(scaleValue, dragStartValue);
 					float minimum = (float)Math.Min(scaleValue, dragStartValue);
 					float delta = maximum - minimum;
-					display = minimum.ToString("f1") + " " + Valmebex.EurekaDigital.Language.CorrelationGraph_Millisecond;
+					display = minimum.ToString("f1") + " " + Language.CorrelationGraph_Millisecond;
 					if (delta > 0)
 					{
-						display = display + " " + Valmebex.EurekaDigital.Language.CorrelationGraph_To + " " + maximum.ToString("f1") + " " + Language.CorrelationGraph_Millisecond + " (" + delta.ToString("f1") + " " + Language.CorrelationGraph_Millisecond + ")";
+						display = display + " " + Language.CorrelationGraph_To + " " + maximum.ToString("f1") + " " + Language.CorrelationGraph_Millisecond + " (" + delta.ToString("f1") + " " + Language.CorrelationGraph_Millisecond + ")";
 					}
 				}
 				else
 				{
-					display = scaleValue.ToString("f1") + " " + Valmebex.EurekaDigital.Language.CorrelationGraph_Millisecond;
+					display = scaleValue.ToString("f1") + " " + Language.CorrelationGraph_Millisecond;
 				}
 
 				ttCorrelationGraph.SetToolTip(this, display);
@@ -651,11 +651,11 @@ namespace Valmebex.EurekaDigital.Host
 			string strLocation = "";
 			switch (colour)
 			{
-				case (Transducer.ColorId.RedChannel):
-					strLocation = Valmebex.EurekaDigital.Language.srRedChannel;
+				case (Transducer.ColorId.Red):
+					strLocation = Language.srRedChannel;
 					break;
-				case (Transducer.ColorId.BlueChannel):
-					strLocation = Valmebex.EurekaDigital.Language.srBlueChannel;
+				case (Transducer.ColorId.Blue):
+					strLocation = Language.srBlueChannel;
 					break;
 			}
 			return strLocation;

@@ -6,8 +6,6 @@ using Valmebex.Correlators.Entities;
 using Valmebex.BaseStationComms;
 using Valmebex.EurekaDigital.Entities;
 using Valmebex.Correlators.Controls;
-using Valmebex.EurekaDigital.BaseStationComms;
-using WordTesting;
 using System.Data;
 
 
@@ -146,9 +144,9 @@ namespace Valmebex.EurekaDigital.Host
             // Colours not listed give an empty tooltip.
             switch (color)
             { 
-                case Transducer.ColorId.BLUE  : { strText = Language.srBlueSpectrum;   break; }
-                case Transducer.ColorId.RED   : { strText = Language.srRedSpectrum;    break; }
-                case Transducer.ColorId.YELLOW: { strText = Language.srYellowSpectrum; break; }
+                case Transducer.ColorId.Blue  : { strText = Language.srBlueSpectrum;   break; }
+                case Transducer.ColorId.Red   : { strText = Language.srRedSpectrum;    break; }
+                case Transducer.ColorId.Yellow: { strText = Language.srYellowSpectrum; break; }
             }
 
             return strText;
@@ -837,7 +835,7 @@ namespace Valmebex.EurekaDigital.Host
         /// args must match the chosen method by position and type; a wrong cast throws part way,
         /// leaving earlier views updated.
         /// </summary>
-        public static void PerformOnAllInstances(CorrelationViewMethods eCorrelationViewMethod, object[] args)
+        public static void PerformOnAllInstances(CorrelationViewMethods eCorrelationViewMethod, params object[] args)
         {
             foreach (CorrelationView correlationView in M_Instances)
             {

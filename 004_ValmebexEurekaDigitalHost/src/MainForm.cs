@@ -1783,7 +1783,7 @@ namespace Valmebex.EurekaDigital.Host
             // transmitters found this is BlueYellow, a placeholder that only the zero-count branch
             // uses. With one found, it is the colour other than the found one: Red if the found
             // one is not Red, otherwise Blue.
-            Transducer.ColorId missingColorId = transmitters.Count == 0 ? Transducer.ColorId.BlueYellow : transmitters[0].GetTransducer().colorId == Transducer.ColorId.Red ? Transducer.ColorId.Blue : Transducer.ColorId.Red;
+            Transducer.ColorId missingColorId = transmitters.Count == 0 ? Transducer.ColorId.Unknown : transmitters[0].GetTransducer().colorId == Transducer.ColorId.Red ? Transducer.ColorId.Blue : Transducer.ColorId.Red;
 
             Transducer missingTransducer = new Transducer(missingColorId);
 
@@ -1951,7 +1951,7 @@ namespace Valmebex.EurekaDigital.Host
 
             switch (e.m_enmState)
             {
-                case AudioSignalsCollectionEventArgs.eState.CorrelationStarted:
+                case AudioSignalsCollectionEventArgs.eState.SoundDataAvailable:
                     {
                         // Playback restarts from the beginning of the recorded sound each time
                         // correlation starts. The player then pulls audio through the collection's
@@ -1966,7 +1966,7 @@ namespace Valmebex.EurekaDigital.Host
                         break;
                     }
 
-                case AudioSignalsCollectionEventArgs.eState.CorrelationStopped:
+                case AudioSignalsCollectionEventArgs.eState.SoundDataNotAvailable:
                     {
                         // While realtime is active the player keeps running after recorrelation
                         // stops, so live sound stays audible. It is also skipped when no sound
@@ -2007,7 +2007,7 @@ namespace Valmebex.EurekaDigital.Host
 
             switch (e.m_enmState)
             {
-                case AudioSignalsCollectionEventArgs.eState.InProgress:
+                case AudioSignalsCollectionEventArgs.eState.RecorrelationProgress:
                     {
                         // The progress bar throws if Value is above Maximum, so 100% or more is
                         // not written here. CorrelationFinished fills the bar instead.
@@ -2021,7 +2021,7 @@ namespace Valmebex.EurekaDigital.Host
                         break;
                     }
 
-                case AudioSignalsCollectionEventArgs.eState.CorrelationFinished:
+                case AudioSignalsCollectionEventArgs.eState.RecorrelationComplete:
                     {
                         toolStripStatusProgressBar.Value = toolStripStatusProgressBar.Maximum;
                         toolStripStatusText.Text = Language.MainForm_Reanalysis + " " + (e.m_blnProcessCancelled ? Language.MainForm_was_cancelled : Language.MainForm_has_completed);

@@ -37,7 +37,7 @@ namespace Valmebex.EurekaDigital.Host
 				{
 					return ((UnitsType)m_cmbUnits.SelectedItem).Type;	
 				}
-				return Units.eUnits.No_Units_Selected;
+				return Units.eUnits.Undefined;
 			}
 		}
 
@@ -48,7 +48,7 @@ namespace Valmebex.EurekaDigital.Host
 		private class UnitsType
 		{
 			public string Name = "";
-			public Units.eUnits Type = Units.eUnits.No_Units_Selected;
+			public Units.eUnits Type = Units.eUnits.Undefined;
 
 			public UnitsType(string name, Units.eUnits type)
 			{

@@ -55,7 +55,7 @@ namespace Valmebex.EurekaDigital.Host
             IntialiseButtons();
 
             // Localisation and Unit changes for the Imperial unit system
-            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
             {
                 m_lblVelocity.Text =     Language.strVelocityFeet;
                 m_lblLength.Text =       Language.strLengthFeet;
@@ -116,7 +116,7 @@ namespace Valmebex.EurekaDigital.Host
             textBoxVelocity.Restrict();
             if (SelectedPipeSection() != null)
             {
-                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
                     SelectedPipeSection().Diameter = Common.Units.Convert(textBoxDiameter.GetValue(), Common.Units.eUnitsType.eInch, Common.Units.eUnitsType.eMillimetres);
                     SelectedPipeSection().Length = Common.Units.Convert(textBoxLength.GetValue(), Common.Units.eUnitsType.eFeet, Common.Units.eUnitsType.eMetres);
@@ -163,7 +163,7 @@ namespace Valmebex.EurekaDigital.Host
             {
                 double m_MinLength = PipeModel.GetMinLength();
                 string units = Language.PipeEditor_m;
-                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
                     // The limit is held in metres and is converted only for the message, so the
                     // user sees it in the units they entered.
@@ -197,7 +197,7 @@ namespace Valmebex.EurekaDigital.Host
                 // applied.
                 if (!comboBoxMiddle.Visible)
                 {
-                    m_PipeModelCopy.MiddleTransducer = new Transducer(Transducer.ColorId.eUnassigned);
+                    m_PipeModelCopy.MiddleTransducer = new Transducer(Transducer.ColorId.Unknown);
                 }
 
                 // The original must receive the copy before re-correlating, so that the
@@ -421,9 +421,9 @@ namespace Valmebex.EurekaDigital.Host
             }
             else
             {
-                transducers.Add(new Transducer(Transducer.ColorId.eRed));
-                transducers.Add(new Transducer(Transducer.ColorId.eYellow));
-                transducers.Add(new Transducer(Transducer.ColorId.eBlue));
+                transducers.Add(new Transducer(Transducer.ColorId.Red));
+                transducers.Add(new Transducer(Transducer.ColorId.Yellow));
+                transducers.Add(new Transducer(Transducer.ColorId.Blue));
             }
             comboBoxLeft.Items.Clear();
             // The same transducer instances are added to all three combos. Setting position in one
@@ -441,7 +441,7 @@ namespace Valmebex.EurekaDigital.Host
         /// </summary>
         private void InitialiseEntryFields()
         {
-            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
             {
                 textBoxVelocity.Initialise(Language.PipeEditor_Velocity,
                     Language.strFtS,
@@ -515,7 +515,7 @@ namespace Valmebex.EurekaDigital.Host
             item.Tag = pipeSection;
             item.ToolTipText = pipeSection.Material.Name;
 
-            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
             {
 
                 item.SubItems.Add(
@@ -560,7 +560,7 @@ namespace Valmebex.EurekaDigital.Host
                 ListViewItem item = NewListViewItem(pipeSection);
                 lvPipeSections.Items.Add(item);
             }
-            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
             {
                 double total = Common.Units.Convert(m_PipeModelCopy.GetLength(), Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet);
                 labelPipeLength.Text = total.ToString("F1") + " " + Language.strFeet;
@@ -642,7 +642,7 @@ namespace Valmebex.EurekaDigital.Host
             if (m_PipeModelCopy.IsMiddleTransducerEnabled())
             {
                 double in_out = m_PipeModelCopy.MiddleTransducerDistanceFromLeft;
-                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
                     in_out = Common.Units.Convert(in_out, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet);
                 }
@@ -650,7 +650,7 @@ namespace Valmebex.EurekaDigital.Host
             }
             // Setting Checked here raises checkBoxHydrophones_CheckedChanged. That handler has no
             // m_bUserEntry guard, so the refresh also calls UseTransducerType on the copy.
-            checkBoxHydrophones.Checked = (m_PipeModelCopy.GetTransducerType() == Transducer.TransducerTypeEnum.eResonantHydrophones);
+            checkBoxHydrophones.Checked = (m_PipeModelCopy.GetTransducerType() == Transducer.TransducerTypeEnum.Hydrophone);
 
             m_bUserEntry = true;
         }
@@ -676,7 +676,7 @@ namespace Valmebex.EurekaDigital.Host
             string  lengthText;
             string  velocityText;
 
-            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
             {
                 double tmpDiam = Math.Round(Common.Units.Convert(pipeSection.Diameter, Common.Units.eUnitsType.eMillimetres, Common.Units.eUnitsType.eInch), 2);
                 diameterText = tmpDiam.ToString();
@@ -1071,7 +1071,7 @@ namespace Valmebex.EurekaDigital.Host
         private void textBoxMiddleDistance_Leave(object sender, EventArgs e)
         {
             textBoxMiddleDistance.Restrict();
-            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
             {
                 m_PipeModelCopy.MiddleTransducerDistanceFromLeft = Common.Units.Convert(textBoxMiddleDistance.GetValue(), Common.Units.eUnitsType.eFeet, Common.Units.eUnitsType.eMetres);
             }
@@ -1088,7 +1088,7 @@ namespace Valmebex.EurekaDigital.Host
             // field itself is not written back.
             if (m_bUserEntry && !textBoxMiddleDistance.DoNotHandle())
             {
-                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
                     m_PipeModelCopy.MiddleTransducerDistanceFromLeft = Common.Units.Convert(textBoxMiddleDistance.GetValue(), Common.Units.eUnitsType.eFeet, Common.Units.eUnitsType.eMetres);
                 }
@@ -1108,7 +1108,7 @@ namespace Valmebex.EurekaDigital.Host
         {
             if (m_bUserEntry && !textBoxLength.DoNotHandle() && (SelectedPipeSection() != null))
             {
-                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
                     SelectedPipeSection().Length = Common.Units.Convert(textBoxLength.GetValue(), Common.Units.eUnitsType.eFeet, Common.Units.eUnitsType.eMetres);
                 }
@@ -1127,7 +1127,7 @@ namespace Valmebex.EurekaDigital.Host
                 textBoxLength.Restrict();
                 if (SelectedPipeSection() != null)
                 {
-                    if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+                    if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                     {
                         SelectedPipeSection().Length = Common.Units.Convert(textBoxLength.GetValue(), Common.Units.eUnitsType.eFeet, Common.Units.eUnitsType.eMetres);
                     }
@@ -1145,7 +1145,7 @@ namespace Valmebex.EurekaDigital.Host
             textBoxVelocity.Restrict();
             if (SelectedPipeSection() != null)
             {
-                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
                     SelectedPipeSection().Velocity = Common.Units.Convert(textBoxVelocity.GetValue(), Common.Units.eUnitsType.eFeet, Common.Units.eUnitsType.eMetres);
                 }
@@ -1161,7 +1161,7 @@ namespace Valmebex.EurekaDigital.Host
         {
             if (m_bUserEntry && !textBoxVelocity.DoNotHandle() && (SelectedPipeSection() != null))
             {
-                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
                     SelectedPipeSection().Velocity = Common.Units.Convert(textBoxVelocity.GetValue(), Common.Units.eUnitsType.eFeet, Common.Units.eUnitsType.eMetres);
                 }
@@ -1178,7 +1178,7 @@ namespace Valmebex.EurekaDigital.Host
             textBoxDiameter.Restrict();
             if (SelectedPipeSection() != null)
             {
-                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
                     // The model keeps diameter in millimetres and length and velocity in metres.
                     // Only the text in the fields is imperial. Feet-to-metres is the right
@@ -1198,7 +1198,7 @@ namespace Valmebex.EurekaDigital.Host
         {
             if (m_bUserEntry && !textBoxDiameter.DoNotHandle() && (SelectedPipeSection() != null))
             {
-                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+                if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
                     SelectedPipeSection().Diameter = Common.Units.Convert(textBoxDiameter.GetValue(), Common.Units.eUnitsType.eInch, Common.Units.eUnitsType.eMillimetres);
                 }
@@ -1252,7 +1252,7 @@ namespace Valmebex.EurekaDigital.Host
             {
                 m_OriginalPipeModel.CalculatedVelocity = m_PipeModelCopy.CalculatedVelocity = m_ThreeChannelVelocity.GetVelocity();
                 m_OriginalPipeModel.RefinedLeakPosition = m_PipeModelCopy.RefinedLeakPosition = m_ThreeChannelVelocity.GetPosition();
-                m_OriginalPipeModel.CalculationMode = m_PipeModelCopy.CalculationMode = PipeModel.eCalculationMode.eThreeChannel;
+                m_OriginalPipeModel.CalculationMode = m_PipeModelCopy.CalculationMode = PipeModel.eCalculationMode.ThreeSensor;
                 m_OriginalPipeModel.RefinedLeakPositionIsFromLeft = m_PipeModelCopy.RefinedLeakPositionIsFromLeft = m_ThreeChannelVelocity.GetRefinedLeakPositionIsFromLeft();
                 m_ThreeChannelVelocity.Dispose();
                 m_ThreeChannelVelocity = null;
@@ -1262,7 +1262,7 @@ namespace Valmebex.EurekaDigital.Host
                 if (m_TwoChannelVelocity.m_bApply && (m_TwoChannelVelocity.GetVelocity() > 0))
                 {
                     m_PipeModelCopy.UseCalculatedVelocity = true;
-                    m_PipeModelCopy.CalculationMode = m_TwoChannelVelocity.IsBetweenTransducers() ? PipeModel.eCalculationMode.eTwoChannelLeftMiddle : PipeModel.eCalculationMode.eTwoChannelLeftRight;
+                    m_PipeModelCopy.CalculationMode = m_TwoChannelVelocity.IsBetweenTransducers() ? PipeModel.eCalculationMode.TwoSensorsBetween : PipeModel.eCalculationMode.TwoSensorsOutofBracket;
                     m_PipeModelCopy.CalculatedVelocity = m_TwoChannelVelocity.GetVelocity();
                 }
                 m_TwoChannelVelocity.Dispose();
@@ -1323,7 +1323,7 @@ namespace Valmebex.EurekaDigital.Host
         /// </summary>
         private void checkBoxHydrophones_CheckedChanged(object sender, EventArgs e)
         {
-            m_PipeModelCopy.UseTransducerType(checkBoxHydrophones.Checked ? Transducer.TransducerTypeEnum.eResonantHydrophones : Transducer.TransducerTypeEnum.eContactTransducers);
+            m_PipeModelCopy.UseTransducerType(checkBoxHydrophones.Checked ? Transducer.TransducerTypeEnum.Hydrophone : Transducer.TransducerTypeEnum.Accelerometer);
             RefreshButtonStates();
 
         }
@@ -1380,7 +1380,7 @@ namespace Valmebex.EurekaDigital.Host
 
             double min_length = PipeSection.GetMinLength();
 
-            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.eImperial)
+            if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
             {
                 middle_distance = Math.Round(Common.Units.Convert(middle_distance,
                     Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet), 2);

@@ -9,7 +9,6 @@ using System.Drawing;
 using Valmebex.Common;
 using Valmebex.Correlators.Entities;
 using Valmebex.EurekaDigital.Entities;
-using Valmebex.EurekaDigital.Host.Properties;
 using Valmebex.Correlators.Controls;
 
 namespace Valmebex.EurekaDigital.Host

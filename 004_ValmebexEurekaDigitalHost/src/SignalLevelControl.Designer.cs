@@ -147,7 +147,7 @@ namespace Valmebex.EurekaDigital.Host
 
         var batteryStatus = LoggerInfoMessage.GetBatteryStatus(channelInfo.m_BatteryVolts);
         imageName = "icon_signal_battery_ZERO.png";
-        if (batteryStatus == LoggerInfoMessage.BateryStatus.Flat)
+        if (batteryStatus == LoggerInfoMessage.BateryStatus.Empty)
           imageName = "icon_signal_battery_ZERO.png";
         else if (batteryStatus == LoggerInfoMessage.BateryStatus.Low)
           imageName = "icon_signal_battery_LO.png";

@@ -177,7 +177,7 @@ namespace Valmebex.EurekaDigital.Host
                 // The coherence is stretched so its peak equals the larger spectrum peak. That
                 // lets it share the spectrum's vertical axis. If every coherence value is zero,
                 // the divisor is zero.
-                objCoherenceData.Scale(dblSpectrumMax / objCoherenceData.Max);
+                objCoherenceData.Scale((float)(dblSpectrumMax / objCoherenceData.Max));
 
 
                 // half the size

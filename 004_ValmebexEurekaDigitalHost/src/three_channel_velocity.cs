@@ -64,7 +64,7 @@ namespace Valmebex.EurekaDigital.Host
 
 			// Imperial labels are swapped in here. Metric text comes from the form resources, so
 			// nothing is set for metric.
-			if (Valmebex.Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.IMPERIAL)
+			if (Valmebex.Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
 			{
 				label4.Text = string.Format("{0} {1}", Language.strPipeLength, Language.strFeet);
 				columnHeaderPipeLength.Text = label4.Text;
@@ -207,7 +207,7 @@ namespace Valmebex.EurekaDigital.Host
 			bool bvelocityOutOfRange = IsVelocityOutofRange();
 			double velocity = m_Velocity;
 			double position = m_Position;
-			if (Valmebex.Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.IMPERIAL)
+			if (Valmebex.Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
 			{
 				// Velocity goes through the length conversion, so it becomes imperial length units
 				// per second.
@@ -235,7 +235,7 @@ namespace Valmebex.EurekaDigital.Host
 			m_bRefinedLeakPositionIsFromLeft = (leftRight == null) || (m_PipeModel.LeftTransducer == leftRight.GetLocalPipeModel().LeftTransducer);
 			string units = "";
 
-			if (Valmebex.Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.IMPERIAL)
+			if (Valmebex.Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
 			{
 				units = Language.strFeet;
 			}
@@ -300,7 +300,7 @@ namespace Valmebex.EurekaDigital.Host
 					newItem.ImageKey = imageKeyValue;
 
 					double length = pipeModel.GetLength();
-					if (Valmebex.Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.IMPERIAL)
+					if (Valmebex.Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
 					{
 						length = Common.Units.Convert(length, Common.Units.eUnitsType.eLength, Common.Units.eUnitsType.ePipeLengthImperial);
 					}

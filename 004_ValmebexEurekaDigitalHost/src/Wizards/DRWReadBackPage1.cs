@@ -4,7 +4,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 
 using Valmebex.EurekaDigital.Entities;
-using Valmebex.EurekaDigital.Messages;
 using Valmebex.Correlators.Entities;
 using Valmebex.Correlators.Controls;
 using Valmebex.BaseStationComms;
@@ -41,7 +40,7 @@ namespace Valmebex.EurekaDigital.Host.Wizards
             Transducer.ColorId id =
                 (selectedColour.Value == Color.Red) ? Transducer.ColorId.Red :
                 (selectedColour.Value == Color.Blue) ? Transducer.ColorId.Blue :
-                Transducer.ColorId.NotSet;
+                Transducer.ColorId.Unknown;
 
             return  new Transducer(id);
         }

@@ -74,11 +74,11 @@ namespace Valmebex.EurekaDigital.Host.Wizards
             ProgressBar objBar = bRight ? progressBarRight : progressBarLeft;
             switch (e.m_enmState)
             {
-                case OutStationEventArgs.eState.StartedReadback:
+                case OutStationEventArgs.eState.DelayedRecordingPlaybackStarting:
                     objBar.Maximum = e.blockCount;
                     SetStatus(Language.DRWReadbackPage2_Read_Back_has_started, StatusBoxType.ok);
                     break;
-                case OutStationEventArgs.eState.CompletedReadback:
+                case OutStationEventArgs.eState.DelayedRecordingPlaybackComplete:
                     objBar.Value = objBar.Maximum;
                     // Completion is reported to the wizard only once both bars are full, not when
                     // the first logger finishes.
@@ -88,13 +88,13 @@ namespace Valmebex.EurekaDigital.Host.Wizards
                         SetStatus(Language.DRWReadbackPage2_Read_Back_Is_Complete, StatusBoxType.ok);
                     }
                     break;
-                case OutStationEventArgs.eState.ReadingBlock:
+                case OutStationEventArgs.eState.DelayedRecordingNewBlockRead:
                     // The guard stops Value from going past Maximum, which would throw, if more
                     // blocks arrive than the blockCount given at start.
                     if (objBar.Value != objBar.Maximum)
                         objBar.Value++;
                     break;
-                case OutStationEventArgs.eState.UnexpectedResponse:
+                case OutStationEventArgs.eState.DelayedRecordingPlaybackFailed:
                     break;
             }
         }
