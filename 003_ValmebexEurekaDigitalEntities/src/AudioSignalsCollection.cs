@@ -40,9 +40,9 @@ namespace Valmebex.EurekaDigital.Entities
 		public event EventHandler<AudioSignalsCollectionEventArgs> OnRecorrelationProgress;
 
 		private BaseStation m_objBaseStation = BaseStation.GetBaseStation();
-		private AudioChannel m_Red = new AudioChannel(new Transducer(Transducer.ColorId.RED));
-		private AudioChannel m_Blue = new AudioChannel(new Transducer(Transducer.ColorId.BLUE));
-		private AudioChannel m_Yellow = new AudioChannel(new Transducer(Transducer.ColorId.YELLOW));
+		private AudioChannel m_Red = new AudioChannel(new Transducer(Transducer.ColorId.Red));
+		private AudioChannel m_Blue = new AudioChannel(new Transducer(Transducer.ColorId.Blue));
+		private AudioChannel m_Yellow = new AudioChannel(new Transducer(Transducer.ColorId.Yellow));
 
 		private AudioChannel m_Left;
 		private AudioChannel m_Right;
@@ -305,10 +305,10 @@ namespace Valmebex.EurekaDigital.Entities
 		{
 			switch (colorId)
 			{
-				case Transducer.ColorId.RED:
+				case Transducer.ColorId.Red:
 					return m_Red;
 
-				case Transducer.ColorId.BLUE:
+				case Transducer.ColorId.Blue:
 					return m_Blue;
 
 				default:

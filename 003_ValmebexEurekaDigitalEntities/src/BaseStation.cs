@@ -879,7 +879,7 @@ namespace Valmebex.EurekaDigital.Entities
             DelayedrecordingInfo info = os.m_DelayedrecordingInfo;
             bool bRecordingComplete = !message.IsError();
             OutStationEventArgs osea = new OutStationEventArgs(os,
-                bRecordingComplete ? OutStationEventArgs.eState.DelayedRecordingComplete : OutStationEventArgs.eState.DelayedRecordingError);
+                bRecordingComplete ? OutStationEventArgs.eState.DelayedRecordingPlaybackComplete : OutStationEventArgs.eState.DelayedRecordingPlaybackFailed);
             osea.m_DurationSeconds = info.m_DurationTwoSecondUnits/2;
             osea.m_StartTime = info.m_StartTimestamp;
             osea.m_eRecordingStatus = info.m_eRecordingStatus;

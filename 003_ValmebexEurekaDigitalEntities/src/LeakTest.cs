@@ -452,9 +452,9 @@ namespace Valmebex.EurekaDigital.Entities
 			m_Corrrelations.Add(m_RedBlueCorrelation);
 			m_Corrrelations.Add(m_RedYellowCorrelation);
 			m_Corrrelations.Add(m_YellowBlueCorrelation);
-			m_RedBlueCorrelation.OnLoaded(m_PipeModel, m_PipeModel.GetTransducer(Transducer.ColorId.eRed), m_PipeModel.GetTransducer(Transducer.ColorId.eBlue), m_objAudioSignalsCollection, this);
-			m_RedYellowCorrelation.OnLoaded(m_PipeModel, m_PipeModel.GetTransducer(Transducer.ColorId.eRed), m_PipeModel.GetTransducer(Transducer.ColorId.eYellow), m_objAudioSignalsCollection, this);
-			m_YellowBlueCorrelation.OnLoaded(m_PipeModel, m_PipeModel.GetTransducer(Transducer.ColorId.eYellow), m_PipeModel.GetTransducer(Transducer.ColorId.eBlue), m_objAudioSignalsCollection, this);
+			m_RedBlueCorrelation.OnLoaded(m_PipeModel, m_PipeModel.GetTransducer(Transducer.ColorId.Red), m_PipeModel.GetTransducer(Transducer.ColorId.Blue), m_objAudioSignalsCollection, this);
+			m_RedYellowCorrelation.OnLoaded(m_PipeModel, m_PipeModel.GetTransducer(Transducer.ColorId.Red), m_PipeModel.GetTransducer(Transducer.ColorId.Yellow), m_objAudioSignalsCollection, this);
+			m_YellowBlueCorrelation.OnLoaded(m_PipeModel, m_PipeModel.GetTransducer(Transducer.ColorId.Yellow), m_PipeModel.GetTransducer(Transducer.ColorId.Blue), m_objAudioSignalsCollection, this);
 			BaseStation baseStation = BaseStation.GetBaseStation();
 			baseStation.OnLoaded(this);
 			m_OriginalNotes = m_Notes;
@@ -597,7 +597,7 @@ namespace Valmebex.EurekaDigital.Entities
 			fileName += m_Transducer.colorId + "_" + m_SerialNo;
 			if (!m_Transducer.IsBaseStation())
 			{
-				fileName += m_Transducer.TransducerType == Transducer.TransducerTypeEnum.eInternal ? " INT" : " EXT";
+				fileName += m_Transducer.TransducerType == Transducer.TransducerTypeEnum.InternalAccelerometer ? " INT" : " EXT";
 			}
 			fileName += ".txt";
 			return fileName;

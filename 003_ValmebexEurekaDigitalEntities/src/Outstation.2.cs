@@ -99,9 +99,9 @@ namespace Valmebex.EurekaDigital.Entities
             m_bIsTransducerTypeChanged = false;
 
             Transducer transducer = new Transducer();
-            transducer.colorId = (m_Channel == BSResponseMessage.eChannel.BSREDCHANNEL ? Transducer.ColorId.RED : 
-                                 (m_Channel == BSResponseMessage.eChannel.BSBLUECHANNEL ? Transducer.ColorId.BLUE : Transducer.ColorId.YELLOW));
-            transducer.TransducerType = (m_Transducer == null ? Transducer.TransducerTypeEnum.PIEZOST : m_Transducer.TransducerType);
+            transducer.colorId = (m_Channel == BSResponseMessage.eChannel.BSREDCHANNEL ? Transducer.ColorId.Red : 
+                                 (m_Channel == BSResponseMessage.eChannel.BSBLUECHANNEL ? Transducer.ColorId.Blue : Transducer.ColorId.Yellow));
+            transducer.TransducerType = (m_Transducer == null ? Transducer.TransducerTypeEnum.Accelerometer : m_Transducer.TransducerType);
 
             m_Transducer = transducer;
 
@@ -260,16 +260,16 @@ namespace Valmebex.EurekaDigital.Entities
             deviceStatus = DeviceStatusEnum.Found;
             switch(m_DelayedrecordingInfo.m_eRecordingStatus)
             {
-                case DelayedrecordingInfo.eRecordingStatus.DeviceProgrammed:       // means programmed ready to transmit 
+                case DelayedrecordingInfo.eRecordingStatus.NotStarted:             // means programmed ready to transmit 
                     deviceStatus = DeviceStatusEnum.Programmed;
                     break;
-                case DelayedrecordingInfo.eRecordingStatus.HardwareErrTransducer:  // could mean power down or moved too far
+                case DelayedrecordingInfo.eRecordingStatus.CompletedWithInterruptions:  // could mean power down or moved too far
                     deviceStatus = DeviceStatusEnum.LoggedWithTransducerInterruption;
                     break;
-                case DelayedrecordingInfo.eRecordingStatus.HardwareErrSerialLink:  // could mean power down or moved too far
+                case DelayedrecordingInfo.eRecordingStatus.Aborted:  // could mean power down or moved too far
                     deviceStatus = DeviceStatusEnum.LoggedWithSerialCommsInterruption;
                     break;
-                case DelayedrecordingInfo.eRecordingStatus.Normal:
+                case DelayedrecordingInfo.eRecordingStatus.Completed:
                     deviceStatus = DeviceStatusEnum.LoggedSuccessfully;
                     break;
             }
@@ -313,7 +313,7 @@ namespace Valmebex.EurekaDigital.Entities
             m_LoggerInfoMessage   = null;
             m_DelayedrecordingInfo  = null;
             m_ReadTimeResponse = null;
-            m_Transducer.colorId = Transducer.ColorId.UNKNOWN;
+            m_Transducer.colorId = Transducer.ColorId.Unknown;
 
             BSResponseMessage response = m_Basestation.ReadLoggerInfo(m_Channel);   // modified android version to get the name from here
 
@@ -380,13 +380,13 @@ namespace Valmebex.EurekaDigital.Entities
             Color color = Color.Gray;
             switch (m_Transducer.colorId)
             {
-                case Transducer.ColorId.BLUE:
+                case Transducer.ColorId.Blue:
                     color = Color.Blue;
                     break;
-                case Transducer.ColorId.RED:
+                case Transducer.ColorId.Red:
                     color = Color.Red;
                     break;
-                case Transducer.ColorId.YELLOW:
+                case Transducer.ColorId.Yellow:
                     color = Color.Yellow;
                     break;
             }
@@ -540,9 +540,9 @@ namespace Valmebex.EurekaDigital.Entities
             // notification changed the type.
             m_bIsTransducerTypeChanged = false;
 
-            // UNKNOWN never overwrites a known type, and a repeated type does not notify the base
+            // Unknown never overwrites a known type, and a repeated type does not notify the base
             // station again.
-            if (transducerType == Transducer.TransducerTypeEnum.UNKNOWN || transducerType == m_Transducer.TransducerType)
+            if (transducerType == Transducer.TransducerTypeEnum.Unknown || transducerType == m_Transducer.TransducerType)
             {
                 return;
             }

@@ -45,11 +45,11 @@ namespace Valmebex.EurekaDigital.Entities
         {
             m_Transducer = transducer;
             // Any colour other than red or yellow, including unknown, is stored in the blue slot.
-            if (transducer.colorId == Transducer.ColorId.RED)
+            if (transducer.colorId == Transducer.ColorId.Red)
             {
                 m_RedSound = values;
             }
-            else if(transducer.colorId == Transducer.ColorId.YELLOW)
+            else if(transducer.colorId == Transducer.ColorId.Yellow)
             {
                 m_YellowSound = values;
             }
@@ -75,9 +75,9 @@ namespace Valmebex.EurekaDigital.Entities
 
         public float[] GetSound(Transducer transducer)
         {
-            if (transducer.colorId == Transducer.ColorId.RED)
+            if (transducer.colorId == Transducer.ColorId.Red)
                 return m_RedSound;
-            if (transducer.colorId == Transducer.ColorId.YELLOW)
+            if (transducer.colorId == Transducer.ColorId.Yellow)
                 return m_YellowSound;
 
             // Colours other than red or yellow read from the blue slot, matching SetSound.

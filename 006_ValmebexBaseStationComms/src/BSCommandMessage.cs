@@ -33,6 +33,11 @@ namespace Valmebex.BaseStationComms
             ExitRealtime,
             PokeYellow,
             PokeRed,
+            SELECT_CHANNEL_ALL = AllChannels, SELECT_CHANNEL1 = TransmitterChannel1, SELECT_CHANNEL2 = TransmitterChannle2,
+            SELECT_CLOCK_CHANNEL = BaseChannel, SELFTEST = StartSelfTest, BITTEST = GetSelfTestResults,
+            ENTER_REALTIME = EnterRealtime, EXIT_REALTIME = ExitRealtime, READ_LOG_INFO = ReadLoggerInfo,
+            GETCLK = ReadClock, READ_FALSH_INFO = ReadMemoryPointers, EXIT_READBACK = CancelFlashReadback,
+            READ_FLASH = ReadAllFlashPages, LOOPBACK = Loopback, CLR_REPORTED_DESYNC = Desynch,
         }
 
         private char m_CommandChar;

@@ -12,13 +12,17 @@ namespace Valmebex.BaseStationComms
     {
         public enum eChannel
         {
-            Base = 0, Radio1 = 1, Radio2 = 2, Heartbeat = 3, All = 4, Unknown = 5
+            Base = 0, Radio1 = 1, Radio2 = 2, Heartbeat = 3, All = 4, Unknown = 5,
+            // The base unit answers on Base while all channels are selected; _Base selects the
+            // clock channel, which no message comes from.
+            _All = Base, _Radio1 = Radio1, _Radio2 = Radio2, _Base = All,
+            BSBASECHANNEL = Base, BSREDCHANNEL = Radio1, BSBLUECHANNEL = Radio2
         }
 
-        private static Transducer M_YellowTransducer = new Transducer(Transducer.ColorId.YELLOW);
-        private static Transducer M_RedTransducer = new Transducer(Transducer.ColorId.RED);
-        private static Transducer M_BlueTransducer = new Transducer(Transducer.ColorId.BLUE);
-        private static Transducer M_UnknownTransducer = new Transducer(Transducer.ColorId.UNKNOWN);
+        private static Transducer M_YellowTransducer = new Transducer(Transducer.ColorId.Yellow);
+        private static Transducer M_RedTransducer = new Transducer(Transducer.ColorId.Red);
+        private static Transducer M_BlueTransducer = new Transducer(Transducer.ColorId.Blue);
+        private static Transducer M_UnknownTransducer = new Transducer(Transducer.ColorId.Unknown);
         private static Dictionary<byte, string> M_ErrorCodes = new Dictionary<byte, string>();
         public static string M_InternalString = "Internal: ";
 

@@ -22,7 +22,7 @@ namespace Valmebex.BaseStationComms
         public int m_StartBlockNumber;
         public int m_EndBlockNumber;
         public eRecordingStatus m_eRecordingStatus;
-        public Transducer.TransducerTypeEnum m_TransducerType = Transducer.TransducerTypeEnum.None;
+        public Transducer.TransducerTypeEnum m_TransducerType = Transducer.TransducerTypeEnum.Unknown;
 
 
         public override string ToString()
@@ -79,14 +79,14 @@ namespace Valmebex.BaseStationComms
             // value without any error.
             m_eRecordingStatus = (eRecordingStatus)bytes[index];
             index++;
-            // The transducer byte is optional; when it is absent, the default None is kept.
+            // The transducer byte is optional; when it is absent, the default Unknown is kept.
             if (bytes.Count > index)  // basestation pre 2.0 doesnt have this value in message
             {
-                // This mapping is not the same as the heartbeat mapping, where 0 means NotSet
+                // This mapping is not the same as the heartbeat mapping, where 0 means Unknown
                 // rather than SoundDraw.
                 m_TransducerType = bytes[index] == 0 ? Transducer.TransducerTypeEnum.SoundDraw :
                     bytes[index] == 1 ? Transducer.TransducerTypeEnum.LeakPoint :
-                    bytes[index] == 2 ? Transducer.TransducerTypeEnum.ContactNoise : Transducer.TransducerTypeEnum.None;
+                    bytes[index] == 2 ? Transducer.TransducerTypeEnum.ContactNoise : Transducer.TransducerTypeEnum.Unknown;
             }
         }
     

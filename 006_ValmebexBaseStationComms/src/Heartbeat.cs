@@ -54,9 +54,9 @@ namespace Valmebex.BaseStationComms
             m_BaseStationBattery100thVolts = bytes[offset] + bytes[offset+1]*256;
             offset+=2;
             int type= bytes[offset];
-            // Here 0 maps to NotSet, which is different from the mapping used in delayed recording
+            // Here 0 maps to Unknown, which is different from the mapping used in delayed recording
             // and slow channel messages.
-            m_eBaseStationTransducerType = type == 0 ? Transducer.TransducerTypeEnum.NotSet : type == 1 ? Transducer.TransducerTypeEnum.LeakPoint : type == 2 ? Transducer.TransducerTypeEnum.ContactNoise : Transducer.TransducerTypeEnum.None;
+            m_eBaseStationTransducerType = type == 0 ? Transducer.TransducerTypeEnum.Unknown : type == 1 ? Transducer.TransducerTypeEnum.LeakPoint : type == 2 ? Transducer.TransducerTypeEnum.ContactNoise : Transducer.TransducerTypeEnum.Unknown;
 
         }
     }

@@ -108,8 +108,8 @@ namespace Valmebex.BaseStationComms
             int index = 2;
             m_SWareMajorVersion = bytes[index++];
             m_SWareMinorVersion = bytes[index++];            
-            // The colour byte is a single ASCII letter, R, B or Y; any other letter maps to None.
-            m_eColor = ((char)bytes[index++] == 'R') ? Transducer.ColorId.Red : (((char)bytes[index-1]) == 'B' ? Transducer.ColorId.Blue : (((char)bytes[index-1])== 'Y' ? Transducer.ColorId.Yellow : Transducer.ColorId.None));
+            // The colour byte is a single ASCII letter, R, B or Y; any other letter maps to Unknown.
+            m_eColor = ((char)bytes[index++] == 'R') ? Transducer.ColorId.Red : (((char)bytes[index-1]) == 'B' ? Transducer.ColorId.Blue : (((char)bytes[index-1])== 'Y' ? Transducer.ColorId.Yellow : Transducer.ColorId.Unknown));
             char[] ca = new char[16];
             int i;
             // The serial number is a fixed 16-byte field ending at the first zero byte. The parse

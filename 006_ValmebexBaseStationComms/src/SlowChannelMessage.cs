@@ -19,7 +19,7 @@ namespace Valmebex.BaseStationComms
         public double m_BatteryVolts;
         public double m_Latency;
         public TransmitterPower m_Power;
-        public Transducer.TransducerTypeEnum m_eTransducerType = Transducer.TransducerTypeEnum.None;
+        public Transducer.TransducerTypeEnum m_eTransducerType = Transducer.TransducerTypeEnum.Unknown;
 
         public static string M_MatchString = "Slow channel: ";
         
@@ -82,7 +82,7 @@ namespace Valmebex.BaseStationComms
                 int.TryParse(str2, out transducerType );
                 if (transducerType != -1)
                 {
-                    m_eTransducerType = (transducerType == 0 ? Transducer.TransducerTypeEnum.SoundDraw : transducerType== 1 ? Transducer.TransducerTypeEnum.LeakPoint : transducerType == 2 ? Transducer.TransducerTypeEnum.ContactNoise : Transducer.TransducerTypeEnum.None);
+                    m_eTransducerType = (transducerType == 0 ? Transducer.TransducerTypeEnum.SoundDraw : transducerType== 1 ? Transducer.TransducerTypeEnum.LeakPoint : transducerType == 2 ? Transducer.TransducerTypeEnum.ContactNoise : Transducer.TransducerTypeEnum.Unknown);
                 }
             }
         }

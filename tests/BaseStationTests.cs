@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Valmebex.BaseStationComms;
+using Valmebex.Correlators.Entities;
+using Valmebex.EurekaDigital.Entities;
+using Xunit;
+
+namespace EurekaDigital.Tests
+{
+    /// <summary>
+    /// The program's base station, joined to a new leak test and started against the stand-in
+    /// device, as MainForm does; disposed once the tests are done.
+    /// </summary>
+    public class BaseStationLink : IDisposable
+    {
+        public BaseStation Station = BaseStation.GetBaseStation();
+        public LeakTest LeakTest = new LeakTest();
+        public ManualResetEvent Connected = new ManualResetEvent( false );
+
+        public BaseStationLink()
+        {
+            LeakTest.Initialise();
+            Station.OnConnectionEvent += ( bConnected, bRealtime ) => { if ( bConnected ) Connected.Set(); };
+            Station.Start();
+        }
+
+        public void Dispose()
+        {
+            Station.Dispose();
+        }
+    }
+
+    public class BaseStationTests : IClassFixture<BaseStationLink>
+    {
+        private BaseStationLink m_Link;
+
+        public BaseStationTests( BaseStationLink link )
+        {
+            m_Link = link;
+            Assert.True( m_Link.Connected.WaitOne( 5000 ) );
+        }
+
+        [Fact]
+        public void ConnectsReadsRedTransmitterAndReceivesRealtimeAudioOnAllChannels()
+        {
+            BaseStation station = m_Link.Station;
+            Outstation red = station.GetOutstationRadio1();
+            Assert.Null( red.Read() );
+            Assert.Equal( Transducer.ColorId.Red, red.GetLoggerInfoMessage().m_eColor );
+            Assert.True( red.IsSerialNoValid() );
+
+            HashSet<Transducer.ColorId> heard = new HashSet<Transducer.ColorId>();
+            ManualResetEvent allHeard = new ManualResetEvent( false );
+            BaseStation.OnNewSoundDelegate onSound = soundData => {
+                lock ( heard ) {
+                    if ( soundData.m_Values.Length == SoundData.M_BlockSize && heard.Add( soundData.m_Transducer.colorId ) && heard.Count == 3 ) allHeard.Set();
+                }
+            };
+            station.OnStartupWaitComplete();
+            m_Link.LeakTest.RedBlueCorrelation.Activate();
+            station.OnNewSound += onSound;
+            station.EnterRealtime();
+            bool bAllHeard = allHeard.WaitOne( 5000 );
+            station.OnNewSound -= onSound;
+            station.ExitRealtime();
+
+            Assert.True( bAllHeard, "heard only " + string.Join( ",", heard ) );
+        }
+
+        [Fact]
+        public void ReadingAnAbsentTransmitterReportsNoReply()
+        {
+            Environment.SetEnvironmentVariable( "EUREKA_BS_TRANSMITTERS", "R" );
+            try {
+                BSResponseMessage response = m_Link.Station.ReadLoggerInfo( BSResponseMessage.eChannel.Radio2 );
+                Assert.True( response.IsError() );
+                Assert.Equal( "MSG_ERROR_NO_REPLY_FROM_TX", response.GetError() );
+            }
+            finally {
+                Environment.SetEnvironmentVariable( "EUREKA_BS_TRANSMITTERS", null );
+            }
+        }
+    }
+
+    public class BSResponseMessageTests
+    {
+        [Fact]
+        public void ParsesHeartbeatAndLoggerInfoLines()
+        {
+            Heartbeat heartbeat = new BSResponseMessage( "Heartbeat: c0 ac 23 60 54 00 40 07 00 09 00 d5 02 01\n" ).GetHeartbeat();
+            Assert.Equal( new DateTime( 2025, 1, 1, 12, 0, 0, 500 ), heartbeat.m_BSTimeStamp.ToDateTime() );
+            Assert.Equal( new[] { 7, 9, 725 }, new[] { heartbeat.m_TransmitterRSSIRed, heartbeat.m_TransmitterRSSIBlue, heartbeat.m_BaseStationBattery100thVolts } );
+            Assert.Equal( Transducer.TransducerTypeEnum.LeakPoint, heartbeat.m_eBaseStationTransducerType );
+
+            BSResponseMessage response = new BSResponseMessage( "Response:    41 00 02 01 52 31 32 33 34 35 36 37 38 00 00 00 00 00 00 00 00 da 02\n" );
+            LoggerInfoMessage info = response.GetLoggerInfoMessage();
+            Assert.False( response.IsError() );
+            Assert.Equal( BSResponseMessage.eChannel.Radio1, response.GetChannel() );
+            Assert.Equal( Transducer.ColorId.Red, info.m_eColor );
+            Assert.Equal( "12345678", info.m_SerialNo );
+            Assert.Equal( 7.3, info.GetBatteryVolts(), 3 );
+            Assert.Equal( 258, info.GetSWVersion() );
+        }
+    }
+}
