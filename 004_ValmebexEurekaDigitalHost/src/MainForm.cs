@@ -1120,7 +1120,15 @@ namespace Valmebex.EurekaDigital.Host
 
         private bool IsBatteryPresent()
         {
-            return SystemInformation.PowerStatus.BatteryChargeStatus != BatteryChargeStatus.NoSystemBattery;
+            try
+            {
+                return SystemInformation.PowerStatus.BatteryChargeStatus != BatteryChargeStatus.NoSystemBattery;
+            }
+            catch (NotImplementedException)
+            {
+                // Mono's X11 driver reports no power status: taken as a machine without a battery.
+                return false;
+            }
         }
 
         private void UpdateBatteryMeter()
