@@ -108,18 +108,19 @@ namespace Valmebex.Correlators.Controls
 
                 this.ForeColor = Color.Black;
                 // Selection is matched by reference against Tag, which holds the PipeSection;
-                // emphasis applies only when the parent is a PipeControl.
+                // emphasis applies only when the parent is a PipeControl. The font is set only when
+                // it changes, as a new font repaints the span (under Mono, even an equal one).
                 if (pc != null && (object)pc.PipeModel.GetSelection() == this.Tag)
 				{
 					// emphasize span
 					hueAdjust = -20;
                     Font font = new System.Drawing.Font(this.Font, FontStyle.Bold);
-                    this.Font = font;
+                    if (!font.Equals(this.Font)) this.Font = font;
 				}
                 else
                 {
                     Font font = new System.Drawing.Font(this.Font, FontStyle.Regular);
-                    this.Font = font;
+                    if (!font.Equals(this.Font)) this.Font = font;
                 }
 
                 // draw the top lines
