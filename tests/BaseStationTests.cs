@@ -8,43 +8,21 @@ using Xunit;
 
 namespace EurekaDigital.Tests
 {
-    /// <summary>
-    /// The program's base station, joined to a new leak test and started against the stand-in
-    /// device, as MainForm does; disposed once the tests are done.
-    /// </summary>
-    public class BaseStationLink : IDisposable
+    [Collection( "Program" )]
+    public class BaseStationTests
     {
-        public BaseStation Station = BaseStation.GetBaseStation();
-        public LeakTest LeakTest = new LeakTest();
-        public ManualResetEvent Connected = new ManualResetEvent( false );
+        private ProgramFixture m_Program;
 
-        public BaseStationLink()
+        public BaseStationTests( ProgramFixture program )
         {
-            LeakTest.Initialise();
-            Station.OnConnectionEvent += ( bConnected, bRealtime ) => { if ( bConnected ) Connected.Set(); };
-            Station.Start();
-        }
-
-        public void Dispose()
-        {
-            Station.Dispose();
-        }
-    }
-
-    public class BaseStationTests : IClassFixture<BaseStationLink>
-    {
-        private BaseStationLink m_Link;
-
-        public BaseStationTests( BaseStationLink link )
-        {
-            m_Link = link;
-            Assert.True( m_Link.Connected.WaitOne( 5000 ) );
+            m_Program = program;
+            Assert.True( m_Program.WaitFor( () => m_Program.BaseStation.IsConnected(), 5000 ) );
         }
 
         [Fact]
         public void ConnectsReadsRedTransmitterAndReceivesRealtimeAudioOnAllChannels()
         {
-            BaseStation station = m_Link.Station;
+            BaseStation station = m_Program.BaseStation;
             Outstation red = station.GetOutstationRadio1();
             Assert.Null( red.Read() );
             Assert.Equal( Transducer.ColorId.Red, red.GetLoggerInfoMessage().m_eColor );
@@ -57,8 +35,6 @@ namespace EurekaDigital.Tests
                     if ( soundData.m_Values.Length == SoundData.M_BlockSize && heard.Add( soundData.m_Transducer.colorId ) && heard.Count == 3 ) allHeard.Set();
                 }
             };
-            station.OnStartupWaitComplete();
-            m_Link.LeakTest.RedBlueCorrelation.Activate();
             station.OnNewSound += onSound;
             station.EnterRealtime();
             bool bAllHeard = allHeard.WaitOne( 5000 );
@@ -73,7 +49,7 @@ namespace EurekaDigital.Tests
         {
             Environment.SetEnvironmentVariable( "EUREKA_BS_TRANSMITTERS", "R" );
             try {
-                BSResponseMessage response = m_Link.Station.ReadLoggerInfo( BSResponseMessage.eChannel.Radio2 );
+                BSResponseMessage response = m_Program.BaseStation.ReadLoggerInfo( BSResponseMessage.eChannel.Radio2 );
                 Assert.True( response.IsError() );
                 Assert.Equal( "MSG_ERROR_NO_REPLY_FROM_TX", response.GetError() );
             }

@@ -7,37 +7,36 @@ using Xunit;
 
 namespace EurekaDigital.Tests
 {
+    [Collection( "Program" )]
     public class ReportTests
     {
+        private ProgramFixture m_Program;
+
+        public ReportTests( ProgramFixture program )
+        {
+            m_Program = program;
+        }
+
         [Fact]
         public void ReportOfASavedLeakTestHoldsItsPipeSectionsNotesAndLeakPosition()
         {
-            MainForm mainForm = new MainForm( new SplashForm(), false );
-            mainForm.Show();
-            try
-            {
-                LeakTest leakTest = new LeakTest();
-                leakTest.Initialise();
-                leakTest.PipeModel.PipeSections[0].Length = 123.5;
-                leakTest.PipeModel.CorrelationMode = PipeModel.eCorrelationMode.LocateLeaksThreeSensor;
-                leakTest.PipeModel.RefinedLeakPosition = 47.25;
-                leakTest.Notes.Operator = "Operator Jones";
-                leakTest.Notes.Comments = "Valve chamber";
-                DirectoryInfo folder = Directory.CreateDirectory( Path.Combine( Path.GetTempPath(), "ReportTest" ) );
-                leakTest.Save( folder );
+            LeakTest leakTest = new LeakTest();
+            leakTest.Initialise();
+            leakTest.PipeModel.PipeSections[0].Length = 123.5;
+            leakTest.PipeModel.CorrelationMode = PipeModel.eCorrelationMode.LocateLeaksThreeSensor;
+            leakTest.PipeModel.RefinedLeakPosition = 47.25;
+            leakTest.Notes.Operator = "Operator Jones";
+            leakTest.Notes.Comments = "Valve chamber";
+            DirectoryInfo folder = Directory.CreateDirectory( Path.Combine( Path.GetTempPath(), "ReportTest" ) );
+            leakTest.Save( folder );
 
-                new Report( mainForm, LeakTest.Open( folder ) ).Dispose();
+            m_Program.OnUi( () => new Report( m_Program.MainForm, LeakTest.Open( folder ) ).Dispose() );
 
-                string html = File.ReadAllText( Path.Combine( Application.StartupPath, "Report", "report.htm" ) );
-                Assert.Contains( 123.5.ToString(), html );
-                Assert.Contains( "Operator Jones", html );
-                Assert.Contains( "Valve chamber", html );
-                Assert.Contains( 47.25.ToString(), html );
-            }
-            finally
-            {
-                mainForm.Close();
-            }
+            string html = File.ReadAllText( Path.Combine( Application.StartupPath, "Report", "report.htm" ) );
+            Assert.Contains( 123.5.ToString(), html );
+            Assert.Contains( "Operator Jones", html );
+            Assert.Contains( "Valve chamber", html );
+            Assert.Contains( 47.25.ToString(), html );
         }
     }
 }

@@ -8,20 +8,22 @@ using Xunit;
 
 namespace EurekaDigital.Tests
 {
+    [Collection( "Program" )]
     public class SelfTestReportTests
     {
+        private ProgramFixture m_Program;
+
+        public SelfTestReportTests( ProgramFixture program )
+        {
+            m_Program = program;
+        }
+
         [Fact]
         public void RedTransmitterSelfTestReportsItsResults()
         {
-            // As MainForm does: the one base station, started, and used once it is connected.
-            BaseStation baseStation = BaseStation.GetBaseStation();
-            baseStation.Start();
-            for ( int i = 0; i < 100 && !baseStation.IsConnected(); i++ )
-            {
-                Thread.Sleep( 100 );
-            }
+            Assert.True( m_Program.WaitFor( () => m_Program.BaseStation.IsConnected(), 5000 ) );
 
-            SelfTestReport report = new SelfTestReport( null, baseStation, new Transducer( Transducer.ColorId.Red ) );
+            SelfTestReport report = new SelfTestReport( m_Program.MainForm, m_Program.BaseStation, new Transducer( Transducer.ColorId.Red ) );
 
             Assert.Contains( "Transmitter ID = Red", report.Controls.OfType<RichTextBox>().Single().Text );
         }

@@ -1,0 +1,90 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Valmebex.EurekaDigital.Entities;
+using Valmebex.EurekaDigital.Host;
+using Xunit;
+
+namespace EurekaDigital.Tests
+{
+    /// <summary>
+    /// The program as Program.Main joins it: the splash and the main window on their own UI thread,
+    /// the main window starting the base station on the stand-in device. Shared by every test
+    /// that needs the one base station, and shut down as closing the window does.
+    /// </summary>
+    public class ProgramFixture : IDisposable
+    {
+        public MainForm MainForm;
+        private SplashForm m_Splash;
+        private Thread m_UiThread;
+
+        public ProgramFixture()
+        {
+            ManualResetEvent shown = new ManualResetEvent( false );
+            m_UiThread = new Thread( () => {
+                m_Splash = new SplashForm();
+                m_Splash.Show();
+                MainForm = new MainForm( m_Splash, false );
+                MainForm.AddOwnedForm( m_Splash );
+                MainForm.Shown += ( s, e ) => shown.Set();
+                Application.Run( MainForm );
+            } );
+            m_UiThread.SetApartmentState( ApartmentState.STA );
+            m_UiThread.Start();
+            Assert.True( shown.WaitOne( 60000 ) );
+            // The splash closes once the base station's start-up wait has run.
+            Assert.True( WaitFor( () => m_Splash.IsDisposed, 10000 ) );
+        }
+
+        public BaseStation BaseStation { get { return BaseStation.GetBaseStation(); } }
+
+        /// <summary>Runs f on the UI thread and waits for it.</summary>
+        public T OnUi<T>( Func<T> f )
+        {
+            return (T)MainForm.Invoke( f );
+        }
+
+        public void OnUi( Action a )
+        {
+            MainForm.Invoke( a );
+        }
+
+        /// <summary>A private field of the main window, such as a menu item or a control.</summary>
+        public T Field<T>( string name ) where T : class
+        {
+            return typeof( MainForm ).GetField( name, BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( MainForm ) as T;
+        }
+
+        /// <summary>Clicks a menu item of the main window, as the user does; returns at once.</summary>
+        public void Click( string menuItem )
+        {
+            MainForm.BeginInvoke( new Action( Field<ToolStripItem>( menuItem ).PerformClick ) );
+        }
+
+        /// <summary>Waits until condition (evaluated on the UI thread) holds.</summary>
+        public bool WaitFor( Func<bool> condition, int milliseconds )
+        {
+            for ( DateTime end = DateTime.Now.AddMilliseconds( milliseconds ); DateTime.Now < end; Thread.Sleep( 100 ) )
+            {
+                if ( OnUi( condition ) )
+                    return true;
+            }
+            return false;
+        }
+
+        public void Dispose()
+        {
+            OnUi( () => {
+                BaseStation.Dispose();
+                Application.ExitThread();
+            } );
+            m_UiThread.Join( 30000 );
+        }
+    }
+
+    [CollectionDefinition( "Program" )]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture>
+    {
+    }
+}
