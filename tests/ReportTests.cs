@@ -38,5 +38,20 @@ namespace EurekaDigital.Tests
             Assert.Contains( "Valve chamber", html );
             Assert.Contains( 47.25.ToString(), html );
         }
+
+        [Fact]
+        public void ExportToWordPastesTheReportWithItsImagesBesideIt()
+        {
+            string folder = Path.Combine( Application.StartupPath, "Report" );
+            File.Delete( Path.Combine( folder, "header.jpg" ) );
+            m_Program.OnUi( () => {
+                Report report = new Report( m_Program.MainForm, m_Program.Field<LeakTest>( "m_LeakTest" ) );
+                report.OpenHTMLAsWORD();
+                report.Dispose();
+            } );
+
+            Assert.Contains( "Test Report", File.ReadAllText( Path.Combine( folder, "Word document.htm" ) ) );
+            Assert.True( File.Exists( Path.Combine( folder, "header.jpg" ) ) );
+        }
     }
 }

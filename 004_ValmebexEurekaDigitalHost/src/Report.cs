@@ -60,7 +60,9 @@ namespace Valmebex.EurekaDigital.Host
         {
             // All reports share this one folder under the startup path, so building a report
             // replaces the files left by the previous one. The folder is created on first use.
-            string path = Application.StartupPath + "\\Report\\";
+            // The separator is the platform's, because the images are saved through GDI+, which
+            // does not map backslashes under Mono.
+            string path = Path.Combine(Application.StartupPath, "Report") + Path.DirectorySeparatorChar;
 
             // if the folder doesn't exist then create it
             DirectoryInfo folder = new DirectoryInfo(path);
@@ -890,7 +892,14 @@ namespace Valmebex.EurekaDigital.Host
 
         private void valmebexButtonSave_Click(object sender, EventArgs e)
         {
-            webBrowser1.ShowSaveAsDialog();
+            // Mono's WebBrowser has no Save As dialog, so the page's file is saved where the user
+            // chooses.
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.Filter = "HTML (*.htm)|*.htm";
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                File.Copy(GetReportPath() + "report.htm", dialog.FileName, true);
+            }
         }
 
         private void valmebexButtonPrint_Click(object sender, EventArgs e)
@@ -918,13 +927,21 @@ namespace Valmebex.EurekaDigital.Host
                 Microsoft.Office.Interop.Word.ApplicationClass objWord = new Microsoft.Office.Interop.Word.ApplicationClass();
                 Microsoft.Office.Interop.Word.Document objdocument = objWord.Documents.Add(ref missing, ref missingtwo, ref missingthree, ref optional);
 
-                // Copy and Paste from Internet Explorer
-                webBrowser1.Document.ExecCommand("SelectAll", false, null);
-                webBrowser1.Document.ExecCommand("Copy", false, null);
+                // Copy and Paste from Internet Explorer. Mono's WebBrowser loads no Document, so
+                // there the page is copied from its file.
+                if (webBrowser1.Document == null)
+                {
+                    Clipboard.SetText(File.ReadAllText(GetReportPath() + "report.htm"), TextDataFormat.Html);
+                }
+                else
+                {
+                    webBrowser1.Document.ExecCommand("SelectAll", false, null);
+                    webBrowser1.Document.ExecCommand("Copy", false, null);
+                }
 
                 objWord.Selection.Paste();
                 // The selection is cleared so the report is not left highlighted in the browser.
-                webBrowser1.Document.ExecCommand("Unselect", false, null);
+                webBrowser1.Document?.ExecCommand("Unselect", false, null);
 
                 // Word is made visible only after the paste, so the user first sees the finished
                 // document.
@@ -937,7 +954,7 @@ namespace Valmebex.EurekaDigital.Host
             {
                 // The selection is also cleared when Word fails, so the browser is not left
                 // highlighted. The error is logged and a message is shown.
-                webBrowser1.Document.ExecCommand("Unselect", false, null);
+                webBrowser1.Document?.ExecCommand("Unselect", false, null);
                 ApplicationLog.Log(this, "Report", "Exception:" + ex.ToString());
                 MessageBox.Show(Language.strErrorOpenWord, Language.Eureka_Digital, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
