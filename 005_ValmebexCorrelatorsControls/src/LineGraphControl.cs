@@ -2170,10 +2170,11 @@ namespace Valmebex.Correlators.Controls
 								fltScrollOffset = (float)intHorizontalIndexOffset / (float)( m_fltScaleSeries1.Length );
 								float prezeroideg = (float) m_intScaleSeries1ZeroIndex / (float)( m_fltScaleSeries1.Length );
 								// Expresses the scroll as a fraction of the scale length: the zero
-								// index stays fixed, and the offset of the zoom centre from it is
-								// scaled by the zoom factor and subtracted. Example: 800 points,
+								// index stays fixed (at the middle with a centre origin, where the
+								// grid draws the zoom centre), and the offset of the zoom centre from
+								// it is scaled by the zoom factor and subtracted. Example: 800 points,
 								// zero index 400, centre 500, zoom 2 gives 0.5-(0.625-0.5)*2=0.25.
-								fltScrollOffset = prezeroideg - ( fltScrollOffset - prezeroideg) * m_fltZoomFactor;
+								fltScrollOffset = ( m_enmOriginMode == OriginModeEnum.CentreOrigin ? 0.5f : prezeroideg ) - ( fltScrollOffset - prezeroideg) * m_fltZoomFactor;
 								if ( m_enmCursorMoveMode == CursorMoveModeEnum.Handle )
 								{
 									fltBarOffset += m_fltCursorBarHeight / 3;

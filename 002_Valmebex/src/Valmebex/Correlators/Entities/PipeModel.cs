@@ -367,10 +367,11 @@ namespace Valmebex.Correlators.Entities
         public void OnTransducerTypeChange(Transducer transducer)
         {
             // Looked up by colour. If no transducer has that colour, a new unattached transducer
-            // is updated and the model itself does not change.
+            // is updated and the model itself does not change, so no change is raised.
             var trans = GetTransducer(transducer.colorId);
             trans.TransducerType = transducer.TransducerType;
-            CallPipeModelChanged(ePipeChange.TransducersChanged);
+            if (IsEnabled(transducer))
+                CallPipeModelChanged(ePipeChange.TransducersChanged);
         }
 
         public void OnCorrelationMode(eCorrelationMode correlationMode, bool useExistingPipeModel)
