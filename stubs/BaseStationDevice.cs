@@ -83,13 +83,23 @@ namespace Valmebex.BaseStationComms
         void Run()
         {
             Print("USB device connected: instance no. 0\n");
+            bool plugged = true;
             while (!m_bStop)
             {
+                // EUREKA_BS_USB=0 pulls the USB cable: nothing is heard or answered until it is back.
+                if (plugged != (Setting("EUREKA_BS_USB", "1") != "0"))
+                {
+                    plugged = !plugged;
+                    Print(plugged ? "USB device connected: instance no. 0\n" : "USB device disconnected\n");
+                }
                 while (Module1.KBHIT() != 0)
                 {
-                    Command((char)Module1.GETCH());
+                    char c = (char)Module1.GETCH();
+                    if (plugged)
+                        Command(c);
                 }
-                Tick();
+                if (plugged)
+                    Tick();
                 Thread.Sleep(5);
             }
         }

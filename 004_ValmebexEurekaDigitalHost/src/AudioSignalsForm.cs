@@ -239,9 +239,9 @@ namespace Valmebex.EurekaDigital.Host
         {
             // Replaces any array still waiting to be drawn, so only the newest sound per channel
             // is ever shown. A null channel leaves its graph as it was.
-            m_fltRedAudioData = soundData.m_RedSound;
-            m_fltYellowAudioData = soundData.m_YellowSound;
-            m_fltBlueAudioData = soundData.m_BlueSound;
+            if (soundData.m_RedSound != null) m_fltRedAudioData = soundData.m_RedSound;
+            if (soundData.m_YellowSound != null) m_fltYellowAudioData = soundData.m_YellowSound;
+            if (soundData.m_BlueSound != null) m_fltBlueAudioData = soundData.m_BlueSound;
 
 
 

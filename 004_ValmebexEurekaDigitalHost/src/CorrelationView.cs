@@ -537,7 +537,7 @@ namespace Valmebex.EurekaDigital.Host
             this.m_CorrelationGraph.DisplayMode = Valmebex.Correlators.Controls.LineGraphControl.DisplayModeEnum.Lines;
             this.m_CorrelationGraph.DraggingColor = System.Drawing.Color.NavajoWhite;
             this.m_CorrelationGraph.DraggingOutlineColor = System.Drawing.Color.Goldenrod;
-            this.m_CorrelationGraph.DragMode = Valmebex.Correlators.Controls.LineGraphControl.DragModeEnum.Disabled;
+            this.m_CorrelationGraph.DragMode = Valmebex.Correlators.Controls.LineGraphControl.DragModeEnum.Enabled;
             this.m_CorrelationGraph.FillColor = System.Drawing.Color.Maroon;
             this.m_CorrelationGraph.Font = null;
             this.m_CorrelationGraph.ForeColor = System.Drawing.Color.Maroon;
@@ -1094,15 +1094,17 @@ namespace Valmebex.EurekaDigital.Host
                     // Left and Up step the correlation cursor back one scale index; Right and Down
                     // step it forward.
                     m_CorrelationGraph.DrawCursor(m_CorrelationGraph.LastCursorPositionScaleIndex - 1);
+                    return true;
                 }
                 else if (keyData == Keys.Right || keyData == Keys.Down)
                 {
                     m_CorrelationGraph.DrawCursor(m_CorrelationGraph.LastCursorPositionScaleIndex + 1);
+                    return true;
                 }
             }
 
-            // The base call still runs, so arrow keys keep their normal handling after the cursor
-            // moves.
+            // An arrow key that moved the cursor is used up above, so it does not also move the
+            // focus off the graph; other keys keep their normal handling.
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
