@@ -22,7 +22,6 @@ namespace Valmebex.BaseStationComms
         BSTimeStamp[] m_Sync = new BSTimeStamp[3], m_Desync = new BSTimeStamp[3], m_Start = new BSTimeStamp[3];
         int[] m_Duration = new int[3], m_StartBlock = new int[3], m_EndBlock = new int[3];
         DateTime[] m_RecordedAt = new DateTime[3];
-        double m_RecordingSpeed;
         int m_Channel = 3;
         DateTime m_SelfTestReadyAt = DateTime.MinValue;
         BSTimeStamp m_RealtimeStart;
@@ -36,7 +35,6 @@ namespace Valmebex.BaseStationComms
         public BaseStationDevice()
         {
             string[] delays = Setting("EUREKA_BS_DELAYS", "50,0,100").Split(',');
-            m_RecordingSpeed = double.Parse(Setting("EUREKA_BS_RECORDING_SPEED", "1"), System.Globalization.CultureInfo.InvariantCulture);
             for (int unit = 0; unit < 3; unit++)
             {
                 m_Delays[unit] = int.Parse(delays[unit]);
@@ -163,7 +161,7 @@ namespace Valmebex.BaseStationComms
                 m_StartBlock[unit] = 100;
                 m_EndBlock[unit] = 100 + (SampleRate * 2 * m_Duration[unit] + FlashBlockSize - 1) / FlashBlockSize;
                 double seconds = Math.Max(0, (m_Start[unit] - Now()).ToTicks() / 32768.0) + m_Duration[unit] * 2;
-                m_RecordedAt[unit] = DateTime.Now.AddSeconds(seconds / m_RecordingSpeed);
+                m_RecordedAt[unit] = DateTime.Now.AddSeconds(seconds / double.Parse(Setting("EUREKA_BS_RECORDING_SPEED", "1"), System.Globalization.CultureInfo.InvariantCulture));
             }
             else if (c == 'a')
             {

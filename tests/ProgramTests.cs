@@ -22,7 +22,8 @@ namespace EurekaDigital.Tests
             BaseStation.OnHeartbeatDelegate onHeartbeat = ( red, blue, type ) => heartbeat.Set();
             m_Program.BaseStation.OnHeartbeatEvent += onHeartbeat;
 
-            Assert.True( m_Program.WaitFor( () => m_Program.Field<ToolStripStatusLabel>( "toolStripStatusText" ).Text == "Connected To BaseStation", 10000 ) );
+            // The base station's status icon keeps its tooltip while other jobs write the status text.
+            Assert.True( m_Program.WaitFor( () => m_Program.Field<ToolStripItem>( "toolStripStatusBaseStation" ).ToolTipText == "Connected To BaseStation", 10000 ) );
             Assert.True( heartbeat.WaitOne( 3000 ) );
             m_Program.BaseStation.OnHeartbeatEvent -= onHeartbeat;
         }

@@ -31,6 +31,8 @@ namespace EurekaDigital.Tests
             leakTest.Save( folder );
 
             m_Program.OnUi( () => new Report( m_Program.MainForm, LeakTest.Open( folder ) ).Dispose() );
+            // Loading a leak test hands the base station its sound; give it back to the main window's test.
+            m_Program.BaseStation.OnLoaded( m_Program.Field<LeakTest>( "m_LeakTest" ) );
 
             string html = File.ReadAllText( Path.Combine( Application.StartupPath, "Report", "report.htm" ) );
             Assert.Contains( 123.5.ToString(), html );

@@ -1,8 +1,5 @@
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
-using Valmebex.Correlators.Entities;
-using Valmebex.EurekaDigital.Entities;
 using Valmebex.EurekaDigital.Host;
 using Xunit;
 
@@ -23,9 +20,18 @@ namespace EurekaDigital.Tests
         {
             Assert.True( m_Program.WaitFor( () => m_Program.BaseStation.IsConnected(), 5000 ) );
 
-            SelfTestReport report = new SelfTestReport( m_Program.MainForm, m_Program.BaseStation, new Transducer( Transducer.ColorId.Red ) );
+            // Self Test itself stays disabled, so its Red item is clicked directly. The user is
+            // first asked to connect the transmitter by cable.
+            m_Program.Click( "toolStripMenuItemRedTransmitter" );
+            Assert.True( m_Program.WaitFor( () => Application.OpenForms.Count > 1, 5000 ) );
+            m_Program.OnUi( () => Application.OpenForms[Application.OpenForms.Count - 1].Close() );
+            Assert.True( m_Program.WaitFor( () => m_Program.Field<SelfTestReport>( "m_SelfTestReport" ) != null, 10000 ) );
 
-            Assert.Contains( "Transmitter ID = Red", report.Controls.OfType<RichTextBox>().Single().Text );
+            SelfTestReport report = m_Program.Field<SelfTestReport>( "m_SelfTestReport" );
+            Assert.Contains( "Transmitter ID = Red", m_Program.OnUi( () => report.Controls.OfType<RichTextBox>().Single().Text ) );
+            m_Program.OnUi( () => report.Controls.OfType<Panel>().Single().Controls.OfType<Button>().Single().PerformClick() );
+            Assert.True( report.IsDisposed );
+            Assert.Null( m_Program.Field<SelfTestReport>( "m_SelfTestReport" ) );
         }
     }
 }
