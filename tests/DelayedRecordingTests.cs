@@ -62,6 +62,7 @@ namespace EurekaDigital.Tests
             }
             finally
             {
+                m_Program.OnUi( () => Wizard()?.Close() );
                 Environment.SetEnvironmentVariable( "EUREKA_BS_RECORDING_SPEED", speed );
             }
         }
