@@ -6,6 +6,9 @@ using Valmebex.EurekaDigital.Entities;
 using Valmebex.EurekaDigital.Host;
 using Xunit;
 
+// One test at a time: Mono's type loading has failed tests that ran beside the program's.
+[assembly: CollectionBehavior( DisableTestParallelization = true )]
+
 namespace EurekaDigital.Tests
 {
     /// <summary>
