@@ -367,10 +367,15 @@ namespace Valmebex.Correlators.Entities
         public void OnTransducerTypeChange(Transducer transducer)
         {
             // Looked up by colour. If no transducer has that colour, a new unattached transducer
-            // is updated and the model itself does not change.
+            // is updated and the model itself does not change, so nothing is announced: the
+            // announcement would reset the base station's sensor type from the model and the
+            // next heartbeat would change it again, discarding pipe edits every second.
             var trans = GetTransducer(transducer.colorId);
             trans.TransducerType = transducer.TransducerType;
-            CallPipeModelChanged(ePipeChange.TransducersChanged);
+            if (IsEnabled(trans))
+            {
+                CallPipeModelChanged(ePipeChange.TransducersChanged);
+            }
         }
 
         public void OnCorrelationMode(eCorrelationMode correlationMode, bool useExistingPipeModel)
