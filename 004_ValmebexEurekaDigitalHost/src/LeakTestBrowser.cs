@@ -36,6 +36,12 @@ namespace Valmebex.EurekaDigital.Host
         /// </summary>
         private static List<string> m_InvalidFolderNameChars = new List<string>(new string[] { "\\", "/", ":", "*", "?", "\"", ">", "|" });
         private bool m_bCut = false;
+        /// <summary>
+        /// The folder chosen when the dialog finished. Under Mono a tree view whose window has been
+        /// destroyed no longer reports its selected node, so SelectedPath answers from this once
+        /// the dialog has closed.
+        /// </summary>
+        private DirectoryInfo m_FinishedPath = null;
         #endregion
 
         #region Windows Form Designer generated code
@@ -381,7 +387,11 @@ namespace Valmebex.EurekaDigital.Host
 		public DirectoryInfo SelectedPath()
 		{
 			// Returns null when no node is selected.
-			if (SelectedNode() != null)
+			if (m_FinishedPath != null)
+			{
+				return m_FinishedPath;
+			}
+			else if (SelectedNode() != null)
 			{
                 return SelectedNode().Tag as DirectoryInfo;
 			}
@@ -1004,6 +1014,7 @@ namespace Valmebex.EurekaDigital.Host
 
 		private void Finish()
 		{
+			m_FinishedPath = SelectedPath();
 			this.DialogResult = DialogResult.OK;
 			Close();
 		}
