@@ -531,7 +531,7 @@ namespace Valmebex.EurekaDigital.Host
 				DirectoryInfo di = SelectedNode().Tag as DirectoryInfo;
 
 				// Confirm this
-				if (MessageBox.Show(Language.LeakTestBrowser_Are_you_sure_you_wish_to_delete_folder + " '" + di.Name + "'?", Language.Eureka_Digital, MessageBoxButtons.YesNo) == DialogResult.Yes)
+				if (MessageBox.Show(string.Format(Language.LeakTestBrowser_Are_you_sure_you_wish_to_delete_folder, di.Name), Language.Eureka_Digital, MessageBoxButtons.YesNo) == DialogResult.Yes)
 				{
 					DeleteNode(SelectedNode());
 				}
