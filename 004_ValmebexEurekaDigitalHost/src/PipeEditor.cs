@@ -971,6 +971,9 @@ namespace Valmebex.EurekaDigital.Host
         {
             LoadMaterialEditor();
             RefreshButtonStates();
+            // Under Mono the button strip is not laid out when the editor is rebuilt on a shown
+            // form (a change of units), which leaves all four buttons stacked on the first.
+            flowLayoutPanel2.PerformLayout();
         }
 
         private void buttonCancel_Click(object sender, EventArgs e)
