@@ -444,7 +444,13 @@ namespace Valmebex.EurekaDigital.Host
 
 		private void treeViewFolders_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			
+			// Under Mono the context menu opens on the right button's press, before
+			// NodeMouseClick has selected the node, so the node under the pointer is selected here.
+			TreeNode node = treeViewFolders.GetNodeAt(e.X, e.Y);
+			if (e.Button == MouseButtons.Right && node != null)
+			{
+				treeViewFolders.SelectedNode = node;
+			}
 		}
 
 		private void buttonNewDatabase_Click(object sender, System.EventArgs e)
