@@ -36,6 +36,12 @@ namespace Valmebex.EurekaDigital.Host
         /// </summary>
         private static List<string> m_InvalidFolderNameChars = new List<string>(new string[] { "\\", "/", ":", "*", "?", "\"", ">", "|" });
         private bool m_bCut = false;
+        /// <summary>
+        /// The folder chosen when the dialog finished. Under Mono a tree view whose window has been
+        /// destroyed no longer reports its selected node, so SelectedPath answers from this once
+        /// the dialog has closed.
+        /// </summary>
+        private DirectoryInfo m_FinishedPath = null;
         #endregion
 
         #region Windows Form Designer generated code
@@ -381,7 +387,11 @@ namespace Valmebex.EurekaDigital.Host
 		public DirectoryInfo SelectedPath()
 		{
 			// Returns null when no node is selected.
-			if (SelectedNode() != null)
+			if (m_FinishedPath != null)
+			{
+				return m_FinishedPath;
+			}
+			else if (SelectedNode() != null)
 			{
                 return SelectedNode().Tag as DirectoryInfo;
 			}
@@ -434,7 +444,13 @@ namespace Valmebex.EurekaDigital.Host
 
 		private void treeViewFolders_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			
+			// Under Mono the context menu opens on the right button's press, before
+			// NodeMouseClick has selected the node, so the node under the pointer is selected here.
+			TreeNode node = treeViewFolders.GetNodeAt(e.X, e.Y);
+			if (e.Button == MouseButtons.Right && node != null)
+			{
+				treeViewFolders.SelectedNode = node;
+			}
 		}
 
 		private void buttonNewDatabase_Click(object sender, System.EventArgs e)
@@ -521,7 +537,7 @@ namespace Valmebex.EurekaDigital.Host
 				DirectoryInfo di = SelectedNode().Tag as DirectoryInfo;
 
 				// Confirm this
-				if (MessageBox.Show(Language.LeakTestBrowser_Are_you_sure_you_wish_to_delete_folder + " '" + di.Name + "'?", Language.Eureka_Digital, MessageBoxButtons.YesNo) == DialogResult.Yes)
+				if (MessageBox.Show(string.Format(Language.LeakTestBrowser_Are_you_sure_you_wish_to_delete_folder, di.Name), Language.Eureka_Digital, MessageBoxButtons.YesNo) == DialogResult.Yes)
 				{
 					DeleteNode(SelectedNode());
 				}
@@ -1004,6 +1020,7 @@ namespace Valmebex.EurekaDigital.Host
 
 		private void Finish()
 		{
+			m_FinishedPath = SelectedPath();
 			this.DialogResult = DialogResult.OK;
 			Close();
 		}
