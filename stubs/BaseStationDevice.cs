@@ -72,12 +72,41 @@ namespace Valmebex.BaseStationComms
             return new BSTimeStamp(DateTime.Now);
         }
 
-        // One noise source (a hash of the sample number), heard by each sensor with its own delay.
+        // The leak noise lies in NoiseLowHz..NoiseHighHz (four of the auto filter's 132 Hz bands):
+        // white noise through a windowed-sinc band pass. Each sensor hears it with its own delay,
+        // on top of its own white noise, so two channels are coherent only within that band.
+        const double NoiseLowHz = 396, NoiseHighHz = 924;
+        const int Taps = 257;
+        static double[] M_BandPass = BandPass();
+
+        static double[] BandPass()
+        {
+            double[] h = new double[Taps];
+            double f1 = NoiseLowHz / SampleRate, f2 = NoiseHighHz / SampleRate;
+            for (int j = 0; j < Taps; j++)
+            {
+                double m = j - Taps / 2;
+                double ideal = m == 0 ? 2 * (f2 - f1) : (Math.Sin(2 * Math.PI * f2 * m) - Math.Sin(2 * Math.PI * f1 * m)) / (Math.PI * m);
+                h[j] = ideal * (0.54 - 0.46 * Math.Cos(2 * Math.PI * j / (Taps - 1)));
+            }
+            return h;
+        }
+
+        // White noise in -1..1 from a hash of the sample number.
+        static double White(uint x)
+        {
+            x ^= x >> 16; x *= 0x85ebca6b; x ^= x >> 13; x *= 0xc2b2ae35; x ^= x >> 16;
+            return x / 2147483648.0 - 1;
+        }
+
         int Sample(int unit, long k)
         {
-            uint x = (uint)(k - m_Delays[unit]);
-            x ^= x >> 16; x *= 0x85ebca6b; x ^= x >> 13; x *= 0xc2b2ae35; x ^= x >> 16;
-            return (int)(x >> 12) - (1 << 19);
+            double leak = 0;
+            for (int j = 0; j < Taps; j++)
+            {
+                leak += M_BandPass[j] * White((uint)(k - m_Delays[unit] - j));
+            }
+            return (int)(16000 * leak + 3200 * White((uint)k ^ 0x9e3779b9u * (uint)(unit + 1)));
         }
 
         void Run()

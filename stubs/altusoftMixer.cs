@@ -1,6 +1,7 @@
 // Stand-in for the altusoft mixer library (a wrapper over the Windows sound mixer), which is not
 // here. It has only the members SoundAdjusterForm uses: one stereo user line whose volume per
-// channel (0..65535) and mute are kept in memory for the life of the program.
+// channel (0..65535) and mute are kept in memory for the life of the program, and the sound-card
+// stand-in plays at those levels.
 namespace altusoft
 {
     using altusoft.Support;
@@ -43,6 +44,15 @@ namespace altusoft
                     m_Volumes[1] = value;
                 }
             }
+        }
+
+        /// <summary>
+        /// The volume of channel 0 (left) or 1 (right), for the sound-card stand-in; it leaves
+        /// Channel alone, so it does not disturb SoundAdjusterForm on another thread.
+        /// </summary>
+        internal int ChannelVolume(int channel)
+        {
+            return m_Volumes[channel];
         }
 
         public bool ContainsMute

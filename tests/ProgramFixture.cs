@@ -16,11 +16,15 @@ namespace EurekaDigital.Tests
     public class ProgramFixture : IDisposable
     {
         public MainForm MainForm;
+        public string PlaybackWav;
         private SplashForm m_Splash;
         private Thread m_UiThread;
 
         public ProgramFixture()
         {
+            // The sound-card stand-in writes what is played here, one file per test run.
+            PlaybackWav = System.IO.Path.Combine( System.IO.Path.GetTempPath(), "EurekaDigital playback " + Guid.NewGuid() + ".wav" );
+            Environment.SetEnvironmentVariable( "EUREKA_PLAYBACK_WAV", PlaybackWav );
             ManualResetEvent shown = new ManualResetEvent( false );
             m_UiThread = new Thread( () => {
                 m_Splash = new SplashForm();
@@ -80,6 +84,7 @@ namespace EurekaDigital.Tests
                 Application.ExitThread();
             } );
             m_UiThread.Join( 30000 );
+            System.IO.File.Delete( PlaybackWav );
         }
     }
 

@@ -22,7 +22,7 @@ namespace EurekaDigital.Tests
             BaseStation.OnHeartbeatDelegate onHeartbeat = ( red, blue, type ) => heartbeat.Set();
             m_Program.BaseStation.OnHeartbeatEvent += onHeartbeat;
 
-            Assert.True( m_Program.WaitFor( () => m_Program.Field<ToolStripStatusLabel>( "toolStripStatusText" ).Text == "Connected To BaseStation", 10000 ) );
+            Assert.True( m_Program.WaitFor( () => m_Program.Field<ToolStripStatusLabel>( "toolStripStatusBaseStation" ).ToolTipText == "Connected To BaseStation", 10000 ) );
             Assert.True( heartbeat.WaitOne( 3000 ) );
             m_Program.BaseStation.OnHeartbeatEvent -= onHeartbeat;
         }

@@ -1,18 +1,46 @@
+using Valmebex.Correlators.Entities;
+using Valmebex.EurekaDigital.Entities;
 using Valmebex.EurekaDigital.Host;
 using Xunit;
 
 namespace EurekaDigital.Tests
 {
+    [Collection( "Program" )]
     public class TwoChannelVelocityTests
     {
-        // 100 m between the transducers. Outside the pair: 100 m / 0.1 s. Between them, 20 m from
-        // the left: |2 * 20 - 100| / 0.05 s, whichever side the delay falls.
-        [Theory]
-        [InlineData( false, 0.0, 0.1, 1000.0 )]
-        [InlineData( true, 20.0, -0.05, 1200.0 )]
-        public void VelocityIsThePathDifferenceOverTheDelay( bool bBetween, double distanceFromLeft, double delaySeconds, double expected )
+        private ProgramFixture m_Program;
+
+        public TwoChannelVelocityTests( ProgramFixture program )
         {
-            Assert.Equal( expected, TwoChannelVelocity.CalculateVelocity( 100.0, delaySeconds, bBetween, distanceFromLeft ), 6 );
+            m_Program = program;
+        }
+
+        [Fact]
+        public void SourceOutsideThePairGivesTheSpacingOverTheDelay()
+        {
+            RecordedTest test = new RecordedTest( m_Program );
+            PipeEditor editor = test.ShowPage<PipeEditor>( "tabPagePipe", "pipeEditor" );
+
+            test.Click( editor, "buttonCalculateVelocity" );
+            test.Answer<TwoChannelVelocity>( form => {
+                // The user puts the cursor on the peak of a source beyond the 500 m pair.
+                RealTimeCorrelation.ActiveInstance.CursorPositionSeconds = 0.4f;
+                m_Program.MainForm.OnCursorMoved();
+                RecordedTest.Field<System.Windows.Forms.Button>( form, "buttonApply" ).PerformClick();
+            } );
+
+            PipeModel pipe = m_Program.OnUi( () => RecordedTest.Field<PipeModel>( editor, "m_PipeModelCopy" ) );
+            Assert.Equal( 1250, pipe.CalculatedVelocity, 1 );
+            Assert.True( pipe.UseCalculatedVelocity );
+            Assert.Equal( PipeModel.eCalculationMode.TwoSensorsOutofBracket, pipe.CalculationMode );
+            test.Click( editor, "buttonCancel" );
+        }
+
+        // Between the pair, 20 m from the left of 100 m: |2 * 20 - 100| / 0.05 s.
+        [Fact]
+        public void SourceBetweenThePairGivesThePathDifferenceOverTheDelay()
+        {
+            Assert.Equal( 1200.0, TwoChannelVelocity.CalculateVelocity( 100.0, -0.05, true, 20.0 ), 6 );
         }
     }
 }

@@ -138,6 +138,8 @@ namespace EnigmaDSPInterface
 				m_Segments++;
 			}
 			m_Left = m_Right = null;
+			if (!m_bUserFilter)
+				m_Response = null;
 		}
 
 		/// <summary>
@@ -240,7 +242,9 @@ namespace EnigmaDSPInterface
 		}
 
 		/// <summary>
-		/// Off, the logger type's default band is used: 100-1000 Hz acoustic, 25-500 Hz hydrophone.
+		/// Off (the app's auto filter mode), the bands the auto filter picks from the coherence
+		/// summed so far are used, or before any data the logger type's default band: 100-1000 Hz
+		/// acoustic, 25-500 Hz hydrophone.
 		/// </summary>
 		public void ApplyUserFilter(bool on)
 		{
@@ -273,7 +277,18 @@ namespace EnigmaDSPInterface
 			if (m_Response != null)
 				return m_Response;
 			double[] f1 = m_F1, f2 = m_F2;
-			if (!m_bUserFilter)
+			List<int[]> runs = m_bUserFilter ? null : AutoRuns();
+			if (runs != null && runs.Count > 0)
+			{
+				f1 = new double[runs.Count];
+				f2 = new double[runs.Count];
+				for (int i = 0; i < runs.Count; i++)
+				{
+					f1[i] = 0.5 * runs[i][0] / m_AutoBands;
+					f2[i] = 0.5 * (runs[i][1] + 1) / m_AutoBands;
+				}
+			}
+			else if (!m_bUserFilter)
 			{
 				f1 = new double[] { (m_LoggerType == LoggerTypeEnum.Acoustic ? 100.0 : 25.0) / m_SampleRate };
 				f2 = new double[] { (m_LoggerType == LoggerTypeEnum.Acoustic ? 1000.0 : 500.0) / m_SampleRate };
@@ -455,6 +470,32 @@ namespace EnigmaDSPInterface
 		public void ApplyAutoFilter(int type)
 		{
 			int bands = m_AutoBands;
+			List<int[]> runs = AutoRuns();
+			double quality = SetBands(runs, bands);
+			foreach (int[] run in runs)
+				for (int edge = 0; edge < 2 && m_bOptimise; edge++)
+					for (int move = -1; move <= 1; move += 2)
+						while (true)
+						{
+							run[edge] += move;
+							double tried = (run[0] < 0 || run[1] >= bands || run[0] > run[1]) ? 0 : SetBands(runs, bands);
+							if (tried <= quality)
+							{
+								run[edge] -= move;
+								SetBands(runs, bands);
+								break;
+							}
+							quality = tried;
+						}
+		}
+
+		/// <summary>
+		/// The auto filter's choice: up to three runs of bands (first and last band numbers), in
+		/// frequency order. None before any data.
+		/// </summary>
+		List<int[]> AutoRuns()
+		{
+			int bands = m_AutoBands;
 			ComputeCoherence();
 			double[] score = new double[bands];
 			for (int k = 0; k < m_N; k++)
@@ -477,22 +518,7 @@ namespace EnigmaDSPInterface
 			if (runs.Count > 3)
 				runs.RemoveRange(3, runs.Count - 3);
 			runs.Sort((x, y) => x[0].CompareTo(y[0]));
-			double quality = SetBands(runs, bands);
-			foreach (int[] run in runs)
-				for (int edge = 0; edge < 2 && m_bOptimise; edge++)
-					for (int move = -1; move <= 1; move += 2)
-						while (true)
-						{
-							run[edge] += move;
-							double tried = (run[0] < 0 || run[1] >= bands || run[0] > run[1]) ? 0 : SetBands(runs, bands);
-							if (tried <= quality)
-							{
-								run[edge] -= move;
-								SetBands(runs, bands);
-								break;
-							}
-							quality = tried;
-						}
+			return runs;
 		}
 
 		static double RunScore(double[] score, int[] run)
