@@ -1,3 +1,4 @@
+using Valmebex.EurekaDigital.Host;
 using Xunit;
 
 namespace EurekaDigital.Tests
@@ -22,6 +23,9 @@ namespace EurekaDigital.Tests
             Assert.Equal( RecordedTest.RealtimePeak, peak );
             // The stand-in's blue transmitter hears the noise 100 samples (23.7 ms) after red.
             Assert.InRange( peak, -0.0240, -0.0233 );
+            // The result stays on show while the base station's heartbeats come in.
+            System.Threading.Thread.Sleep( 2000 );
+            Assert.NotNull( m_Program.OnUi( () => RecordedTest.Field<Valmebex.Correlators.Controls.LineGraphControl>( CorrelationView.ActiveInstance, "m_CorrelationGraph" ).DataSeries1 ) );
         }
     }
 }

@@ -367,10 +367,13 @@ namespace Valmebex.Correlators.Entities
         public void OnTransducerTypeChange(Transducer transducer)
         {
             // Looked up by colour. If no transducer has that colour, a new unattached transducer
-            // is updated and the model itself does not change.
+            // is updated and the model itself does not change, so no change is announced.
             var trans = GetTransducer(transducer.colorId);
             trans.TransducerType = transducer.TransducerType;
-            CallPipeModelChanged(ePipeChange.TransducersChanged);
+            if (ReferenceEquals(trans, m_LeftTransducer) || ReferenceEquals(trans, m_MiddleTransducer) || ReferenceEquals(trans, m_RightTransducer))
+            {
+                CallPipeModelChanged(ePipeChange.TransducersChanged);
+            }
         }
 
         public void OnCorrelationMode(eCorrelationMode correlationMode, bool useExistingPipeModel)
