@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using Valmebex.Correlators.Entities;
 using Valmebex.EurekaDigital.Host;
@@ -66,6 +67,31 @@ namespace EurekaDigital.Tests
             // The correlation ran with it: nothing passes at 200 Hz, all at 660 Hz (2112 Hz over 4096 points).
             Assert.Equal( 0, m_Test.Last.m_FilterResponse[388] );
             Assert.Equal( 1, m_Test.Last.m_FilterResponse[1280] );
+            RestoreDefaults();
+        }
+
+        private static void Mouse( Control graph, string handler, int x )
+        {
+            typeof( Control ).GetMethod( handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic )
+                .Invoke( graph, new object[] { new MouseEventArgs( MouseButtons.Left, 1, x, graph.Height / 2, 0 ) } );
+        }
+
+        [Fact]
+        public void DraggingABandOnTheSpectrumMakesItTheFilter()
+        {
+            Control graph = m_Program.OnUi( () => RecordedTest.Field<Control>( CorrelationView.ActiveInstance, "m_objSpectrumGraph" ) );
+            m_Test.Analyse( () => {
+                m_Program.OnUi( () => {
+                    Mouse( graph, "OnMouseDown", graph.Width * 3 / 10 );
+                    Mouse( graph, "OnMouseMove", graph.Width * 6 / 10 );
+                } );
+                graph.BeginInvoke( new Action( () => Mouse( graph, "OnMouseUp", graph.Width * 6 / 10 ) ) );
+                m_Test.Press( "Yes" );
+            } );
+
+            Filter band = Assert.Single( FilterSettings.Current.GetFilters() );
+            Assert.InRange( band.LowFrequency, 500, 700 );
+            Assert.InRange( band.HighFrequency, 1100, 1300 );
             RestoreDefaults();
         }
     }

@@ -755,7 +755,7 @@ namespace Valmebex.EurekaDigital.Host
             this.m_objSpectrumGraph.DisplayMode = Valmebex.Correlators.Controls.LineGraphControl.DisplayModeEnum.AlwaysShowData;
             this.m_objSpectrumGraph.DraggingColor = System.Drawing.Color.NavajoWhite;
             this.m_objSpectrumGraph.DraggingOutlineColor = System.Drawing.Color.Goldenrod;
-            this.m_objSpectrumGraph.DragMode = Valmebex.Correlators.Controls.LineGraphControl.DragModeEnum.Disabled;
+            this.m_objSpectrumGraph.DragMode = Valmebex.Correlators.Controls.LineGraphControl.DragModeEnum.Enabled;
             this.m_objSpectrumGraph.FillColor = System.Drawing.Color.Empty;
             this.m_objSpectrumGraph.Font = null;
             this.m_objSpectrumGraph.ForeColor = System.Drawing.Color.Red;
