@@ -18,7 +18,6 @@ namespace Valmebex.Correlators.Controls
 		{
 			None,
 			Enabled,
-			Disabled = None,
 		}
 		
 		public enum DisplayModeEnum
