@@ -67,7 +67,7 @@ namespace EurekaDigital.Tests
             Heartbeat heartbeat = new BSResponseMessage( "Heartbeat: c0 ac 23 60 54 00 40 07 00 09 00 d5 02 01\n" ).GetHeartbeat();
             Assert.Equal( new DateTime( 2025, 1, 1, 12, 0, 0, 500 ), heartbeat.m_BSTimeStamp.ToDateTime() );
             Assert.Equal( new[] { 7, 9, 725 }, new[] { heartbeat.m_TransmitterRSSIRed, heartbeat.m_TransmitterRSSIBlue, heartbeat.m_BaseStationBattery100thVolts } );
-            Assert.Equal( Transducer.TransducerTypeEnum.LeakPoint, heartbeat.m_eBaseStationTransducerType );
+            Assert.Equal( Transducer.TransducerTypeEnum.Accelerometer, heartbeat.m_eBaseStationTransducerType );
 
             BSResponseMessage response = new BSResponseMessage( "Response:    41 00 02 01 52 31 32 33 34 35 36 37 38 00 00 00 00 00 00 00 00 da 02\n" );
             LoggerInfoMessage info = response.GetLoggerInfoMessage();
@@ -77,6 +77,24 @@ namespace EurekaDigital.Tests
             Assert.Equal( "12345678", info.m_SerialNo );
             Assert.Equal( 7.3, info.GetBatteryVolts(), 3 );
             Assert.Equal( 258, info.GetSWVersion() );
+        }
+
+        [Fact]
+        public void SlowChannelTransducerTypeChoosesTheMaterialsFilterForThatType()
+        {
+            SlowChannelMessage message = new BSResponseMessage( "Slow channel: Transducer type for channel 1 = 2\n" ).GetSlowChannel();
+            Assert.Equal( Transducer.TransducerTypeEnum.Hydrophone, message.m_eTransducerType );
+
+            FilterSettings.Current = new FilterSettings();
+            PipeModel pipe = new PipeModel();
+            pipe.PipeSections.Add( new PipeSection( pipe, Material.GetDefaultMaterial(), 500, 100 ) );
+            Transducer red = new Transducer( Transducer.ColorId.Red );
+            red.TransducerType = message.m_eTransducerType;
+            pipe.OnTransducerTypeChange( red );
+
+            Filter expected = Material.GetDefaultMaterial().GetFilter( Transducer.TransducerTypeEnum.Hydrophone );
+            Filter filter = pipe.GetFilter();
+            Assert.Equal( new[] { expected.LowFrequency, expected.HighFrequency }, new[] { filter.LowFrequency, filter.HighFrequency } );
         }
     }
 }

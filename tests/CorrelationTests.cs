@@ -7,8 +7,8 @@ namespace EurekaDigital.Tests
 {
     public class CorrelationTests
     {
-        // RealTimeCorrelation (part 003) does not build yet, so this calls Correlation's protected
-        // wrappers in the order RealTimeCorrelation.OnCorrelatorData does.
+        // Calls Correlation's protected wrappers in the order RealTimeCorrelation.OnCorrelatorData
+        // does, with no base station behind it.
         class BlockCorrelation : Correlation
         {
             public float[] Coherence;

@@ -118,6 +118,25 @@ namespace EurekaDigital.Tests
         }
 
         [Fact]
+        public void NotesOnlyEditIsAnUnsavedChangeThatSaveWrites()
+        {
+            RecordedTest test = new RecordedTest( m_Program );
+            string comment = "Notes " + Guid.NewGuid().ToString( "N" );
+            m_Program.OnUi( () => {
+                ShowTab( "tabPageNotes" );
+                Notes notes = m_Program.Field<Notes>( "m_LeakTestNotes" );
+                Control<RichTextBox>( notes, "richTextBoxNotes" ).Text = comment;
+                Control<Button>( notes, "buttonApply" ).PerformClick();
+            } );
+            Assert.True( m_Program.OnUi( () => test.LeakTest.HasChanges() ) );
+
+            m_Program.Click( "toolStripMenuItemSave" );
+
+            Assert.True( m_Program.WaitFor( () => !test.LeakTest.HasChanges(), 10000 ) );
+            Assert.Contains( comment, File.ReadAllText( Path.Combine( test.LeakTest.GetFolderName(), "LeakTest.xml" ) ) );
+        }
+
+        [Fact]
         public void MaterialAddedInTheEditorIsWrittenToMaterialsXmlAndReadBack()
         {
             // Materials.xml is shared with every run on this machine, so it is put back afterwards.

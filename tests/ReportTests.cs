@@ -1,4 +1,7 @@
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Valmebex.Correlators.Entities;
 using Valmebex.EurekaDigital.Entities;
@@ -39,6 +42,29 @@ namespace EurekaDigital.Tests
             Assert.Contains( "Operator Jones", html );
             Assert.Contains( "Valve chamber", html );
             Assert.Contains( 47.25.ToString(), html );
+        }
+
+        [Fact]
+        public void SaveWritesThePageWithEveryImageItNamesBesideIt()
+        {
+            string file = Path.Combine( Directory.CreateDirectory( Path.Combine( Path.GetTempPath(), "ReportSave " + System.Guid.NewGuid().ToString( "N" ) ) ).FullName, "saved.htm" );
+            Report report = m_Program.OnUi( () => new Report( m_Program.MainForm, m_Program.Field<LeakTest>( "m_LeakTest" ) ) );
+            m_Program.MainForm.BeginInvoke( new System.Action( RecordedTest.Field<Button>( report, "valmebexButtonSave" ).PerformClick ) );
+
+            // Mono's save dialog: its form's owner is the SaveFileDialog, which takes the name typed in.
+            Assert.True( m_Program.WaitFor( () => Application.OpenForms.Cast<Form>().Any( f => f.Visible && f.GetType().Name == "DialogForm" ), 10000 ) );
+            m_Program.OnUi( () => {
+                object dialog = RecordedTest.Field<object>( Application.OpenForms.Cast<Form>().First( f => f.Visible && f.GetType().Name == "DialogForm" ), "owner" );
+                ( (ComboBox)typeof( FileDialog ).GetField( "fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( dialog ) ).Text = file;
+                ( (Button)typeof( FileDialog ).GetField( "openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( dialog ) ).PerformClick();
+            } );
+            Assert.True( m_Program.WaitFor( () => File.Exists( file ), 10000 ) );
+            m_Program.OnUi( () => report.Dispose() );
+
+            MatchCollection images = Regex.Matches( File.ReadAllText( file ), "src=\"\\./([^\"]+)\"" );
+            Assert.NotEmpty( images );
+            foreach ( Match image in images )
+                Assert.True( File.Exists( Path.Combine( Path.GetDirectoryName( file ), image.Groups[1].Value ) ), image.Value );
         }
 
         [Fact]

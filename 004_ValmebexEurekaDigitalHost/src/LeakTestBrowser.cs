@@ -480,7 +480,7 @@ namespace Valmebex.EurekaDigital.Host
                         if (!IsLeakTest(SelectedPath()))
                         {
                             if (IsDuplicatefolderName(treeViewFolders.SelectedNode, m_tbLeakTestName.Text))
-                                result = MessageBox.Show(this, "'" + m_tbLeakTestName.Text + "' " + Language.LeakTestBrowser_already_exists_Do_you_wish_to_overwrite_it, Language.Eureka_Digital, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+                                result = MessageBox.Show(this, string.Format(Language.LeakTestBrowser_already_exists_Do_you_wish_to_overwrite_it, m_tbLeakTestName.Text), Language.Eureka_Digital, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 
                             if (result == DialogResult.Yes)
                             {
@@ -492,7 +492,7 @@ namespace Valmebex.EurekaDigital.Host
                         else
                         {
                             if (IsDuplicatefolderName(treeViewFolders.SelectedNode.Parent, m_tbLeakTestName.Text))
-                                result = MessageBox.Show(this, "'" + m_tbLeakTestName.Text + "' " + Language.LeakTestBrowser_already_exists_Do_you_wish_to_overwrite_it, Language.Eureka_Digital, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+                                result = MessageBox.Show(this, string.Format(Language.LeakTestBrowser_already_exists_Do_you_wish_to_overwrite_it, m_tbLeakTestName.Text), Language.Eureka_Digital, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 
                             if (result == DialogResult.Yes)
                             {

@@ -40,12 +40,15 @@ namespace Valmebex.EurekaDigital.Host
         /// </summary>
         private void buttonApply_Click(object sender, EventArgs e)
         {
-            m_LeakTest.Notes.Operator = tbOperator.Text;
-            m_LeakTest.Notes.Address = tbAddress.Text;
-            m_LeakTest.Notes.RedSensor = tbRedSensor.Text;
-            m_LeakTest.Notes.BlueSensor = tbBlueSensor.Text;
-            m_LeakTest.Notes.YellowSensor = tbYellowSensor.Text;
-            m_LeakTest.Notes.Comments = richTextBoxNotes.Text;
+            // A new object, so that LeakTest.HasNotesChanges sees the edit.
+            NotesStructure notes = new NotesStructure();
+            notes.Operator = tbOperator.Text;
+            notes.Address = tbAddress.Text;
+            notes.RedSensor = tbRedSensor.Text;
+            notes.BlueSensor = tbBlueSensor.Text;
+            notes.YellowSensor = tbYellowSensor.Text;
+            notes.Comments = richTextBoxNotes.Text;
+            m_LeakTest.Notes = notes;
             RefreshAll();
         }
 

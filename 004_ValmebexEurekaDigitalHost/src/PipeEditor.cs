@@ -799,7 +799,7 @@ namespace Valmebex.EurekaDigital.Host
 
         private void valmebexButtonAdd_Click(object sender, EventArgs e)
         {
-            if (m_PipeModelCopy.PipeSections.Count <= PipeModel.M_MaxPipeSections)
+            if (m_PipeModelCopy.PipeSections.Count < PipeModel.M_MaxPipeSections)
             {
                 PipeSection pipeSection = PipeSection.DefaultSection(m_PipeModelCopy);
                 // New sections are always appended at the end, and the new row is selected so it
@@ -1287,8 +1287,9 @@ namespace Valmebex.EurekaDigital.Host
         }
 
         /// <summary>
-        /// Starting a correlation closes any open velocity window. The material editor must already
-        /// exist when this is called, which Load ensures.
+        /// Starting a correlation closes any open velocity window without taking its result, and
+        /// shows the leak distances again. The material editor must already exist when this is
+        /// called, which Load ensures.
         /// </summary>
         public void OnCorrelatingChange(bool bCorrelating)
         {
@@ -1299,11 +1300,15 @@ namespace Valmebex.EurekaDigital.Host
             {
                 m_ThreeChannelVelocity.Close();
                 m_ThreeChannelVelocity.Dispose();
+                m_ThreeChannelVelocity = null;
+                m_MainForm.SuppressLeakLocationDisplay(false);
             }
             if (bCorrelating && m_TwoChannelVelocity != null)
             {
                 m_TwoChannelVelocity.Close();
                 m_TwoChannelVelocity.Dispose();
+                m_TwoChannelVelocity = null;
+                m_MainForm.SuppressLeakLocationDisplay(false);
             }
         }
 

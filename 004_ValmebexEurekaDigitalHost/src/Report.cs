@@ -893,12 +893,16 @@ namespace Valmebex.EurekaDigital.Host
         private void valmebexButtonSave_Click(object sender, EventArgs e)
         {
             // Mono's WebBrowser has no Save As dialog, so the page's file is saved where the user
-            // chooses.
+            // chooses, with the images it refers to beside it.
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.Filter = "HTML (*.htm)|*.htm";
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 File.Copy(GetReportPath() + "report.htm", dialog.FileName, true);
+                foreach (string image in Directory.GetFiles(GetReportPath(), "*.jpg"))
+                {
+                    File.Copy(image, Path.Combine(Path.GetDirectoryName(dialog.FileName), Path.GetFileName(image)), true);
+                }
             }
         }
 

@@ -2201,7 +2201,17 @@ namespace Valmebex.Correlators.Controls
 									{
 										case DisplayModeEnum.Line:
 											if( m_ptfDataSeries1 != null )
-											g.DrawLines( p, m_ptfDataSeries1 );
+											{
+												// Mono strokes a line under very unequal scale factors as a
+												// band, so the points are turned into pixels and drawn with
+												// a one-pixel pen and no transform.
+												PointF[] ptfPixels = (PointF[])m_ptfDataSeries1.Clone();
+												Matrix transform = g.Transform;
+												transform.TransformPoints( ptfPixels );
+												g.ResetTransform();
+												g.DrawLines( new Pen( ForeColor, 1 ), ptfPixels );
+												g.Transform = transform;
+											}
 											break;
 										case DisplayModeEnum.Area:
 											SolidBrush fillBrush = new SolidBrush (m_clrFillColor);

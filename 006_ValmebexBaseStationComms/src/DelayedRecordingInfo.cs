@@ -83,10 +83,10 @@ namespace Valmebex.BaseStationComms
             if (bytes.Count > index)  // basestation pre 2.0 doesnt have this value in message
             {
                 // This mapping is not the same as the heartbeat mapping, where 0 means Unknown
-                // rather than SoundDraw.
-                m_TransducerType = bytes[index] == 0 ? Transducer.TransducerTypeEnum.SoundDraw :
-                    bytes[index] == 1 ? Transducer.TransducerTypeEnum.LeakPoint :
-                    bytes[index] == 2 ? Transducer.TransducerTypeEnum.ContactNoise : Transducer.TransducerTypeEnum.Unknown;
+                // rather than InternalAccelerometer.
+                m_TransducerType = bytes[index] == 0 ? Transducer.TransducerTypeEnum.InternalAccelerometer :
+                    bytes[index] == 1 ? Transducer.TransducerTypeEnum.Accelerometer :
+                    bytes[index] == 2 ? Transducer.TransducerTypeEnum.Hydrophone : Transducer.TransducerTypeEnum.Unknown;
             }
         }
     

@@ -56,7 +56,7 @@ namespace Valmebex.BaseStationComms
             int type= bytes[offset];
             // Here 0 maps to Unknown, which is different from the mapping used in delayed recording
             // and slow channel messages.
-            m_eBaseStationTransducerType = type == 0 ? Transducer.TransducerTypeEnum.Unknown : type == 1 ? Transducer.TransducerTypeEnum.LeakPoint : type == 2 ? Transducer.TransducerTypeEnum.ContactNoise : Transducer.TransducerTypeEnum.Unknown;
+            m_eBaseStationTransducerType = type == 0 ? Transducer.TransducerTypeEnum.Unknown : type == 1 ? Transducer.TransducerTypeEnum.Accelerometer : type == 2 ? Transducer.TransducerTypeEnum.Hydrophone : Transducer.TransducerTypeEnum.Unknown;
 
         }
     }

@@ -78,11 +78,11 @@ namespace Valmebex.BaseStationComms
                 int index = str.IndexOf(startString);         
                 string str2 = str.Substring(index + startString.Length, str.Length - (index + startString.Length));
                 int transducerType = -1;
-                // When TryParse fails it sets the output to 0, which then maps to SoundDraw.
+                // When TryParse fails it sets the output to 0, which then maps to InternalAccelerometer.
                 int.TryParse(str2, out transducerType );
                 if (transducerType != -1)
                 {
-                    m_eTransducerType = (transducerType == 0 ? Transducer.TransducerTypeEnum.SoundDraw : transducerType== 1 ? Transducer.TransducerTypeEnum.LeakPoint : transducerType == 2 ? Transducer.TransducerTypeEnum.ContactNoise : Transducer.TransducerTypeEnum.Unknown);
+                    m_eTransducerType = (transducerType == 0 ? Transducer.TransducerTypeEnum.InternalAccelerometer : transducerType== 1 ? Transducer.TransducerTypeEnum.Accelerometer : transducerType == 2 ? Transducer.TransducerTypeEnum.Hydrophone : Transducer.TransducerTypeEnum.Unknown);
                 }
             }
         }

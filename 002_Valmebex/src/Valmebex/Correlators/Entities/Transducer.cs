@@ -16,7 +16,7 @@ namespace Valmebex.Correlators.Entities
         /// The different types of transducer we expect to find.
         /// </summary>
         public enum TransducerTypeEnum { InternalAccelerometer = 0, Accelerometer, Hydrophone, NoTransducerConnected, Unknown,
-            SoundDraw = 5, LeakPoint = 6, ContactNoise = 7, Eureka2 = 8, Pulse = 9, Pulse_Over_Eureka2 = 10 };
+            Eureka2, Pulse, Pulse_Over_Eureka2 };
 
         /// <summary>
         /// The colour ID used to identify a given transducer.
