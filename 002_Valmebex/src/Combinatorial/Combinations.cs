@@ -112,8 +112,9 @@ namespace Combinatorial
                 return m_arrayIndeces;
             
             // in other case make copy and return it
-            Array.Copy( m_arrayIndeces, m_arrayIndecesDummy, m_nKlass );
-            return m_arrayIndecesDummy;
+            int[] arrayIndecesCopy = new int[m_nKlass];
+            Array.Copy( m_arrayIndeces, arrayIndecesCopy, m_nKlass );
+            return arrayIndecesCopy;
         }
 	} // class Combinations
 } // namespace Combinatorial
