@@ -145,6 +145,11 @@ namespace Valmebex.Common
 
         public void Write(string xPath, string value)
         {
+            if (!m_Loaded)
+            {
+                Load();
+            }
+
             XmlNode node = m_XMLDocument.SelectSingleNode("settings/" + xPath);
             if (node == null)
             {
