@@ -473,9 +473,8 @@ namespace Valmebex.Correlators.Entities
 				int i = 0;
 				foreach(char c in message)
 				{
-					// Convert.ToByte throws for any character above 255. The exception surfaces in
-					// the caller, because it is raised before the message is queued.
-					bytes[i] = Convert.ToByte(c);
+					// Characters above 255 do not fit in one byte and are stored as '?'.
+					bytes[i] = c > 255 ? (byte)'?' : (byte)c;
 					i ++;
 				}
 
@@ -543,6 +542,9 @@ namespace Valmebex.Correlators.Entities
 							m_File.Close();
 							m_File = null;
 						}
+						Close();
+						m_dtFileDate = DateTime.Now;
+						m_strFile = FileName();
 					}
 
                     //reopen if required
@@ -570,6 +572,13 @@ namespace Valmebex.Correlators.Entities
 							m_BinaryFileStream.Close();
 							m_BinaryFileStream = null;
 						}
+						if(m_File != null)
+						{
+							m_File.Close();
+							m_File = null;
+						}
+						m_dtFileDate = DateTime.Now;
+						m_strFile = FileName();
 					}
 					if(m_BinaryFileStream == null)
 					{
