@@ -48,9 +48,9 @@ namespace Valmebex.Correlators.Entities
         {
             get
             {
-                // The search starts from 0, so a vector with no positive value returns -1.
+                // The search starts below every value, so only a vector with no comparable value returns -1.
                 int intReturnValue = -1;
-                float fltPeak = 0f;
+                float fltPeak = float.NegativeInfinity;
                 for (int intIndex = 0; intIndex < m_fltArray.Length; intIndex++)
                     if (m_fltArray[intIndex] > fltPeak)
                     {
@@ -68,7 +68,7 @@ namespace Valmebex.Correlators.Entities
             get
             {
                 int intIndex = this.IndexOfPeak;
-                // If no positive element exists, Max is 0 rather than the true maximum.
+                // If no peak index exists (e.g. an empty vector), Max is 0.
                 float fltReturnValue = (intIndex >= 0 && intIndex < m_fltArray.Length) ? (float)m_fltArray[intIndex] : 0;
                 return fltReturnValue;
             }
