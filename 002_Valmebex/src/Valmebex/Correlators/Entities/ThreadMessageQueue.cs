@@ -63,6 +63,7 @@ namespace Valmebex.Correlators.Entities
 		public T Get(bool bBlock)
 		{
 			T retVal = default(T);
+			bool bGot = false;
 
 			if (m_bDisposed)
 				return retVal;
@@ -71,7 +72,8 @@ namespace Valmebex.Correlators.Entities
 			{
 				Monitor.Enter(m_Queue);
 
-				if (m_Queue.Count > 0)
+				bGot = m_Queue.Count > 0;
+				if (bGot)
 					retVal = m_Queue.Dequeue();
 				
 				Monitor.Exit(m_Queue);
@@ -80,10 +82,10 @@ namespace Valmebex.Correlators.Entities
 				// because we want to release the lock while we 
 				// wait for the sender to un-queue the message.
 
-				if (retVal == null)
+				if (!bGot)
 					m_AutoResetEvent.WaitOne(bBlock ? 100 : 0);
 			}
-			while (bBlock && retVal == null && !m_bDisposed);
+			while (bBlock && !bGot && !m_bDisposed);
 			return retVal;
 		}
 	}
