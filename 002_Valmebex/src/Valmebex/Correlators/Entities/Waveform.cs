@@ -83,7 +83,7 @@ namespace Valmebex.Correlators.Entities {
             }
 
             shtBytesPerSample = ( short ) ( this.mBitsPerSample / 8 );
-            if ( this.mBitsPerSample == 24 ) shtBytesPerSample = 4;
+            if ( this.mBitsPerSample == 24 ) shtBytesPerSample = 3;
             // 4-bit data packs two samples into each byte, so one byte is read per pair.
             if ( this.mBitsPerSample == 4 ) shtBytesPerSample = 1;
             // Any other width below 8 bits gives zero bytes per sample and is rejected here.
@@ -119,12 +119,12 @@ namespace Valmebex.Correlators.Entities {
                 while ( intCounter < intSamples ) {
                     stmWaveFile.Read( bytSoundData, 0, shtBytesPerSample );
                     stmWaveFile.Position += ( this.mBlockAlign - shtBytesPerSample );
-                    intValues[ intCounter++ ] = GetInt32FromBytes( bytSoundData );
+                    intValues[ intCounter++ ] = shtBytesPerSample == 1 ? bytSoundData[ 0 ] : GetInt32FromBytes( bytSoundData );
                 }
             } else {
                 while ( intCounter < intSamples ) {
                     stmWaveFile.Read( bytSoundData, 0, shtBytesPerSample );
-                    stmWaveFile.Position += shtBytesPerSample;
+                    stmWaveFile.Position += shtBytesPerSample * ( this.mChannels - 1 );
                     // High nibble first, then low nibble; both come out unsigned, 0 to 15.
                     intValues[ intCounter++ ] = ( bytSoundData[ 0 ] >> 4 );
                     intValues[ intCounter++ ] = ( bytSoundData[ 0 ] & 15 );
@@ -174,15 +174,15 @@ namespace Valmebex.Correlators.Entities {
 
             // normalize.
             if ( normalize ) {
-                // Only positive values can raise the peak, because it starts at 0.
+                // The peak is the largest magnitude, positive or negative.
                 intMaxValue = 0;
                 for (int intCounter = 0; intCounter < intValues.Length; intCounter++) {
-                    if ( intValues[ intCounter ] > intMaxValue ) intMaxValue = intValues[ intCounter ];
+                    if ( Math.Abs( ( long ) intValues[ intCounter ] ) > intMaxValue ) intMaxValue = ( int ) Math.Min( Math.Abs( ( long ) intValues[ intCounter ] ), int.MaxValue );
                 }
-                // Scales the largest positive value to about 70% of int.MaxValue. Example: peak
+                // Scales the largest magnitude to about 70% of int.MaxValue. Example: peak
                 // 1000 gives a factor of about 1503238, so 500 becomes about 751619000, with float
                 // rounding. The caller's array is changed in place.
-                float fltMulFactor = 1.5032385e+09f / ( float ) intMaxValue;
+                float fltMulFactor = intMaxValue > 0 ? 1.5032385e+09f / ( float ) intMaxValue : 1f;
                 for ( int intCounter = 0; intCounter < intValues.Length; intCounter++ ) {
                     intValues[ intCounter ] = ( int ) ( intValues[ intCounter ] * fltMulFactor );
                 }
