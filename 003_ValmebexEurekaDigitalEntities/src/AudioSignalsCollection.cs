@@ -67,6 +67,7 @@ namespace Valmebex.EurekaDigital.Entities
 		}
 
 		private BackgroundWorker m_objRecorrelationWorker = new BackgroundWorker();
+		private ManualResetEvent m_objRecorrelationIdle = new ManualResetEvent(true);
 		private int m_intPlayStartIndex = 0;
 		private DateTime m_dtStartTime;
 		private DateTime m_StartTime;
@@ -167,6 +168,12 @@ namespace Valmebex.EurekaDigital.Entities
 		/// </summary>
 		public void Correlate(bool bPlayback, bool bRunSynchronously) 
 		{
+			if (m_objRecorrelationWorker != null && m_objRecorrelationWorker.IsBusy)
+			{
+				m_objRecorrelationWorker.CancelAsync();
+				m_objRecorrelationIdle.WaitOne();
+			}
+
 			m_dtStartTime = DateTime.Now;
 			m_StartTime = DateTime.Now;
 			m_bMoreToCorrelate = true;
@@ -191,9 +198,10 @@ namespace Valmebex.EurekaDigital.Entities
 				m_objRecorrelationWorker = new BackgroundWorker();
 				m_objRecorrelationWorker.WorkerReportsProgress = true;
 				m_objRecorrelationWorker.WorkerSupportsCancellation = true;
-				m_objRecorrelationWorker.DoWork += new DoWorkEventHandler(m_objRecorrelationWorker_DoWork);
+				m_objRecorrelationWorker.DoWork += new DoWorkEventHandler(RunRecorrelationWork);
 				m_objRecorrelationWorker.ProgressChanged += new ProgressChangedEventHandler(m_objRecorrelationWorker_ProgressChanged);
 				m_objRecorrelationWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(m_objRecorrelationWorker_RunWorkerCompleted);
+				m_objRecorrelationIdle.Reset();
 				m_objRecorrelationWorker.RunWorkerAsync(bPlayback ? true : false);
 			}
 			else
@@ -362,7 +370,8 @@ namespace Valmebex.EurekaDigital.Entities
 			{
 				DateTime dtRecorrelationLoopStartTime = DateTime.Now;
 
-				if (m_objRecorrelationWorker.CancellationPending)
+				BackgroundWorker objWorker = sender as BackgroundWorker;
+				if (objWorker != null && objWorker.CancellationPending)
 				{
 					e.Cancel = true;
 					break;
@@ -433,6 +442,18 @@ namespace Valmebex.EurekaDigital.Entities
 				}
 			}
 	
+		}
+
+		private void RunRecorrelationWork(object sender, DoWorkEventArgs e)
+		{
+			try
+			{
+				m_objRecorrelationWorker_DoWork(sender, e);
+			}
+			finally
+			{
+				m_objRecorrelationIdle.Set();
+			}
 		}
 
 		private void m_objRecorrelationWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
