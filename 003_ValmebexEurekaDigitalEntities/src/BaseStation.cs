@@ -824,7 +824,7 @@ namespace Valmebex.EurekaDigital.Entities
             osea.m_eRecordingStatus = info.m_eRecordingStatus;
             osea.blockCount = info.BlockCount();
             osea.m_StartTime = info.m_StartTimestamp;
-            osea.m_DurationSeconds = info.m_DurationTwoSecondUnits/2;
+            osea.m_DurationSeconds = info.m_DurationTwoSecondUnits*2;
             os2.CallOnDelayedRecording(osea);
             ReadFlashBlocks(os2.GetChannel());
 		}
@@ -875,12 +875,12 @@ namespace Valmebex.EurekaDigital.Entities
 
 		private	void	CompleteReadFlashAudio(BSResponseMessage message)
 		{
-            Outstation os = m_OutstationRadio1.IsFlashDownloadComplete() ? m_OutstationRadio1 : m_OutstationRadio2;
+            Outstation os = m_OutstationRadio2.IsFlashDownloadComplete() ? m_OutstationRadio2 : m_OutstationRadio1;
             DelayedrecordingInfo info = os.m_DelayedrecordingInfo;
             bool bRecordingComplete = !message.IsError();
             OutStationEventArgs osea = new OutStationEventArgs(os,
                 bRecordingComplete ? OutStationEventArgs.eState.DelayedRecordingPlaybackComplete : OutStationEventArgs.eState.DelayedRecordingPlaybackFailed);
-            osea.m_DurationSeconds = info.m_DurationTwoSecondUnits/2;
+            osea.m_DurationSeconds = info.m_DurationTwoSecondUnits*2;
             osea.m_StartTime = info.m_StartTimestamp;
             osea.m_eRecordingStatus = info.m_eRecordingStatus;
 			os.CallOnDelayedRecording(osea);
