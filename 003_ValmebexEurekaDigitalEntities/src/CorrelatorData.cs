@@ -59,6 +59,8 @@ namespace Valmebex.EurekaDigital.Entities
     private CorrelatorData(DateTime startDate)
     {
       m_Timestamp = new DateTime(startDate.Ticks);
+      m_LeftTransducer = M_LeftTransducer;
+      m_RightTransducer = M_RightTransducer;
       m_LeftSound = new float[M_BlockSize];
       m_RightSound = new float[M_BlockSize];
       m_NonCorrelatingSound = new float[M_BlockSize];
