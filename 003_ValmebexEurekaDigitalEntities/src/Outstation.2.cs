@@ -683,9 +683,9 @@ namespace Valmebex.EurekaDigital.Entities
                 ApplicationLog.Log(this, "RemoveEndSamples", count.ToString() + " " + m_Transducer.colorId.ToString());
             }
 
-            // A gap larger than the whole buffer cannot be repaired, so the buffer is emptied and
+            // A gap larger than the samples held cannot be repaired, so the buffer is emptied and
             // the next frame resyncs.
-            if (count > m_Sound.Length)
+            if (count > m_SoundNextIndex)
             {
                 if (m_StartTime != null)
                 {
