@@ -182,12 +182,14 @@ namespace Valmebex.EurekaDigital.Host
 			// ZoomChanged is not raised.
 			if ((a_fltZoomFactor <= MAXIMUM_CORRELATION_ZOOM_FACTOR) && (m_Distances != null))
 			{
-				ZoomCentreIndex = a_intZoomCentreIndex;
-				this.ZoomFactor = a_fltZoomFactor;
 				// Number of visible points. For example, 1024 distances at factor 4 give 256
 				// points. With centre 512 the display runs from m_Distances[384] to
-				// m_Distances[639]. The centre must be at least half that count from either end.
-				int intNoPoints = (int)(m_Distances.Length / ZoomFactor);
+				// m_Distances[639]. The centre is kept at least half that count from either end.
+				int intNoPoints = (int)(m_Distances.Length / a_fltZoomFactor);
+				if (a_fltZoomFactor != 1)
+					a_intZoomCentreIndex = Math.Max(intNoPoints / 2, Math.Min(a_intZoomCentreIndex, m_Distances.Length - intNoPoints / 2));
+				ZoomCentreIndex = a_intZoomCentreIndex;
+				this.ZoomFactor = a_fltZoomFactor;
 				if (a_fltZoomFactor == 1)
 				{
 					//Reset stuff.
@@ -515,10 +517,10 @@ namespace Valmebex.EurekaDigital.Host
 			}
 			else
 			{
-				m_Times = correlatorData.m_AdjustedTimes;
-				// An empty result keeps the previous scale, distances and correlation.
-				if (m_Times.Length > 0)
+				// An empty result keeps the previous times, scale, distances and correlation.
+				if (correlatorData.m_AdjustedTimes.Length > 0)
 				{
+					m_Times = correlatorData.m_AdjustedTimes;
 					ZoomCentreIndex = m_Times.Length / 2;
 
 					ScaleSeries1 = m_Times;
