@@ -671,8 +671,6 @@ namespace Valmebex.EurekaDigital.Host {
 
             rcString = RectangleF.FromLTRB(fltPosition + 0, rcClient.Bottom / 2 - szfString.Width / 2 - intDistance, fltPosition + szfString.Height,
                 rcClient.Bottom / 2 + szfString.Width / 2 - intDistance);
-            Bitmap objBmp = new Bitmap((int)szfString.Width, (int)szfString.Height);
-            Graphics graphics = Graphics.FromImage(m_objBmp);
             fmt.FormatFlags = StringFormatFlags.DirectionVertical;
             fmt.Alignment = StringAlignment.Center;
 
@@ -791,6 +789,9 @@ namespace Valmebex.EurekaDigital.Host {
                 // and one scale height at the bottom for the second numbers.
                 m_rcGraphic = new RectangleF(m_rcClient.Left + M_intOutlineBorderWidth + 1.8f * ScaleSizePixels(), m_rcClient.Top + M_intOutlineBorderWidth,
                     m_rcClient.Right - M_intOutlineBorderWidth - 2 * ScaleSizePixels(), m_rcClient.Bottom - M_intOutlineBorderWidth - 1.0f * ScaleSizePixels());
+                if (m_Graphics != null) m_Graphics.Dispose();
+                if (m_objBmp != null) m_objBmp.Dispose();
+                if (m_BackgroundGradientBrush != null) m_BackgroundGradientBrush.Dispose();
                 m_objBmp = new Bitmap((int)m_rcClient.Width, (int)m_rcClient.Height);
                 // This Graphics is created per layout on the new bitmap and reused by DrawPoint,
                 // which draws into it outside of OnPaint.
