@@ -164,7 +164,7 @@ namespace Valmebex.EurekaDigital.Host
             RealTimeCorrelation correlation = null;
 
             // The last matching correlation wins; if none enables both transducers, correlation
-            // stays null and line 160 throws.
+            // stays null and the view is left without a correlation.
             foreach (RealTimeCorrelation corr in correlations)
             {
                 if (corr.LocalPipeModel.IsEnabled(m_LeftTransducer) && corr.LocalPipeModel.IsEnabled(m_RightTransducer))
@@ -178,6 +178,8 @@ namespace Valmebex.EurekaDigital.Host
             if (m_RealTimeCorrelation != null) { m_RealTimeCorrelation.NewResultAvailable -= new RealTimeCorrelation.dlgNewResultAvailable(OnCorrelation); }
 
             m_RealTimeCorrelation = correlation;
+
+            if (m_RealTimeCorrelation == null) { RefreshTabsAndButtons(); return; }
 
             // The view's transducer pair is swapped to follow the pipe model's orientation, so
             // later left/right calls match the pipe direction.
@@ -960,6 +962,7 @@ namespace Valmebex.EurekaDigital.Host
 
         public void OnCorrelatingChange(bool bCorrelating, bool bReatime)
         {
+            m_bCorrelating = bCorrelating;
             m_objCorrelationTracker.OnCorrelatingChange(bCorrelating        )       ;
             m_CorrelationGraph     .OnCorrelatingChange(bCorrelating, bReatime);
             m_objSpectrumGraph     .OnCorrelatingChange(bCorrelating        )       ;
