@@ -31,8 +31,8 @@ namespace Valmebex.EurekaDigital.Host
         public FilterForm()
         {
             InitializeComponent();
-            Initialise();
             InitialiseNUDs();
+            Initialise();
         }
         #region Event handlers.
 
@@ -156,6 +156,10 @@ namespace Valmebex.EurekaDigital.Host
             this.nudFilter1High.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
             this.nudFilter2High.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
             this.nudFilter3High.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
+
+            this.nudFilter1Low.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
+            this.nudFilter2Low.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
+            this.nudFilter3Low.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
         }
 
         private void Apply()
