@@ -24,10 +24,18 @@ namespace EurekaDigital.Tests
 
         private void StartRealtime( string mode )
         {
-            m_Program.Click( mode );
+            NewTest( mode );
             m_Program.Click( "toolStripMenuItemStart" );
             Assert.True( m_Program.WaitFor( () => m_Program.BaseStation.IsRealtime() && CorrelationView.ActiveInstance.HasCorrelation(), 20000 ) );
             Thread.Sleep( 2000 );
+        }
+
+        // Choosing a mode opens a new test; the recorded one is not kept.
+        private void NewTest( string mode )
+        {
+            LeakTest before = m_Program.Field<LeakTest>( "m_LeakTest" );
+            m_Program.Click( mode );
+            m_Program.NoToSavePrompt( () => m_Program.Field<LeakTest>( "m_LeakTest" ) != before );
         }
 
         private bool Correlating()
@@ -71,7 +79,16 @@ namespace EurekaDigital.Tests
             AudioSignalsForm sound = m_Program.Field<AudioSignalsForm>( "audioSignalsForm1" );
             foreach (string graph in new[] { "m_objRedChannelGraph", "m_objBlueChannelGraph", "m_objYellowChannelGraph" })
                 Assert.NotNull( ( (LineGraphControl)typeof( AudioSignalsForm ).GetField( graph, BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( sound ) ).DataSeries1 );
+            // Choosing a mode asks first whether to keep the recording, and keeps it when Save As is
+            // cancelled.
+            LeakTest recorded = m_Program.Field<LeakTest>( "m_LeakTest" );
             m_Program.Click( "toolStripMenuItemLocateLeaksTwoChannel" );
+            m_Program.Press( "Yes" );
+            Assert.True( m_Program.WaitFor( () => Application.OpenForms["LeakTestBrowser"] != null, 10000 ) );
+            m_Program.OnUi( () => Application.OpenForms["LeakTestBrowser"].Close() );
+            Thread.Sleep( 1000 );
+            Assert.Same( recorded, m_Program.Field<LeakTest>( "m_LeakTest" ) );
+            NewTest( "toolStripMenuItemLocateLeaksTwoChannel" );
         }
 
         [Fact]
@@ -91,7 +108,7 @@ namespace EurekaDigital.Tests
                 m_Program.Click( "toolStripMenuItemFindPeak" );
                 Assert.True( m_Program.WaitFor( () => Math.Abs( PeakSamples() - expected[i] ) <= 1, 5000 ) );
             }
-            m_Program.Click( "toolStripMenuItemLocateLeaksTwoChannel" );
+            NewTest( "toolStripMenuItemLocateLeaksTwoChannel" );
         }
 
         [Fact]
@@ -104,7 +121,7 @@ namespace EurekaDigital.Tests
 
             Assert.False( m_Program.BaseStation.IsRealtime() );
             Assert.InRange( PeakSamples(), -101, -99 );
-            m_Program.Click( "toolStripMenuItemLocateLeaksTwoChannel" );
+            NewTest( "toolStripMenuItemLocateLeaksTwoChannel" );
         }
 
         [Fact]
@@ -124,7 +141,7 @@ namespace EurekaDigital.Tests
             {
                 Environment.SetEnvironmentVariable( "EUREKA_BS_USB", null );
                 Assert.True( m_Program.WaitFor( () => m_Program.BaseStation.IsConnected(), 5000 ) );
-                m_Program.Click( "toolStripMenuItemLocateLeaksTwoChannel" );
+                NewTest( "toolStripMenuItemLocateLeaksTwoChannel" );
             }
         }
     }

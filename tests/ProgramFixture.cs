@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -78,6 +79,27 @@ namespace EurekaDigital.Tests
                     return true;
             }
             return false;
+        }
+
+        /// <summary>Clicks a button of the message box that is showing.</summary>
+        public void Press( string button )
+        {
+            Assert.True( WaitFor( () => MessageBox != null, 10000 ) );
+            OnUi( () => MessageBox.Controls.OfType<Button>().First( b => b.Text.Replace( "&", "" ) == button ).PerformClick() );
+        }
+
+        private static Form MessageBox
+        {
+            get { return Application.OpenForms.OfType<Form>().FirstOrDefault( f => f.Visible && f.GetType().Name == "MessageBoxForm" ); }
+        }
+
+        // The main window asks whether to save a changed test before it starts or opens another.
+        public void NoToSavePrompt( Func<bool> done )
+        {
+            Assert.True( WaitFor( () => done() || MessageBox != null, 10000 ) );
+            if ( !OnUi( done ) )
+                Press( "No" );
+            Assert.True( WaitFor( done, 10000 ) );
         }
 
         public void Dispose()

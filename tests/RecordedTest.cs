@@ -31,7 +31,7 @@ namespace EurekaDigital.Tests
             LeakTest before = LeakTest;
             MethodInfo open = typeof( MainForm ).GetMethod( "OpenLeakTest", BindingFlags.Instance | BindingFlags.NonPublic );
             m_Program.MainForm.BeginInvoke( new Action( () => open.Invoke( m_Program.MainForm, new object[] { M_Folder } ) ) );
-            NoToSavePrompt( () => LeakTest != before );
+            m_Program.NoToSavePrompt( () => LeakTest != before );
             // Opening reanalyses the test.
             Assert.True( m_Program.WaitFor( () => !Field<bool>( m_Program.MainForm, "m_bCorrelating" ), 30000 ) );
             m_Program.OnUi( () => RealTimeCorrelation.ActiveInstance.NewResultAvailable += ( s, data ) => m_Last = data );
@@ -41,7 +41,7 @@ namespace EurekaDigital.Tests
         {
             Assert.True( m_Program.WaitFor( () => m_Program.BaseStation.IsConnected(), 10000 ) );
             m_Program.Click( "toolStripMenuItemStart" );
-            NoToSavePrompt( () => m_Program.BaseStation.IsRealtime() );
+            m_Program.NoToSavePrompt( () => m_Program.BaseStation.IsRealtime() );
             m_Program.OnUi( () => RealTimeCorrelation.ActiveInstance.NewResultAvailable += ( s, data ) => m_Last = data );
             Thread.Sleep( 6000 );
             m_Program.Click( "toolStripMenuItemStop" );
@@ -96,22 +96,7 @@ namespace EurekaDigital.Tests
         /// <summary>Clicks a button of the message box that is showing.</summary>
         public void Press( string button )
         {
-            Assert.True( m_Program.WaitFor( () => MessageBox != null, 10000 ) );
-            m_Program.OnUi( () => MessageBox.Controls.OfType<Button>().First( b => b.Text.Replace( "&", "" ) == button ).PerformClick() );
-        }
-
-        private static Form MessageBox
-        {
-            get { return Application.OpenForms.OfType<Form>().FirstOrDefault( f => f.Visible && f.GetType().Name == "MessageBoxForm" ); }
-        }
-
-        // The main window asks whether to save a changed test before it starts or opens another.
-        private void NoToSavePrompt( Func<bool> done )
-        {
-            Assert.True( m_Program.WaitFor( () => done() || MessageBox != null, 10000 ) );
-            if ( !m_Program.OnUi( done ) )
-                Press( "No" );
-            Assert.True( m_Program.WaitFor( done, 10000 ) );
+            m_Program.Press( button );
         }
 
         public static T Field<T>( object owner, string name )

@@ -394,9 +394,11 @@ namespace Valmebex.EurekaDigital.Host
                         if (result == DialogResult.Yes)
                         {
                             // For a test that has never been saved, Save opens Save As. If the
-                            // user cancels that dialog this still returns true, so the caller goes
-                            // ahead.
+                            // user cancels that dialog the test stays unnamed and this returns
+                            // false, so the caller aborts.
                             Save();
+
+                            return m_LeakTest.Name != null;
                         }
                         else
                         {
@@ -2483,12 +2485,22 @@ namespace Valmebex.EurekaDigital.Host
         private void toolStripMenuItemLocateLeaksThreeChannel_Click(object sender,
                                                                     EventArgs e)
         {
+            if (PromptAndSave() == false)
+            {
+                return;
+            }
+
             SetCorrelationMode(PipeModel.eCorrelationMode.ThreeChannel);
         }
 
         private void toolStripMenuItemLocateLeaksTwoChannel_Click(object sender,
                                                                   EventArgs e)
         {
+            if (PromptAndSave() == false)
+            {
+                return;
+            }
+
             SetCorrelationMode(PipeModel.eCorrelationMode.TwoChannel);
         }
 
@@ -2645,6 +2657,10 @@ namespace Valmebex.EurekaDigital.Host
 
                     // We need to change displayed options:
                     InitialiseDetailsTabs();
+                    m_LeakTest.AudioSignals.OnAudioStatusChanged -= new AudioSignalsCollection.AudioStatusChanged(OnAudioStatusChanged);
+                    m_LeakTest.AudioSignals.OnRecorrelationProgress -= new EventHandler<AudioSignalsCollectionEventArgs>(OnRecorrelationProgress);
+                    m_LeakTest.PipeModel.PipeModelChanged -= new PipeModel.dlgPipeModelChanged(OnPipeModelChanged);
+                    m_LeakTest.OnAutoFilterSettingsFound -= new LeakTest.OnAutoFilterSettingsFoundDelegate(OnAutoFilterSettingsFound);
                     InitialiseFrom(m_LeakTest);
                     // Reanalyse the test so that the graphs cursors are redisplayed. 
                     ReCorrelate_RealTime(true, false);
