@@ -248,15 +248,15 @@ namespace Valmebex.EurekaDigital.Host
 
             if (selectedMaterial != null && materialVelocity != null)
             {
+                // Restrict is called before the value is read, so the duplicate check and the
+                // stored value use the value the field shows, in millimetres after conversion.
+                textBoxDiameter.Restrict();
+
                 double dValue = textBoxDiameter.GetValue();
                 if (Settings.Instance.UnitsUsed == Units.eUnits.Imperial)
                 {
                     dValue = Units.Convert(dValue, Units.eUnitsType.Inch, Units.eUnitsType.Millimetre);
                 }
-                
-                // Restrict is called after the raw value has been read, so the duplicate check and
-                // the stored value use the text as typed, in millimetres after conversion.
-                textBoxDiameter.Restrict();
 
                 // check it doesn't duplicate an existing diameter
                 foreach (ListViewItem item in listViewVelocities.Items)
@@ -545,9 +545,8 @@ namespace Valmebex.EurekaDigital.Host
             else
             {
                 textBoxDiameter.Text = "";
-                // With no band selected, the diameter field is emptied and Restrict is called on
-                // the velocity field.
-                valmebexNumericEntryVelocity.Restrict();
+                // With no band selected, the diameter and velocity fields are emptied.
+                valmebexNumericEntryVelocity.Text = "";
             }
             textBoxDiameter.Enabled = !bLastResidualsDiameter;
             m_bUserChange = true;
