@@ -857,8 +857,9 @@ namespace Valmebex.EurekaDigital.Host
                 Rectangle union = Rectangle.Union(tabControlDetails.ClientRectangle,
                                                   expandedTabBarRect);
 
-                Point mousePoint = new Point(mouseX,
-                                             mouseY);
+                // The pointer is given in screen coordinates.
+                Point mousePoint = tabControlDetails.PointToClient(new Point(mouseX,
+                                                                             mouseY));
 
                 // The detail panel collapses to zero width only when the pointer leaves both the
                 // control and that strip. This happens only when the panel is not fixed.

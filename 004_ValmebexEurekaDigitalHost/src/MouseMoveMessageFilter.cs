@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 using Valmebex.BaseStationComms;
@@ -36,8 +37,15 @@ namespace Valmebex.EurekaDigital.Host
 			{
 				int x, y;
 				IntPtr lparam = m.LParam;
-				x = WindowsUtilityFns.GETXLPARAM(lparam.ToInt32());
-				y = WindowsUtilityFns.GETYLPARAM(m.LParam.ToInt32());
+				x = WindowsUtilityFns.GETXLPARAM(unchecked((int)lparam.ToInt64()));
+				y = WindowsUtilityFns.GETYLPARAM(unchecked((int)m.LParam.ToInt64()));
+				Control target = Control.FromHandle(m.HWnd);
+				if (target != null)
+				{
+					Point p = target.PointToScreen(new Point(x, y));
+					x = p.X;
+					y = p.Y;
+				}
 				m_MainForm.HideTabPages(x, y);
 			}
 			// Returning false lets every message continue to its target control.
