@@ -135,10 +135,7 @@ namespace Valmebex.EurekaDigital.Host
 
         private void toolStripMenuItemDelete_Click(object sender, EventArgs e)
         {
-            richTextBoxNotes.Cut();
-            string x = richTextBoxNotes.Text;
-            x = x.Substring(richTextBoxNotes.SelectionStart, richTextBoxNotes.SelectionLength);
-            richTextBoxNotes.Text = x;
+            richTextBoxNotes.SelectedText = string.Empty;
         }
 
         /// <summary>
