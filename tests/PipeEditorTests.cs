@@ -1,3 +1,4 @@
+using Valmebex.Common;
 using Valmebex.Correlators.Controls;
 using Valmebex.Correlators.Entities;
 using Valmebex.EurekaDigital.Host;
@@ -32,6 +33,21 @@ namespace EurekaDigital.Tests
 
             Assert.Equal( PipeModel.M_MaxPipeSections, m_Program.OnUi( () => pipe.PipeSections.Count ) );
             test.Click( editor, "buttonCancel" );
+        }
+
+        [Fact]
+        public void ImperialLimitsAreTheMetricOnesInFeet()
+        {
+            double max = m_Program.OnUi( () => {
+                Settings.Instance.UnitsUsed = Units.eUnits.Imperial;
+                try
+                {
+                    object length = RecordedTest.Field<object>( new PipeEditor(), "textBoxLength" );
+                    return (double)length.GetType().GetProperty( "Max" ).GetValue( length );
+                }
+                finally { Settings.Instance.UnitsUsed = Units.eUnits.Metric; }
+            } );
+            Assert.Equal( System.Math.Round( Units.Convert( PipeSection.GetMaxLength(), Units.eUnitsType.eMetres, Units.eUnitsType.eFeet ), 0 ), max );
         }
 
         [Fact]

@@ -67,13 +67,13 @@ namespace Valmebex.EurekaDigital.Host
                 clmVelocity.Text = string.Format("V {0}", Language.strFtS);
 
                 textBoxDiameter.Min = 1;
-                textBoxDiameter.Max = Math.Round(Common.Units.Convert(textBoxDiameter.Max, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet), 0);
-                textBoxVelocity.Min = Math.Round(Common.Units.Convert(textBoxVelocity.Min, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet), 0);
-                textBoxVelocity.Max = Math.Round(Common.Units.Convert(textBoxVelocity.Max, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet), 0);
+                textBoxDiameter.Max = Math.Round(textBoxDiameter.Max, 0);
+                textBoxVelocity.Min = Math.Round(textBoxVelocity.Min, 0);
+                textBoxVelocity.Max = Math.Round(textBoxVelocity.Max, 0);
                 textBoxLength.Min = 1;
-                textBoxLength.Max = Math.Round(Common.Units.Convert(textBoxLength.Max, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet), 0);
+                textBoxLength.Max = Math.Round(textBoxLength.Max, 0);
                 textBoxMiddleDistance.Min = Math.Round(Common.Units.Convert(textBoxMiddleDistance.Min, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet), 0);
-                textBoxMiddleDistance.Max = Math.Round(Common.Units.Convert(textBoxMiddleDistance.Max, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet), 0);
+                textBoxMiddleDistance.Max = Math.Round(textBoxMiddleDistance.Max, 0);
             }
 
         }
