@@ -212,15 +212,15 @@ namespace Valmebex.EurekaDigital.Host
 
                     || (e.KeyChar == 3) || (e.KeyChar == 22) || (e.KeyChar == 24) || (e.KeyChar == 26) // Copy, paste, cut and undo
 
-                    || (new string(e.KeyChar, 1) == System.Threading.Thread.CurrentThread.CurrentUICulture.NumberFormat.NumberDecimalSeparator
-                                && (!contents.Contains(System.Threading.Thread.CurrentThread.CurrentUICulture.NumberFormat.NumberDecimalSeparator)))
+                    || (new string(e.KeyChar, 1) == System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator
+                                && (!contents.Contains(System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator)))
                     ;
             allowed = isKey;
             if (allowed)
             {
                 try
                 {
-                    if (Char.IsDigit(e.KeyChar) || (new string(e.KeyChar, 1) == System.Threading.Thread.CurrentThread.CurrentUICulture.NumberFormat.NumberDecimalSeparator))
+                    if (Char.IsDigit(e.KeyChar) || (new string(e.KeyChar, 1) == System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator))
                     {
                         contents = contents + e.KeyChar;
                     }
