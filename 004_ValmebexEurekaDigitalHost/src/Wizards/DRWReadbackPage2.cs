@@ -80,9 +80,9 @@ namespace Valmebex.EurekaDigital.Host.Wizards
                     break;
                 case OutStationEventArgs.eState.DelayedRecordingPlaybackComplete:
                     objBar.Value = objBar.Maximum;
-                    // Completion is reported to the wizard only once both bars are full, not when
+                    // Completion is reported to the wizard only once every bar in use is full, not when
                     // the first logger finishes.
-                    if (progressBarLeft.Value == progressBarLeft.Maximum && progressBarRight.Value == progressBarRight.Maximum)
+                    if (progressBarLeft.Value == progressBarLeft.Maximum && (m_objAttachedLoggers.Count < 2 || progressBarRight.Value == progressBarRight.Maximum))
                     {
                         m_delayedRecordingWizard.OnReadBackComplete();
                         SetStatus(Language.DRWReadbackPage2_Read_Back_Is_Complete, StatusBoxType.ok);
