@@ -89,7 +89,10 @@ namespace Valmebex.EurekaDigital.Host
 			RefreshAll();
 			// Checking this item raises ItemChecked while m_bUserEntry is true, so the velocity is
 			// worked out for the first inner pair.
-			listViewCorrelations.Items[0].Checked = true;
+			if (listViewCorrelations.Items.Count > 0)
+			{
+				listViewCorrelations.Items[0].Checked = true;
+			}
 		}
 
 		public void OnCursorMoved()
@@ -329,7 +332,7 @@ namespace Valmebex.EurekaDigital.Host
 				{
 					// Only one other row is unchecked, which is enough because at most one was
 					// checked before this event.
-					if (item != e.Item)
+					if (item != e.Item && item.Checked)
 					{
 						item.Checked = false;
 						m_bUserEntry = true;
