@@ -518,9 +518,11 @@ namespace Valmebex.Correlators.Controls
 				}
 			}
 
-			if ( m_ptfDataSeries1 != null )
+			int intNumPoints = Math.Max( Math.Max( m_ptfDataSeries1 == null ? 0 : m_ptfDataSeries1.Length, m_ptfDataSeries2 == null ? 0 : m_ptfDataSeries2.Length ),
+				Math.Max( m_ptfDataSeries3 == null ? 0 : m_ptfDataSeries3.Length, m_ptfDataSeries4 == null ? 0 : m_ptfDataSeries4.Length ) );
+			if ( intNumPoints > 0 )
 			{
-				m_fltHorizontalScalingFactor = (float) m_rcGraph.Width / (float) m_ptfDataSeries1.Length;
+				m_fltHorizontalScalingFactor = (float) m_rcGraph.Width / (float) intNumPoints;
 				m_fltVerticalScalingFactor = (float) m_rcGraph.Height / (float) (m_fltDataMaxValue - m_fltDataMinValue);
 			}
 			else
@@ -538,8 +540,9 @@ namespace Valmebex.Correlators.Controls
 
 			if (!m_rcClient.IsEmpty)
 			{
-				// A new back buffer is made for each new client size; the old one is not disposed
-				// here.
+				// A new back buffer is made for each new client size; the old one is disposed
+				// first.
+				if ( m_objBmp != null ) m_objBmp.Dispose();
 				m_objBmp = new System.Drawing.Bitmap( (int) m_rcClient.Width, (int) m_rcClient.Height );
 			}
 		}
@@ -1169,9 +1172,8 @@ namespace Valmebex.Correlators.Controls
 					if ( (ScaleSeries1 != null) && (value >= 0) && (value < ScaleSeries1.Length) )
 					{
 						m_intIndicatorPosition = value;
-						// Proportional to the whole client width, not the graph width. Example:
-						// client 500, index 200 of 1000 gives X 100.
-						m_ptMouseCursorPosition.X = (int) ((m_rcClient.Width * m_intIndicatorPosition) / ScaleSeries1.Length);
+						// Placed with the same zoom and centre mapping that the mouse cursor uses.
+						m_ptMouseCursorPosition.X = ConvertScaleIndexToPixelPosition( m_intIndicatorPosition );
 					}
 				}
 			}
@@ -1611,6 +1613,7 @@ namespace Valmebex.Correlators.Controls
 							AssembleBarModeDataSet();
 						}
 					}
+					if ( !m_rcClient.IsEmpty && ( m_objBmp != null ) ) m_objBmp.Dispose();
 					if (m_fltDataSeries2 != null)
 					{
 						intNumPoints = Math.Max(intNumPoints, m_fltDataSeries2.Length);
@@ -1782,6 +1785,7 @@ namespace Valmebex.Correlators.Controls
 					int intNumPoints = 0;
 					m_fltDataMaxValue = m_fltDataMaxValue2;
 					m_fltDataMinValue = m_fltDataMinValue2;
+					if ( !m_rcClient.IsEmpty && ( m_objBmp != null ) ) m_objBmp.Dispose();
 					
 					if (m_fltDataSeries2 != null)
 					{
@@ -1865,6 +1869,7 @@ namespace Valmebex.Correlators.Controls
 					int intNumPoints = 0;
 					m_fltDataMaxValue = m_fltDataMaxValue3;
 					m_fltDataMinValue = m_fltDataMinValue3;
+					if ( !m_rcClient.IsEmpty && ( m_objBmp != null ) ) m_objBmp.Dispose();
 
 					if (m_fltDataSeries3 != null)
 					{
@@ -1948,6 +1953,7 @@ namespace Valmebex.Correlators.Controls
 					int intNumPoints = 0;
 					m_fltDataMaxValue = m_fltDataMaxValue4;
 					m_fltDataMinValue = m_fltDataMinValue4;
+					if ( !m_rcClient.IsEmpty && ( m_objBmp != null ) ) m_objBmp.Dispose();
 					
 					if (m_fltDataSeries4 != null)
 					{
@@ -2636,8 +2642,8 @@ namespace Valmebex.Correlators.Controls
 						}
 						fltBarHeight /= m_intPointsPerBar;
 						// Every bar starts at series 1's minimum and is PointsPerBar data units
-						// wide; its height is the mean Y of its points.
-						m_rcfDataSeries1[i] = new RectangleF( fltBarX, m_fltDataMinValue1, m_intPointsPerBar, fltBarHeight );
+						// wide; its top is the mean Y of its points.
+						m_rcfDataSeries1[i] = new RectangleF( fltBarX, m_fltDataMinValue1, m_intPointsPerBar, fltBarHeight - m_fltDataMinValue1 );
 					}
 				}
 			}
