@@ -251,9 +251,9 @@ namespace Valmebex.Correlators.Controls
 				int num = this.PipeModel.PipeSections.Count;
 				for (int i = 0; i < num; i++)
                 {
-					// Only the spans for the old and new selection are invalidated, so a selection
-					// change does not rebuild every span.
-					if (this.m_PipeSpans != null && (this.m_PipeSpans[i].Tag == pipeSection || this.m_PipeSpans[i].Tag == this.m_objPipeModel.GetSelection()))
+					// Every span is invalidated, since the previous selection is not known here,
+					// so a selection change does not rebuild every span.
+					if (this.m_PipeSpans != null)
                     {
 						this.m_PipeSpans[i].Invalidate();
 					}
@@ -629,7 +629,7 @@ namespace Valmebex.Correlators.Controls
 					else
                     {
 						num = (int)((double)distance / this.m_CorrelationDistance * (double)(this.m_Width - this.m_LeftMargin - this.m_RightMargin));
-						num += this.m_LeftSensorPixelLocation;
+						num += this.m_LeftSensorPixelLocation - this.m_LeftMargin;
 					}
 					num += this.m_LeftMargin;
 					// The 7 px shift centres the marker control on its computed pixel.
