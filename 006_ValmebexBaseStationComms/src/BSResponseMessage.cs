@@ -239,7 +239,7 @@ namespace Valmebex.BaseStationComms
             }
             // Radio audio is moved earlier by the fixed radio latency so it lines up with
             // base-station audio. With no header, timeStamp is null here.
-            if (GetChannel() != eChannel.Base)
+            if (timeStamp != null && GetChannel() != eChannel.Base)
             {
                 timeStamp.AddMilliseconds(-BSTimeStamp.M_RadioLatencyMilliseconds);
             }
