@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Valmebex.BaseStationComms;
 using Valmebex.EurekaDigital.Entities;
 using Valmebex.EurekaDigital.Host.Wizards;
 using Xunit;
@@ -65,6 +66,13 @@ namespace EurekaDigital.Tests
                 m_Program.OnUi( () => Wizard()?.Close() );
                 Environment.SetEnvironmentVariable( "EUREKA_BS_RECORDING_SPEED", speed );
             }
+        }
+
+        [Fact]
+        public void ARecordingProgrammedForTomorrowNightStartsThen()
+        {
+            DateTime start = DateTime.Today.AddDays( 1 ).AddHours( 2 );
+            Assert.Equal( start, new BSTimeStamp( start ).ToDateTime() );
         }
 
         [Fact]

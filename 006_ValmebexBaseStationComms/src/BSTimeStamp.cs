@@ -45,9 +45,9 @@ namespace Valmebex.BaseStationComms
         {
             TimeSpan span = dateTime - M_ReferenceDate;
             m_Days = span.Days;
-            // Only the time of day is taken relative to midnight of the current local date, while
+            // Only the time of day is taken relative to midnight of the same date, while
             // the days field is taken from the reference date.
-            TimeSpan span2 = dateTime - new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day);
+            TimeSpan span2 = dateTime - dateTime.Date;
             m_TwoSecondUnits = (int)(span2.Ticks / (2 * M_WindowsTickRate));
             int remainder = (int)(span2.Ticks % (2 * M_WindowsTickRate));
             // Converts the leftover 100 ns Windows ticks to device ticks: 5,000,000 Windows ticks
@@ -232,9 +232,8 @@ namespace Valmebex.BaseStationComms
 
         public override int GetHashCode()
         {
-            // Equal stamps stored with different field splits may hash differently, and any zero
-            // field gives 0.
-            return m_Days * m_TwoSecondUnits * m_Ticks;
+            // Hashes the total tick count, so equal stamps with different field splits hash alike.
+            return ToTicks().GetHashCode();
         }
 
         public byte[] GetBytes()
