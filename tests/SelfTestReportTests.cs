@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Valmebex.BaseStationComms;
+using Valmebex.Correlators.Entities;
 using Valmebex.EurekaDigital.Host;
 using Xunit;
 
@@ -32,6 +35,14 @@ namespace EurekaDigital.Tests
             m_Program.OnUi( () => report.Controls.OfType<Panel>().Single().Controls.OfType<Button>().Single().PerformClick() );
             Assert.True( report.IsDisposed );
             Assert.Null( m_Program.Field<SelfTestReport>( "m_SelfTestReport" ) );
+        }
+
+        [Fact]
+        public void AFailedCheckIsReportedAsAFail()
+        {
+            // A reply of zeros: no device id and a bad status byte.
+            string report = new SelfTestResults( new byte[17] ).ReportUsing( new Transducer( Transducer.ColorId.Red ), new LoggerInfoMessage( new List<byte>( new byte[64] ) ) );
+            Assert.Contains( "FAIL", report );
         }
     }
 }

@@ -68,7 +68,7 @@ namespace Valmebex.BaseStationComms
 
         private string FailString()
         {
-            return Language.SelfTestResults_PASS;
+            return Language.SelfTestResults_FAIL;
         }
 
         private string TestString(int testNo)
