@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Valmebex.Correlators.Entities;
 namespace Valmebex.BaseStationComms
 {
@@ -58,7 +59,7 @@ namespace Valmebex.BaseStationComms
                 double batteryvolts = -1;
                 // When TryParse fails it sets the output to 0, not -1, so text that cannot be read
                 // is stored as 0 volts.
-                double.TryParse(batteryString, out batteryvolts);
+                double.TryParse(batteryString, NumberStyles.Float, CultureInfo.InvariantCulture, out batteryvolts);
                 if (batteryvolts != -1.0f)
                 {
                     m_BatteryVolts = batteryvolts;
@@ -112,8 +113,8 @@ namespace Valmebex.BaseStationComms
                 int index = str.IndexOf(startString);
                 string str2 = str.Substring(index + startString.Length, str.Length - (index + startString.Length));
                 double latency = -1;
-                // Only the first character is parsed, so a latency of 12 is read as 1.
-                double.TryParse(str2.Substring(0, 1), out latency);
+                // Only the text up to the first space is parsed as the latency value.
+                double.TryParse(str2.Split(' ')[0], NumberStyles.Float, CultureInfo.InvariantCulture, out latency);
                 if( latency != -1.0f )
                 {
                     m_Latency = latency;
