@@ -13,7 +13,6 @@ namespace Combinatorial
 		protected int m_nKlass;
 		protected int m_nMaxIndex;
 		protected int[] m_arrayIndeces;
-		protected int[] m_arrayIndecesDummy;
 		protected object[] m_arrayCurrentObj;
 		protected bool m_bInitialized;
 
@@ -45,7 +44,6 @@ namespace Combinatorial
 			m_nKlass = nKlass;
 			m_nMaxIndex = m_arrayObjects.Length - 1;
 			m_arrayIndeces = new int[Math.Max( nKlass, 0 )];
-			m_arrayIndecesDummy = new int[Math.Max( nKlass, 0 )];
 			m_arrayCurrentObj = new object[Math.Max( nKlass, 0 )];
 			m_bInitialized = false;
 		}
@@ -62,8 +60,9 @@ namespace Combinatorial
 			m_bInitialized = true;
 			if (bReturnDublicate == false)
 				return m_arrayIndeces;
-			Array.Copy( m_arrayIndeces, m_arrayIndecesDummy, m_nKlass );
-			return m_arrayIndecesDummy;
+			int[] arrayIndecesCopy = new int[m_nKlass];
+			Array.Copy( m_arrayIndeces, arrayIndecesCopy, m_nKlass );
+			return arrayIndecesCopy;
 		}
 
 		protected abstract int[] NextIndeces( bool bReturnDublicate );

@@ -40,7 +40,6 @@ namespace Combinatorial
             // every item, m_nMaxIndex + 1.
             m_nKlass = m_nMaxIndex + 1;
             m_arrayIndeces = new int[m_nKlass];
-            m_arrayIndecesDummy = new int[m_nKlass];
             m_arrayCurrentObj = new object[m_nKlass];
         }
 
@@ -107,11 +106,12 @@ namespace Combinatorial
 			// if a dublicate is requested - return a copy
 			if(bReturnDublicate)
 			{
-				// The copy reuses a single array, so each call overwrites the copy it returned
-				// before. Without a copy the live state is returned and must not be modified.
-				System.Array.Copy(m_arrayIndeces,m_arrayIndecesDummy,m_nKlass);
+				// Each call returns a new copy. Without a copy the live state is returned and must
+				// not be modified.
+				int[] arrayIndecesCopy = new int[m_nKlass];
+				System.Array.Copy(m_arrayIndeces,arrayIndecesCopy,m_nKlass);
 
-				return m_arrayIndecesDummy;
+				return arrayIndecesCopy;
 			}
 
 			return m_arrayIndeces;
