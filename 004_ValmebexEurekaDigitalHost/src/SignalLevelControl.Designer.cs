@@ -1,6 +1,6 @@
 #region Imports
 
-using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Valmebex.BaseStationComms;
@@ -11,256 +11,222 @@ using Valmebex.EurekaDigital.Entities;
 
 namespace Valmebex.EurekaDigital.Host
 {
-  public partial class SignalLevelControl : UserControl
+  partial class SignalLevelControl
   {
-    #region Private variables
+    /// <summary>
+    /// Required designer variable.
+    /// </summary>
+    private System.ComponentModel.IContainer components;
 
-    private ChannelInfo m_RedChannelInfo;
-    private ChannelInfo m_BlueChannelInfo;
-    private ChannelInfo m_YellowChannelInfo;
-    private DateTime m_LastRefresh = DateTime.Now;
-    private PipeModel m_PipeModel = new PipeModel();
-    private PipeModel.eCorrelationMode m_eCorrelationMode;
+    /// <summary>
+    /// Clean up any resources being used.
+    /// </summary>
+    /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing && (components != null))
+      {
+        components.Dispose();
+      }
+      base.Dispose(disposing);
+    }
+
+    #region Component Designer generated code
+
+    /// <summary>
+    /// Required method for Designer support - do not modify
+    /// the contents of this method with the code editor.
+    /// </summary>
+    private void InitializeComponent()
+    {
+      this.components = new System.ComponentModel.Container();
+      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SignalLevelControl));
+      this.m_ilLoggerImages = new System.Windows.Forms.ImageList(this.components);
+      this.m_RedTooltip = new System.Windows.Forms.ToolTip(this.components);
+      this.m_BlueTooltip = new System.Windows.Forms.ToolTip(this.components);
+      this.m_ilStatusIcons = new System.Windows.Forms.ImageList(this.components);
+      this.m_ilSignalIcons = new System.Windows.Forms.ImageList(this.components);
+      this.m_ilBatteryIcons = new System.Windows.Forms.ImageList(this.components);
+      this.m_YellowTooltip = new System.Windows.Forms.ToolTip(this.components);
+      this.m_YellowStatusPictureBox = new System.Windows.Forms.PictureBox();
+      this.m_RedStatusPictureBox = new System.Windows.Forms.PictureBox();
+      this.m_RedSignalPictureBox = new System.Windows.Forms.PictureBox();
+      this.m_RedBatteryPictureBox = new System.Windows.Forms.PictureBox();
+      this.m_BlueStatusPictureBox = new System.Windows.Forms.PictureBox();
+      this.m_BlueSignalPictureBox = new System.Windows.Forms.PictureBox();
+      this.m_BlueBatteryPictureBox = new System.Windows.Forms.PictureBox();
+      ((System.ComponentModel.ISupportInitialize)(this.m_YellowStatusPictureBox)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_RedStatusPictureBox)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_RedSignalPictureBox)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_RedBatteryPictureBox)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_BlueStatusPictureBox)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_BlueSignalPictureBox)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_BlueBatteryPictureBox)).BeginInit();
+      this.SuspendLayout();
+      // 
+      // m_ilLoggerImages
+      // 
+      this.m_ilLoggerImages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("m_ilLoggerImages.ImageStream")));
+      this.m_ilLoggerImages.TransparentColor = System.Drawing.Color.Transparent;
+      this.m_ilLoggerImages.Images.SetKeyName(0, "BlueLogger_Radio0");
+      this.m_ilLoggerImages.Images.SetKeyName(1, "BlueLogger_Radio1");
+      this.m_ilLoggerImages.Images.SetKeyName(2, "BlueLogger_Radio2");
+      this.m_ilLoggerImages.Images.SetKeyName(3, "BlueLogger_Radio3");
+      this.m_ilLoggerImages.Images.SetKeyName(4, "BlueLogger_RadioDetected");
+      this.m_ilLoggerImages.Images.SetKeyName(5, "BlueLogger_RadioMissing");
+      this.m_ilLoggerImages.Images.SetKeyName(6, "RedLogger_Radio0");
+      this.m_ilLoggerImages.Images.SetKeyName(7, "RedLogger_Radio0");
+      this.m_ilLoggerImages.Images.SetKeyName(8, "RedLogger_Radio2");
+      this.m_ilLoggerImages.Images.SetKeyName(9, "RedLogger_Radio3");
+      this.m_ilLoggerImages.Images.SetKeyName(10, "RedLogger_RadioDetected");
+      this.m_ilLoggerImages.Images.SetKeyName(11, "RedLogger_RadioMissing");
+      this.m_ilLoggerImages.Images.SetKeyName(12, "YellowLogger");
+      // 
+      // m_ilStatusIcons
+      // 
+      this.m_ilStatusIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("m_ilStatusIcons.ImageStream")));
+      this.m_ilStatusIcons.TransparentColor = System.Drawing.Color.Transparent;
+      this.m_ilStatusIcons.Images.SetKeyName(0, "icon_transmitter_blue.png");
+      this.m_ilStatusIcons.Images.SetKeyName(1, "icon_transmitter_blue_external.png");
+      this.m_ilStatusIcons.Images.SetKeyName(2, "icon_transmitter_red.png");
+      this.m_ilStatusIcons.Images.SetKeyName(3, "icon_transmitter_red_external.png");
+      this.m_ilStatusIcons.Images.SetKeyName(4, "icon_transmitter_yellow.png");
+      // 
+      // m_ilSignalIcons
+      // 
+      this.m_ilSignalIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("m_ilSignalIcons.ImageStream")));
+      this.m_ilSignalIcons.TransparentColor = System.Drawing.Color.Transparent;
+      this.m_ilSignalIcons.Images.SetKeyName(0, "icon_signal_strength_ZERO.png");
+      this.m_ilSignalIcons.Images.SetKeyName(1, "icon_signal_strength_HI.png");
+      this.m_ilSignalIcons.Images.SetKeyName(2, "icon_signal_strength_LO.png");
+      this.m_ilSignalIcons.Images.SetKeyName(3, "icon_signal_strength_MID.png");
+      this.m_ilSignalIcons.Images.SetKeyName(4, "icon_signal_strength_NONE.png");
+      // 
+      // m_ilBatteryIcons
+      // 
+      this.m_ilBatteryIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("m_ilBatteryIcons.ImageStream")));
+      this.m_ilBatteryIcons.TransparentColor = System.Drawing.Color.Transparent;
+      this.m_ilBatteryIcons.Images.SetKeyName(0, "icon_signal_battery_ZERO.png");
+      this.m_ilBatteryIcons.Images.SetKeyName(1, "icon_signal_battery_HI.png");
+      this.m_ilBatteryIcons.Images.SetKeyName(2, "icon_signal_battery_LO.png");
+      this.m_ilBatteryIcons.Images.SetKeyName(3, "icon_signal_battery_MED.png");
+      // 
+      // m_YellowStatusPictureBox
+      // 
+      this.m_YellowStatusPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+      this.m_YellowStatusPictureBox.BackColor = System.Drawing.Color.Transparent;
+      this.m_YellowStatusPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+      this.m_YellowStatusPictureBox.Location = new System.Drawing.Point(130, 13);
+      this.m_YellowStatusPictureBox.Name = "m_YellowStatusPictureBox";
+      this.m_YellowStatusPictureBox.Size = new System.Drawing.Size(27, 21);
+      this.m_YellowStatusPictureBox.TabIndex = 7;
+      this.m_YellowStatusPictureBox.TabStop = false;
+      // 
+      // m_RedStatusPictureBox
+      // 
+      this.m_RedStatusPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+      this.m_RedStatusPictureBox.BackColor = System.Drawing.Color.Transparent;
+      this.m_RedStatusPictureBox.Location = new System.Drawing.Point(21, 13);
+      this.m_RedStatusPictureBox.Name = "m_RedStatusPictureBox";
+      this.m_RedStatusPictureBox.Size = new System.Drawing.Size(27, 21);
+      this.m_RedStatusPictureBox.TabIndex = 0;
+      this.m_RedStatusPictureBox.TabStop = false;
+      // 
+      // m_RedSignalPictureBox
+      // 
+      this.m_RedSignalPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+      this.m_RedSignalPictureBox.BackColor = System.Drawing.Color.Transparent;
+      this.m_RedSignalPictureBox.Location = new System.Drawing.Point(1, 1);
+      this.m_RedSignalPictureBox.Name = "m_RedSignalPictureBox";
+      this.m_RedSignalPictureBox.Size = new System.Drawing.Size(27, 35);
+      this.m_RedSignalPictureBox.TabIndex = 3;
+      this.m_RedSignalPictureBox.TabStop = false;
+      // 
+      // m_RedBatteryPictureBox
+      // 
+      this.m_RedBatteryPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+      this.m_RedBatteryPictureBox.BackColor = System.Drawing.Color.Transparent;
+      this.m_RedBatteryPictureBox.Location = new System.Drawing.Point(51, 6);
+      this.m_RedBatteryPictureBox.Name = "m_RedBatteryPictureBox";
+      this.m_RedBatteryPictureBox.Size = new System.Drawing.Size(10, 28);
+      this.m_RedBatteryPictureBox.TabIndex = 4;
+      this.m_RedBatteryPictureBox.TabStop = false;
+      // 
+      // m_BlueStatusPictureBox
+      // 
+      this.m_BlueStatusPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+      this.m_BlueStatusPictureBox.BackColor = System.Drawing.Color.Transparent;
+      this.m_BlueStatusPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+      this.m_BlueStatusPictureBox.Location = new System.Drawing.Point(86, 13);
+      this.m_BlueStatusPictureBox.Name = "m_BlueStatusPictureBox";
+      this.m_BlueStatusPictureBox.Size = new System.Drawing.Size(27, 21);
+      this.m_BlueStatusPictureBox.TabIndex = 1;
+      this.m_BlueStatusPictureBox.TabStop = false;
+      // 
+      // m_BlueSignalPictureBox
+      // 
+      this.m_BlueSignalPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+      this.m_BlueSignalPictureBox.BackColor = System.Drawing.Color.Transparent;
+      this.m_BlueSignalPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+      this.m_BlueSignalPictureBox.Location = new System.Drawing.Point(66, 1);
+      this.m_BlueSignalPictureBox.Name = "m_BlueSignalPictureBox";
+      this.m_BlueSignalPictureBox.Size = new System.Drawing.Size(27, 35);
+      this.m_BlueSignalPictureBox.TabIndex = 5;
+      this.m_BlueSignalPictureBox.TabStop = false;
+      // 
+      // m_BlueBatteryPictureBox
+      // 
+      this.m_BlueBatteryPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+      this.m_BlueBatteryPictureBox.BackColor = System.Drawing.Color.Transparent;
+      this.m_BlueBatteryPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+      this.m_BlueBatteryPictureBox.Location = new System.Drawing.Point(116, 6);
+      this.m_BlueBatteryPictureBox.Name = "m_BlueBatteryPictureBox";
+      this.m_BlueBatteryPictureBox.Size = new System.Drawing.Size(9, 28);
+      this.m_BlueBatteryPictureBox.TabIndex = 6;
+      this.m_BlueBatteryPictureBox.TabStop = false;
+      // 
+      // SignalLevelControl
+      // 
+      this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+      this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+      this.BackColor = System.Drawing.Color.Transparent;
+      this.Controls.Add(this.m_YellowStatusPictureBox);
+      this.Controls.Add(this.m_RedStatusPictureBox);
+      this.Controls.Add(this.m_RedSignalPictureBox);
+      this.Controls.Add(this.m_RedBatteryPictureBox);
+      this.Controls.Add(this.m_BlueStatusPictureBox);
+      this.Controls.Add(this.m_BlueSignalPictureBox);
+      this.Controls.Add(this.m_BlueBatteryPictureBox);
+      this.MaximumSize = new System.Drawing.Size(157, 35);
+      this.MinimumSize = new System.Drawing.Size(157, 35);
+      this.Name = "SignalLevelControl";
+      this.Size = new System.Drawing.Size(157, 35);
+      ((System.ComponentModel.ISupportInitialize)(this.m_YellowStatusPictureBox)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_RedStatusPictureBox)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_RedSignalPictureBox)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_RedBatteryPictureBox)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_BlueStatusPictureBox)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_BlueSignalPictureBox)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(this.m_BlueBatteryPictureBox)).EndInit();
+      this.ResumeLayout(false);
+
+    }
 
     #endregion
 
-    #region Constructors
-
-    public SignalLevelControl()
-    {
-      InitializeComponent();
-      Initialise();
-    }
-
-    #endregion
-
-    #region Methods
-
-    private void Initialise()
-    {
-      m_RedChannelInfo = new ChannelInfo(Transducer.ColorId.Red);
-      m_BlueChannelInfo = new ChannelInfo(Transducer.ColorId.Blue);
-      m_YellowChannelInfo = new ChannelInfo(Transducer.ColorId.Yellow);
-    }
-
-    private string ToolTipFor(ChannelInfo channelInfo)
-    {
-      int signalLevelPercent = (int)((channelInfo.m_SignalLevel / 10.0) * 100);
-      string toolTip = null;
-      var transducerString = channelInfo.m_Transducer.TransducerString();
-      string powerString = "";
-      switch (channelInfo.m_TransmitterPower)
-      {
-        case SlowChannelMessage.TransmitterPower.High:
-          powerString = Language.srSignalLevelControl_High;
-          break;
-        case SlowChannelMessage.TransmitterPower.Low:
-          powerString = Language.srSignalLevelControl_Low;
-          break;
-        case SlowChannelMessage.TransmitterPower.Unknown:
-          powerString = Language.srSignalLevelControl_Unknown;
-          break;
-      }
-      string toolTipTemplate;
-      if (channelInfo.m_Transducer.colorId != Transducer.ColorId.Yellow)
-      {
-        toolTipTemplate = Language.srSignalLevelControl_RadioLink + "\n";
-        if (channelInfo.m_SignalLevel == 0)
-          toolTip = toolTipTemplate + "\n" + Language.srSignalLevelControl_NotConnected;
-        else
-        {
-          toolTipTemplate = toolTipTemplate
-                            + "\n" + Language.srSignalLevelControl_Transducer + ": {0}\n"
-                            + Language.srSignalLevelControl_RadioSignal + ": {1}%\n"
-                            + Language.srSignalLevelControl_RadioPowerOP + ": {2}\n"
-                            + Language.srSignalLevelControl_Battery + ": {3}"
-                            + Language.SignalLevelControl_V;
-          toolTip = string.Format(toolTipTemplate, transducerString, signalLevelPercent, powerString, channelInfo.m_BatteryVolts.ToString());
-        }
-      }
-      else
-      {
-        toolTipTemplate = Language.srSignalLevelControl_BaseStation + "\n\n"
-                          + Language.srSignalLevelControl_TransducerType + ": {0}";
-        toolTip = string.Format(toolTipTemplate, transducerString);
-      }
-      return toolTip;
-    }
-
-    private string GetLoggerImageName(ChannelInfo channelInfo)
-    {
-      string imageName = "";
-      var color = channelInfo.m_Transducer.colorId.ToString();
-      if (channelInfo.m_Transducer.colorId == Transducer.ColorId.Yellow)
-        imageName = "icon_transmitter_" + color + ".png";
-      else
-      {
-
-        if (channelInfo.m_Transducer.TransducerType == Transducer.TransducerTypeEnum.Eureka2)
-          imageName = "icon_transmitter_" + color + "_external.png";
-        else if (channelInfo.m_Transducer.TransducerType == Transducer.TransducerTypeEnum.Pulse)
-          imageName = "icon_transmitter_" + color + "_external.png";
-        else
-          imageName = "icon_transmitter_" + color + ".png";
-      }
-
-      return imageName;
-    }
-
-
-    private string GetSignalImageName(ChannelInfo channelInfo)
-    {
-      int signalLevel = Convert.ToInt32(channelInfo.m_SignalLevel);
-      string imageName = "icon_signal_strength_NONE.png";
-      if (channelInfo.m_Transducer.colorId != Transducer.ColorId.Yellow)
-      {
-
-        if (signalLevel == 0)
-          imageName = "icon_signal_strength_NONE.png";
-        else if (signalLevel == 1 || signalLevel == 2)
-          imageName = "icon_signal_strength_ZERO.png";
-        else if (signalLevel == 3 || signalLevel == 4 || signalLevel == 5)
-          imageName = "icon_signal_strength_LO.png";
-        else if (signalLevel == 6 || signalLevel == 7 || signalLevel == 8)
-          imageName = "icon_signal_strength_MID.png";
-        else if (signalLevel == 9 || signalLevel == 10)
-          imageName = "icon_signal_strength_HI.png";
-
-      }
-      else
-      {
-        imageName = "";
-      }
-      return imageName;
-    }
-
-    private string GetBatteryImageName(ChannelInfo channelInfo)
-    {
-      string imageName = "";
-
-      if (channelInfo.m_SignalLevel == 0)
-        imageName = "";
-      else if (channelInfo.m_Transducer.colorId == Transducer.ColorId.Yellow)
-        imageName = "";
-      else
-      {
-
-        var batteryStatus = LoggerInfoMessage.GetBatteryStatus(channelInfo.m_BatteryVolts);
-        imageName = "icon_signal_battery_ZERO.png";
-        if (batteryStatus == LoggerInfoMessage.BateryStatus.Empty)
-          imageName = "icon_signal_battery_ZERO.png";
-        else if (batteryStatus == LoggerInfoMessage.BateryStatus.Low)
-          imageName = "icon_signal_battery_LO.png";
-        else if (batteryStatus == LoggerInfoMessage.BateryStatus.Medium)
-          imageName = "icon_signal_battery_MED.png";
-        else if (batteryStatus == LoggerInfoMessage.BateryStatus.High)
-          imageName = "icon_signal_battery_HI.png";
-      }
-      return imageName;
-    }
-
-    private void Display()
-    {
-      if ((DateTime.Now - m_LastRefresh).TotalMilliseconds >= 1000)
-      {
-
-
-        string loggerImageName;
-        string batteryImageName;
-        string signalImageName;
-        if (m_PipeModel.IsEnabled(new Transducer(Transducer.ColorId.Red)))
-        {
-          loggerImageName = GetLoggerImageName(m_RedChannelInfo);
-          signalImageName = GetSignalImageName(m_RedChannelInfo);
-          batteryImageName = GetBatteryImageName(m_RedChannelInfo);
-        }
-        else
-          batteryImageName = signalImageName = loggerImageName = null;
-        m_RedStatusPictureBox.Image = m_ilStatusIcons.Images[loggerImageName];
-        m_RedSignalPictureBox.Image = m_ilSignalIcons.Images[signalImageName];
-        m_RedBatteryPictureBox.Image = m_ilBatteryIcons.Images[batteryImageName];
-        var toolTip = ToolTipFor(m_RedChannelInfo);
-        m_RedTooltip.SetToolTip(m_RedStatusPictureBox, toolTip);
-
-
-        if (m_PipeModel.IsEnabled(new Transducer(Transducer.ColorId.Blue)))
-        {
-          loggerImageName = GetLoggerImageName(m_BlueChannelInfo);
-          signalImageName = GetSignalImageName(m_BlueChannelInfo);
-          batteryImageName = GetBatteryImageName(m_BlueChannelInfo);
-        }
-        else
-          batteryImageName = signalImageName = loggerImageName = null;
-        m_BlueStatusPictureBox.Image = m_ilStatusIcons.Images[loggerImageName];
-        m_BlueSignalPictureBox.Image = m_ilSignalIcons.Images[signalImageName];
-        m_BlueBatteryPictureBox.Image = m_ilBatteryIcons.Images[batteryImageName];
-        toolTip = ToolTipFor(m_BlueChannelInfo);
-        m_BlueTooltip.SetToolTip(m_BlueStatusPictureBox, toolTip);
-
-        if (m_PipeModel.IsEnabled(new Transducer(Transducer.ColorId.Yellow)))
-        {
-          loggerImageName = GetLoggerImageName(m_YellowChannelInfo);
-          signalImageName = GetSignalImageName(m_YellowChannelInfo);
-          m_YellowStatusPictureBox.Image = m_ilStatusIcons.Images[loggerImageName];
-        }
-        else
-          m_YellowStatusPictureBox.Image = null;
-
-        toolTip = ToolTipFor(m_YellowChannelInfo);
-        m_YellowTooltip.SetToolTip(m_YellowStatusPictureBox, toolTip);
-
-        m_LastRefresh = DateTime.Now;
-      }
-    }
-
-    #endregion
-
-    public void SetVisibility(bool a_blnVisible)
-    {
-      Visible = a_blnVisible;
-      if (a_blnVisible)
-        Initialise();
-    }
-
-    #region Event Handlers
-
-    public void OnCorrelationMode(PipeModel.eCorrelationMode eCorrelationMode)
-    {
-      m_eCorrelationMode = eCorrelationMode;
-      Display();
-    }
-
-    public void OnNewLeakTest(LeakTest leakTest)
-    {
-      m_PipeModel = leakTest.PipeModel;
-    }
-
-    public void OnPipeModelChange(PipeModel pipeModel, PipeModel.ePipeChange change)
-    {
-      m_PipeModel = pipeModel;
-    }
-
-    public void OnHeartbeat(int redRSSI, int blueRSSI, Transducer.TransducerTypeEnum baseStationTransducerType)
-    {
-      m_RedChannelInfo.m_SignalLevel = redRSSI;
-      m_BlueChannelInfo.m_SignalLevel = blueRSSI;
-      m_YellowChannelInfo.m_Transducer.TransducerType = baseStationTransducerType;
-      Display();
-    }
-
-    public void OnDeviceStatus(Transducer transducer, SlowChannelMessage slowChannelMessage)
-    {
-      ChannelInfo channelInfo = transducer == m_RedChannelInfo.m_Transducer ? m_RedChannelInfo : m_BlueChannelInfo;
-      if (slowChannelMessage.m_eTransducerType != Transducer.TransducerTypeEnum.Pulse_Over_Eureka2)
-        channelInfo.m_Transducer.TransducerType = slowChannelMessage.m_eTransducerType;
-      if (slowChannelMessage.m_Power != SlowChannelMessage.TransmitterPower.Unknown)
-        channelInfo.m_TransmitterPower = slowChannelMessage.m_Power;
-      if (slowChannelMessage.m_BatteryVolts > 0)
-        channelInfo.m_BatteryVolts = slowChannelMessage.m_BatteryVolts;
-
-      Display();
-    }
-
-    #endregion
+    private System.Windows.Forms.ImageList m_ilLoggerImages;
+    private System.Windows.Forms.PictureBox m_RedStatusPictureBox;
+    private System.Windows.Forms.PictureBox m_BlueStatusPictureBox;
+    private System.Windows.Forms.ToolTip m_RedTooltip;
+    private System.Windows.Forms.ToolTip m_BlueTooltip;
+    private System.Windows.Forms.PictureBox m_RedSignalPictureBox;
+    private System.Windows.Forms.PictureBox m_RedBatteryPictureBox;
+    private System.Windows.Forms.ImageList m_ilStatusIcons;
+    private System.Windows.Forms.PictureBox m_BlueSignalPictureBox;
+    private System.Windows.Forms.PictureBox m_BlueBatteryPictureBox;
+    private System.Windows.Forms.ImageList m_ilSignalIcons;
+    private System.Windows.Forms.ImageList m_ilBatteryIcons;
+    private System.Windows.Forms.PictureBox m_YellowStatusPictureBox;
+    private System.Windows.Forms.ToolTip m_YellowTooltip;
   }
 }
