@@ -305,14 +305,14 @@ namespace Valmebex.BaseStationComms
 
         public bool IsDelayedRecording()
         {
-            bool isReadLoggerMessage = m_Bytes != null && m_Bytes.Count > 0 && (m_Bytes[0] & ~0xc0) == 0x06 && !IsError();
-            return isReadLoggerMessage;
+            bool isDelayedRecording = m_Bytes != null && m_Bytes.Count > 0 && (m_Bytes[0] & ~0xc0) == 0x06 && !IsError();
+            return isDelayedRecording;
         }
 
         public bool IsReadTimeResponse()
         {
-            bool isReadLoggerMessage = m_Bytes != null && m_Bytes.Count > 0 && (m_Bytes[0] & ~0xc0) == 0x04 && !IsError();
-            return isReadLoggerMessage;
+            bool isReadTimeResponse = m_Bytes != null && m_Bytes.Count > 0 && (m_Bytes[0] & ~0xc0) == 0x04 && !IsError();
+            return isReadTimeResponse;
         }
 
         public bool IsSelfTestResults()

@@ -817,16 +817,16 @@ namespace Valmebex.EurekaDigital.Entities
 									transducer == m_OutstationRadio2.GetTransducer() ? m_OutstationRadio2 : m_OutstationBase;
 		}
 
-		private void BeginReadFlashAudio(Outstation os2)
+		private void BeginReadFlashAudio(Outstation outstation)
 		{
-            DelayedrecordingInfo info = os2.m_DelayedrecordingInfo;
-            OutStationEventArgs osea = new OutStationEventArgs(os2, OutStationEventArgs.eState.DelayedRecordingPlaybackStarting);
+            DelayedrecordingInfo info = outstation.m_DelayedrecordingInfo;
+            OutStationEventArgs osea = new OutStationEventArgs(outstation, OutStationEventArgs.eState.DelayedRecordingPlaybackStarting);
             osea.m_eRecordingStatus = info.m_eRecordingStatus;
             osea.blockCount = info.BlockCount();
             osea.m_StartTime = info.m_StartTimestamp;
             osea.m_DurationSeconds = info.m_DurationTwoSecondUnits*2;
-            os2.CallOnDelayedRecording(osea);
-            ReadFlashBlocks(os2.GetChannel());
+            outstation.CallOnDelayedRecording(osea);
+            ReadFlashBlocks(outstation.GetChannel());
 		}
 
 

@@ -113,7 +113,7 @@ namespace Valmebex.EurekaDigital.Entities
     {
       List<CorrelatorData> BlockList = null;
 
-      bool bComplete = !soundData.IsComplete();
+      bool bIncomplete = !soundData.IsComplete();
 
       float[] RawLeft = soundData.GetSound(M_LeftTransducer);
       float[] RawRight = soundData.GetSound(M_RightTransducer);
@@ -125,10 +125,10 @@ namespace Valmebex.EurekaDigital.Entities
 
         M_Position += RawLeft.Length;
 
-        // When bComplete is set, one block is emitted even if less than a block is buffered. The
+        // When bIncomplete is set, one block is emitted even if less than a block is buffered. The
         // tail of that block is zero-filled. The flag is then cleared, so this happens at most
         // once per call.
-        while (M_Position >= M_BlockSize || bComplete)
+        while (M_Position >= M_BlockSize || bIncomplete)
         {
           if(BlockList == null)
           {
@@ -140,14 +140,14 @@ namespace Valmebex.EurekaDigital.Entities
           Array.Copy(M_LeftSound, 0, cd.m_LeftSound, 0, p);
           Array.Copy(M_RightSound, 0, cd.m_RightSound, 0, p);
 
-          if (bComplete)
+          if (bIncomplete)
           {
             for (int i = p; i < M_BlockSize; i++)
             {
               cd.m_LeftSound[i] = 0;
               cd.m_RightSound[i] = 0;
             }
-            bComplete = false;
+            bIncomplete = false;
           }
           cd.CheckForNoCorrelation();
 

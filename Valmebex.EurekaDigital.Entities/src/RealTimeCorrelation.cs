@@ -119,14 +119,13 @@ namespace Valmebex.EurekaDigital.Entities
             float[] times = correlatorData.m_Times;
 
             int start = 0;
-            int end = 0;
-            int firstBadSupressed = 0; // zero means none found yet.
+            int end = 0; // zero means none found yet.
 
             bool bGoodFound = false;
             // The loop stops at the first out-of-window index after an in-window one. Index zero
             // can never be that index, because an in-window time must come first, so zero is free
             // to mean "none found".
-            for (int i = 0; i < times.Length && firstBadSupressed == 0; i++)
+            for (int i = 0; i < times.Length && end == 0; i++)
             {
                 if (Math.Abs(times[i]) <= timeOfFlight)
                 {
@@ -135,21 +134,21 @@ namespace Valmebex.EurekaDigital.Entities
                 else
                 {
                     start = bGoodFound ? start : i;
-                    firstBadSupressed = bGoodFound && firstBadSupressed == 0 ? i : firstBadSupressed;
+                    end = bGoodFound && end == 0 ? i : end;
                 }
             }
 
             // When no out-of-window time follows, the run extends to the end of the array.
-            firstBadSupressed = firstBadSupressed == 0 ? times.Length : firstBadSupressed;
+            end = end == 0 ? times.Length : end;
 
-            int size = firstBadSupressed - start;
+            int size = end - start;
             if (size > 0)
             {
                 correlatorData.m_AdjustedTimes = new float[size];
                 correlatorData.m_AdjustedDistances = new float[size];
                 correlatorData.m_AdjustedCorrelation = new float[size];
 
-                for (int i = start; i < firstBadSupressed; i++)
+                for (int i = start; i < end; i++)
                 {
                     correlatorData.m_AdjustedTimes[i - start] = correlatorData.m_Times[i];
 

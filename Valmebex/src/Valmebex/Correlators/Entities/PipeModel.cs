@@ -181,18 +181,18 @@ namespace Valmebex.Correlators.Entities
         /// </summary>
         public Transducer.TransducerTypeEnum GetTransducerType()
         {
-            var m_lstTransducers = GetTransducers();
+            var transducers = GetTransducers();
             Transducer transducer = null;
 
             // If we have hydrophones then use this filter
-            transducer = m_lstTransducers.Find(t => t.TransducerType == Transducer.TransducerTypeEnum.Hydrophone);
+            transducer = transducers.Find(t => t.TransducerType == Transducer.TransducerTypeEnum.Hydrophone);
             if (transducer != null)
             {
                 return Transducer.TransducerTypeEnum.Hydrophone;
             }
 
             // If we have none, will the default(accelerometer) be in use- use this filter
-            transducer = m_lstTransducers.Find(t => t.TransducerType == Transducer.TransducerTypeEnum.Accelerometer ||
+            transducer = transducers.Find(t => t.TransducerType == Transducer.TransducerTypeEnum.Accelerometer ||
                                                      t.TransducerType == Transducer.TransducerTypeEnum.InternalAccelerometer);
             if (transducer != null)
             {
@@ -381,20 +381,20 @@ namespace Valmebex.Correlators.Entities
             //Assign a spare colour to the middle
             if (correlationMode == eCorrelationMode.LocateLeaksThreeSensor)
             {
-                // e holds the three sensor colours and u the outer two. The first colour left over
-                // becomes the middle sensor. If left and right share a colour, the first remaining
-                // colour in the set's order is taken.
-                var e = new Extensions.Set();
-                var u = new Extensions.Set();
+                // allColours holds the three sensor colours and outerColours the outer two. The
+                // first colour left over becomes the middle sensor. If left and right share a
+                // colour, the first remaining colour in the set's order is taken.
+                var allColours = new Extensions.Set();
+                var outerColours = new Extensions.Set();
 
-                e.Add(Transducer.ColorId.Red);
-                e.Add(Transducer.ColorId.Blue);
-                e.Add(Transducer.ColorId.Yellow);
+                allColours.Add(Transducer.ColorId.Red);
+                allColours.Add(Transducer.ColorId.Blue);
+                allColours.Add(Transducer.ColorId.Yellow);
 
-                u.Add(m_LeftTransducer.colorId);
-                u.Add(m_RightTransducer.colorId);
+                outerColours.Add(m_LeftTransducer.colorId);
+                outerColours.Add(m_RightTransducer.colorId);
 
-                Extensions.Set difference = e.Difference(u);
+                Extensions.Set difference = allColours.Difference(outerColours);
                 System.Collections.IDictionaryEnumerator itr = difference.GetEnumerator();
                 itr.MoveNext();
 
@@ -645,20 +645,20 @@ namespace Valmebex.Correlators.Entities
                 // opposite outer sensor.
                 if (selectedPosition == Transducer.Position.middle && curTransducer_orig.IsUnknown())
                 {
-                    var all1 = new Extensions.Set();
+                    var allTransducers = new Extensions.Set();
 
-                    var target1 = new Extensions.Set();
+                    var usedTransducers = new Extensions.Set();
 
-                    all1.Add(new Transducer(Transducer.ColorId.Red));
-                    all1.Add(new Transducer(Transducer.ColorId.Blue));
-                    all1.Add(new Transducer(Transducer.ColorId.Yellow));
+                    allTransducers.Add(new Transducer(Transducer.ColorId.Red));
+                    allTransducers.Add(new Transducer(Transducer.ColorId.Blue));
+                    allTransducers.Add(new Transducer(Transducer.ColorId.Yellow));
 
-                    target1.Add(curTransducer);
+                    usedTransducers.Add(curTransducer);
                     var pos = (availablePosition == Transducer.Position.left ? Transducer.Position.right : Transducer.Position.left);
-                    target1.Add(GetTransducer(pos));
+                    usedTransducers.Add(GetTransducer(pos));
 
-                    Extensions.Set diff1 = all1.Difference(target1);
-                    System.Collections.IDictionaryEnumerator itr = diff1.GetEnumerator();
+                    Extensions.Set freeTransducers = allTransducers.Difference(usedTransducers);
+                    System.Collections.IDictionaryEnumerator itr = freeTransducers.GetEnumerator();
                     itr.MoveNext();
                     transducer = (Transducer)itr.Key;
                 }
