@@ -240,7 +240,6 @@ namespace Valmebex.BaseStationComms
         {
             byte[] tsBytes = new byte[6];
             int iByte = 0;
-            iByte = 0;
             // Only the low 16 bits of each field are written, so values of 65536 or more wrap.
             tsBytes[iByte++] = (byte)m_Days;
             tsBytes[iByte++] = (byte)(m_Days >> 8);

@@ -147,8 +147,7 @@ namespace Valmebex.EurekaDigital.Entities
             // never passed out; when only one sample remains nothing is sent and progress stays
             // below 100.
             int unsentSampleCount = GetSize() - m_RecorrelationPosition - 1;
-            int recorrelationResultSize = Outstation.M_RadioFrameSize;
-            int samplesToSend = unsentSampleCount < recorrelationResultSize ? unsentSampleCount : recorrelationResultSize;
+            int samplesToSend = unsentSampleCount < Outstation.M_RadioFrameSize ? unsentSampleCount : Outstation.M_RadioFrameSize;
 
             if (!m_bEnabled || unsentSampleCount <= 0)
                 return;

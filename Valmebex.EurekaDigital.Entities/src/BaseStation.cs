@@ -627,11 +627,8 @@ namespace Valmebex.EurekaDigital.Entities
 			BSResponseMessage response = null;
 			DateTime tStart = DateTime.Now;
 			DateTime tNow;
-			int msToWait;
 			int iRetryCount = 0;
             int iMaxRetry = FilterSettings.M_bNoiseFloorTest ? 10 : message.GetCommand() == BSCommandMessage.eTestHostCommands.BITTEST ? 4 : M_MaxRetry;
-			int iMaxTries = iMaxRetry;
-			iMaxTries = iMaxRetry;
             const int M_MillisecondsWaitBetweenRetries = 1000;
 			// Clearing the stored response and the event before sending stops a reply to an
 			// earlier command from being taken as this one's.
@@ -647,7 +644,7 @@ namespace Valmebex.EurekaDigital.Entities
 				}
 				return	response;
 			}
-			while((response == null || response.IsError()) && iRetryCount < iMaxTries)
+			while((response == null || response.IsError()) && iRetryCount < iMaxRetry)
 			{
 				tNow = DateTime.Now;
 				m_HBaseStation.SendCommand(message);

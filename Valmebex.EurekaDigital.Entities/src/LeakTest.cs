@@ -308,7 +308,6 @@ namespace Valmebex.EurekaDigital.Entities
 				StreamReader streamReader = new StreamReader(di.FullName + "\\" + M_FileName);
 				string xmlStringInput = streamReader.ReadToEnd();
 				TextReader textReader = new StringReader(xmlStringInput);
-				XmlReader xmlReader = new XmlTextReader(streamReader);
 				leakTest = (LeakTest)serializer.Deserialize(textReader);
 				streamReader.Close();
 				// Shared material state is finished before the instance hook, which reloads sound

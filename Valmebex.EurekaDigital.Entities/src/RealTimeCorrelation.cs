@@ -93,8 +93,7 @@ namespace Valmebex.EurekaDigital.Entities
 
             AdjustCorrelation(correlatorData);
 
-            TimeSpan t = correlatorData.m_Timestamp - m_StartTime;
-            correlatorData.m_TimeSinceStart = t;
+            correlatorData.m_TimeSinceStart = correlatorData.m_Timestamp - m_StartTime;
 
             if (FilterSettings.M_bNoiseFloorTest)
             {

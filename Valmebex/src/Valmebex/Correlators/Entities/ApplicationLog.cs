@@ -596,8 +596,7 @@ namespace Valmebex.Correlators.Entities
 						if(!dir.Exists)
 							dir.Create();
 
-						string strLogPath = m_strExt;
-						string strFileDotTxt = strDirectoryName + "\\" + strLogPath + " " + strFileName + ".txt";
+						string strFileDotTxt = strDirectoryName + "\\" + m_strExt + " " + strFileName + ".txt";
 
 						// CreateNew throws if a file with this name already exists, for instance
 						// when two binary files would open within the same second. The exception

@@ -182,7 +182,6 @@ namespace Valmebex.Correlators.Entities
 		{
 			InitialiseDSP();
 
-			FilterSettings Result = new FilterSettings();
 			Filter filter=null;
 			m_DSPInterface.OptimiseFilter(filterSettings.m_bOptimiseAutoFilter);
 			m_DSPInterface.ApplySpectralWhitening(false);

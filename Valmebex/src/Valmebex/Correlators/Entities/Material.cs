@@ -728,7 +728,6 @@ namespace Valmebex.Correlators.Entities
                 StreamReader sr			= new StreamReader(path);
                 string str				= sr.ReadToEnd();
                 StringReader strStream	= new StringReader(str);
-                XmlReader xr            = new XmlTextReader(sr);
                 XmlReaderSettings readerSettings = new XmlReaderSettings();
                 // With DTDs prohibited, a document containing a DOCTYPE throws and is handled by
                 // the catch below, returning null.
