@@ -550,19 +550,19 @@ namespace Valmebex.EurekaDigital.Entities
 			// over it.
 			float[] spectrum = m_Transducer == realTimeCorrelation.LeftTransducer ? correlatorData.m_LeftSpectrum : correlatorData.m_RightSpectrum;
 			FloatVector lSpectrumFloatVector = new FloatVector(spectrum);
-			m_PeakSpectrumHeight = (double) lSpectrumFloatVector.Max;
+			m_PeakSpectrumHeight = lSpectrumFloatVector.Max;
 			m_PeakSpectrumHz = correlatorData.SpectrumHz(lSpectrumFloatVector.IndexOfPeak);
 
 			// Reference height is the largest spectrum value within 125 to 135 Hz.
 			int i1 = correlatorData.SpectrumIndex(M_ReferenceFrequency - 5);
 			int i2 = correlatorData.SpectrumIndex(M_ReferenceFrequency + 5);
 			FloatVector lReferenceFloatVector = lSpectrumFloatVector.SubRange(i1, i2);
-			m_ReferenceSpectrumHeight = (double)lReferenceFloatVector.Max;
+			m_ReferenceSpectrumHeight = lReferenceFloatVector.Max;
 
 			i1 = correlatorData.SpectrumIndex(1000);
 			i2 = correlatorData.SpectrumIndex(2000);
 			FloatVector lNoiseFloorFloatVector = lSpectrumFloatVector.SubRange(i1, i2);
-			m_PeakNoiseSpectrumHeight = (double)lNoiseFloorFloatVector.Max;
+			m_PeakNoiseSpectrumHeight = lNoiseFloorFloatVector.Max;
 			// Ratio in dB of the largest value between 1000 and 2000 Hz to the reference; e.g.
 			// 0.001 of the reference gives -60 dB. A zero reference gives infinity and fails.
 			m_NoiseFloorDB = 20 * Math.Log10(m_PeakNoiseSpectrumHeight / m_ReferenceSpectrumHeight);

@@ -565,7 +565,7 @@ namespace Valmebex.EurekaDigital.Entities
             }
 
             // this can be a negative time for base stations
-            int addStartZeros = m_StartTime == null ? 0 : (int)((m_StartTime - earliestStartTime).ToSamples());
+            int addStartZeros = m_StartTime == null ? 0 : (m_StartTime - earliestStartTime).ToSamples();
 
             // if theres a gap at start between outstation times add front zeros - otherwise just get rid of front samples
             if (addStartZeros > 1)
@@ -753,7 +753,7 @@ namespace Valmebex.EurekaDigital.Entities
 
             // Difference between the frame's timestamp and the expected time of the next sample; 0
             // or 1 counts as continuous.
-            int sampleCountGap = (int)(ts-nextStartTime).ToSamples();
+            int sampleCountGap = (ts-nextStartTime).ToSamples();
 
             if(sampleCountGap > 1)  // this should be 1 - one sample at a time is ok
             {

@@ -55,7 +55,7 @@ namespace Valmebex.Correlators.Entities
                     if (m_fltArray[intIndex] > fltPeak)
                     {
                         intReturnValue = intIndex;
-                        fltPeak = (float)m_fltArray[intIndex];
+                        fltPeak = m_fltArray[intIndex];
                     }
 
                 return intReturnValue;
@@ -69,7 +69,7 @@ namespace Valmebex.Correlators.Entities
             {
                 int intIndex = this.IndexOfPeak;
                 // If no peak index exists (e.g. an empty vector), Max is 0.
-                float fltReturnValue = (intIndex >= 0 && intIndex < m_fltArray.Length) ? (float)m_fltArray[intIndex] : 0;
+                float fltReturnValue = (intIndex >= 0 && intIndex < m_fltArray.Length) ? m_fltArray[intIndex] : 0;
                 return fltReturnValue;
             }
         }
@@ -84,9 +84,9 @@ namespace Valmebex.Correlators.Entities
 
                 // The loop compares element 0 against itself once, which does not change the
                 // result.
-                float fltValue = (float)m_fltArray[0];
+                float fltValue = m_fltArray[0];
                 for (int intIndex = 0; intIndex < m_fltArray.Length; intIndex++)
-                    if (m_fltArray[intIndex] < fltValue) fltValue = (float)m_fltArray[intIndex];
+                    if (m_fltArray[intIndex] < fltValue) fltValue = m_fltArray[intIndex];
 
                 return fltValue;
             }
@@ -99,7 +99,7 @@ namespace Valmebex.Correlators.Entities
             for (int i = 0; i < m_fltArray.Length; i++)
             {
                 // A peak of 0 yields infinities or NaN here, not an exception.
-                fltArray[i] = (float)m_fltArray[i] / peak;
+                fltArray[i] = m_fltArray[i] / peak;
             }
             return new FloatVector(fltArray);
         }
@@ -130,7 +130,7 @@ namespace Valmebex.Correlators.Entities
                 // Out-of-range or null access is swallowed and reads as 0.
                 try
                 {
-                    value = (float)m_fltArray[a_intIndex];
+                    value = m_fltArray[a_intIndex];
                 }
                 catch
                 {

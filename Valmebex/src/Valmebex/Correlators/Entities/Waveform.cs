@@ -161,13 +161,13 @@ namespace Valmebex.Correlators.Entities {
             this.mSubChunk1Size = 16;
 
             // 1 marks uncompressed PCM.
-            this.mAudioFormat = (short)1;
+            this.mAudioFormat = 1;
             this.mChannels = channels;
             this.mSampleRate = sampleRate;
             this.mBitsPerSample = 32;
             // Example: 2 channels give a block align of 8, so 8000 Hz gives 64000 bytes per
             // second.
-            this.mBlockAlign = this.mChannels * this.mBitsPerSample / (short)8;
+            this.mBlockAlign = this.mChannels * this.mBitsPerSample / 8;
             this.mBytesPerSecond = this.mSampleRate * this.mBlockAlign;
             this.mSubChunk2ID = "data";
             this.mDataSize = intDataSizeInBytes;
@@ -400,7 +400,7 @@ namespace Valmebex.Correlators.Entities {
                     intValue = ByteBuffer[ 2 ] << 16 | ByteBuffer[ 1 ] << 8 | ByteBuffer[ 0 ];
                     // Fills the top byte when bit 23 is set. Example: 0x00, 0x00, 0x80 gives
                     // -8388608.
-                    if ( ByteBuffer[ 2 ] >= 128 ) intValue |= (( int ) (0x0ff) << 24); 
+                    if ( ByteBuffer[ 2 ] >= 128 ) intValue |= (0xff << 24); 
                     break;
                 case 4:
                     intValue = ByteBuffer[ 3 ] << 24 | ByteBuffer[ 2 ] << 16 | ByteBuffer[ 1 ] << 8 | ByteBuffer[ 0 ];
