@@ -366,9 +366,9 @@ namespace Valmebex.Correlators.Entities
         /// <returns>this default material</returns>
         public static Material GetDefaultMaterial()
         {
-            // This looks up Type 4, which is DuctileIron in e_enuMaterials, in M_Original. If no
-            // material has that id, the Unknown material is returned.
-            return Material.GetMaterial(4);
+            // This looks up DuctileIron in M_Original. If no material has that id, the Unknown
+            // material is returned.
+            return Material.GetMaterial((int)e_enuMaterials.DuctileIron);
         }
 
         /// <summary>
@@ -702,7 +702,7 @@ namespace Valmebex.Correlators.Entities
             NewMaterialVelocities	= new MaterialVelocities();
             // Reusing the variable does not affect the SteelConcreteLined object already stored in
             // M_Defaults.
-            Type12				= new Material(-1, NewMaterialVelocities, Language.Material_Unknown, Language.Material_UnknownAbbrev, defaultAccelFilter, defaultHydroFilter);
+            Type12				= new Material((int)e_enuMaterials.Unknown, NewMaterialVelocities, Language.Material_Unknown, Language.Material_UnknownAbbrev, defaultAccelFilter, defaultHydroFilter);
             M_UnknownMaterial	= Type12;
         }
 

@@ -568,7 +568,7 @@ namespace Valmebex.Correlators.Entities
             // zero-length section.
             if (!IsEnabled(left) || !IsEnabled(right) || IsLeftAndRightCoincident(left, right))
             {
-                PipeSection middle = new PipeSection(pipeModel, Material.GetMaterial(-1), 0, 0);
+                PipeSection middle = new PipeSection(pipeModel, Material.GetMaterial((int)Material.e_enuMaterials.Unknown), 0, 0);
                 pipeSections.Add(middle);
 
                 pipeModel.SetValues(GetTransducer(left.colorId), new Transducer(Transducer.ColorId.Unknown), GetTransducer(right.colorId), 0, pipeSections, true);
