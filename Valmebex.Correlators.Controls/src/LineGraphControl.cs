@@ -717,11 +717,10 @@ namespace Valmebex.Correlators.Controls
 		/// </summary>
 		protected override void OnMouseMove( System.Windows.Forms.MouseEventArgs e )
 		{
-			LineGraphControl flgc = this;
 			// A drag starts only when dragging is enabled, the press landed inside the graph, and
 			// the mouse has moved more than M_MinumumDragPixels horizontally since the press.
 			// Otherwise a plain click would count as a zero-width drag.
-			flgc.m_blnDragging = m_enmDragMode == LineGraphControl.DragModeEnum.Enabled && m_MouseDownPosition.HasValue && m_rcGraph.Contains(m_MouseDownPosition.Value) && Math.Abs(m_MouseDownPosition.Value.X - e.X) > M_MinumumDragPixels;
+			m_blnDragging = m_enmDragMode == LineGraphControl.DragModeEnum.Enabled && m_MouseDownPosition.HasValue && m_rcGraph.Contains(m_MouseDownPosition.Value) && Math.Abs(m_MouseDownPosition.Value.X - e.X) > M_MinumumDragPixels;
 
 			lock( this )
 			{
@@ -2173,13 +2172,13 @@ namespace Valmebex.Correlators.Controls
 							if ( m_fltScaleSeries1 != null )
 							{
 								fltScrollOffset = (float)intHorizontalIndexOffset / (float)( m_fltScaleSeries1.Length );
-								float prezeroideg = (float) m_intScaleSeries1ZeroIndex / (float)( m_fltScaleSeries1.Length );
+								float fltZeroIndexFraction = (float) m_intScaleSeries1ZeroIndex / (float)( m_fltScaleSeries1.Length );
 								// Expresses the scroll as a fraction of the scale length: the zero
 								// index stays fixed (at the middle with a centre origin, where the
 								// grid draws the zoom centre), and the offset of the zoom centre from
 								// it is scaled by the zoom factor and subtracted. Example: 800 points,
 								// zero index 400, centre 500, zoom 2 gives 0.5-(0.625-0.5)*2=0.25.
-								fltScrollOffset = ( m_enmOriginMode == OriginModeEnum.CentreOrigin ? 0.5f : prezeroideg ) - ( fltScrollOffset - prezeroideg) * m_fltZoomFactor;
+								fltScrollOffset = ( m_enmOriginMode == OriginModeEnum.CentreOrigin ? 0.5f : fltZeroIndexFraction ) - ( fltScrollOffset - fltZeroIndexFraction) * m_fltZoomFactor;
 								if ( m_enmCursorMoveMode == CursorMoveModeEnum.Handle )
 								{
 									fltBarOffset += m_fltCursorBarHeight / 3;
@@ -2200,7 +2199,7 @@ namespace Valmebex.Correlators.Controls
 								// A pen width of 1 divided by the larger scale factor keeps the
 								// stroke about one pixel wide after the transform.
 								Pen p = new Pen(ForeColor, 1 / Math.Max( filtHorizontalScaledScalingFactor, fltScaledVerticalScalingFactor ) );
-								RectangleF ypsilum = g.ClipBounds;
+								RectangleF clipBounds = g.ClipBounds;
 								try
 								{
 									switch( this.m_enmDisplayMode )
@@ -2223,10 +2222,10 @@ namespace Valmebex.Correlators.Controls
 											SolidBrush fillBrush = new SolidBrush (m_clrFillColor);
 											GraphicsPath gapth = new GraphicsPath();
 										
-											gapth.AddLine(m_ptfDataSeries1[0].X, ypsilum.Top, m_ptfDataSeries1[0].X, m_ptfDataSeries1[0].Y);
+											gapth.AddLine(m_ptfDataSeries1[0].X, clipBounds.Top, m_ptfDataSeries1[0].X, m_ptfDataSeries1[0].Y);
 											gapth.AddLines( m_ptfDataSeries1 );
-											gapth.AddLine(m_ptfDataSeries1[m_ptfDataSeries1.Length - 1].X, m_ptfDataSeries1[m_ptfDataSeries1.Length - 1].Y, m_ptfDataSeries1[m_ptfDataSeries1.Length - 1].X, ypsilum.Top);
-											gapth.AddLine(m_ptfDataSeries1[m_ptfDataSeries1.Length - 1].X, ypsilum.Top, m_ptfDataSeries1[0].X, ypsilum.Top);
+											gapth.AddLine(m_ptfDataSeries1[m_ptfDataSeries1.Length - 1].X, m_ptfDataSeries1[m_ptfDataSeries1.Length - 1].Y, m_ptfDataSeries1[m_ptfDataSeries1.Length - 1].X, clipBounds.Top);
+											gapth.AddLine(m_ptfDataSeries1[m_ptfDataSeries1.Length - 1].X, clipBounds.Top, m_ptfDataSeries1[0].X, clipBounds.Top);
 											g.FillPath(fillBrush, gapth);
 											g.DrawPath( p, gapth );
 											break;
@@ -2279,7 +2278,7 @@ namespace Valmebex.Correlators.Controls
 							{
 								Pen p = new Pen( m_clrDataSeries4, 1 / Math.Max( filtHorizontalScaledScalingFactor, fltScaledVerticalScalingFactor ) );
 												
-								RectangleF cjyp = g.ClipBounds;
+								RectangleF clipBounds = g.ClipBounds;
 								try
 								{
 									// Series 4 is drawn against its own min and max, so it fills
@@ -2297,10 +2296,10 @@ namespace Valmebex.Correlators.Controls
 												
 									SolidBrush fillBrush = new SolidBrush ( System.Drawing.Color.FromArgb( 192, m_clrDataSeries4 ) );
 									GraphicsPath gapth = new GraphicsPath();
-									gapth.AddLine(m_ptfDataSeries4[0].X, cjyp.Bottom, m_ptfDataSeries4[0].X, m_ptfDataSeries4[0].Y);
+									gapth.AddLine(m_ptfDataSeries4[0].X, clipBounds.Bottom, m_ptfDataSeries4[0].X, m_ptfDataSeries4[0].Y);
 									gapth.AddLines( m_ptfDataSeries4 );
-									gapth.AddLine(m_ptfDataSeries4[m_ptfDataSeries4.Length - 1].X, m_ptfDataSeries4[m_ptfDataSeries4.Length - 1].Y, m_ptfDataSeries4[m_ptfDataSeries4.Length - 1].X, cjyp.Bottom);
-									gapth.AddLine(m_ptfDataSeries4[m_ptfDataSeries4.Length - 1].X, cjyp.Bottom, m_ptfDataSeries4[0].X, cjyp.Bottom);
+									gapth.AddLine(m_ptfDataSeries4[m_ptfDataSeries4.Length - 1].X, m_ptfDataSeries4[m_ptfDataSeries4.Length - 1].Y, m_ptfDataSeries4[m_ptfDataSeries4.Length - 1].X, clipBounds.Bottom);
+									gapth.AddLine(m_ptfDataSeries4[m_ptfDataSeries4.Length - 1].X, clipBounds.Bottom, m_ptfDataSeries4[0].X, clipBounds.Bottom);
 									g.FillPath(fillBrush, gapth);
 									g.DrawPath( p, gapth );
 								}
@@ -2498,15 +2497,15 @@ namespace Valmebex.Correlators.Controls
 			{
 				p.DashStyle = m_enmVerticalGridStyle;
 
-				float intCurrentScaleIndex = 0;		
+				float fltCurrentScaleIndex = 0;		
 				int intCurrentPixel = 0;
 				if ( m_enmOriginMode == OriginModeEnum.CentreOrigin )
 				{
-					intCurrentScaleIndex = m_intScaleSeries1_ZoomCentreIndex;
+					fltCurrentScaleIndex = m_intScaleSeries1_ZoomCentreIndex;
 					intCurrentPixel += (int) (r.Width / 2);
 				}
-				float intCurrentGridPixel = intCurrentScaleIndex; // start to draw at the origin
-				if ( intCurrentGridPixel > -1 )
+				float fltCurrentGridScaleIndex = fltCurrentScaleIndex; // start to draw at the origin
+				if ( fltCurrentGridScaleIndex > -1 )
 				{
 					float fltCurrentPixel = intCurrentPixel;
 //			    target value = actual value x scaling factor
@@ -2531,7 +2530,7 @@ namespace Valmebex.Correlators.Controls
 					}				
 					if ( ( ScaleFont != null ) && ( m_fltScaleSeries1 != null ) )
 					{			
-						DrawScale1Value( g, r, fltCurrentPixel, (int) System.Math.Round( intCurrentGridPixel , MidpointRounding.AwayFromZero ) );
+						DrawScale1Value( g, r, fltCurrentPixel, (int) System.Math.Round( fltCurrentGridScaleIndex , MidpointRounding.AwayFromZero ) );
 					}				
 
 					if (m_fltVerticalGridWidth > 0)
@@ -2539,7 +2538,7 @@ namespace Valmebex.Correlators.Controls
 
 						fltCurrentPixel -= fltDataItemCountMovePerGridWidth;
 						int PixelPosition = (int) System.Math.Round( fltCurrentPixel , MidpointRounding.AwayFromZero );
-						intCurrentGridPixel -= fltScaleMovePerGridWidth;
+						fltCurrentGridScaleIndex -= fltScaleMovePerGridWidth;
 						// The test point is offset by DEFAULT_CURSOR_BAR_HEIGHT, so lines closer
 						// than that to the edge are skipped.
 						while( r.Contains( r.Left + (int)fltCurrentPixel - LineGraphControl.DEFAULT_CURSOR_BAR_HEIGHT, r.Top + 1 ))
@@ -2550,24 +2549,24 @@ namespace Valmebex.Correlators.Controls
 
 							if( ( ScaleFont != null ) && ( m_fltScaleSeries1 != null ) )
 							{
-								DrawScale1Value( g, r, PixelPosition, (int) System.Math.Round( intCurrentGridPixel , MidpointRounding.AwayFromZero ) );
+								DrawScale1Value( g, r, PixelPosition, (int) System.Math.Round( fltCurrentGridScaleIndex , MidpointRounding.AwayFromZero ) );
 							}
 
 							fltCurrentPixel -= fltDataItemCountMovePerGridWidth;
 							PixelPosition = (int) System.Math.Round( fltCurrentPixel, MidpointRounding.AwayFromZero ); 
-							intCurrentGridPixel -= fltScaleMovePerGridWidth;
+							fltCurrentGridScaleIndex -= fltScaleMovePerGridWidth;
 						}
 
 						// A further label is drawn one step past the last line; DrawScale1Value
 						// skips it if it falls outside the range it allows.
 						if( ( ScaleFont != null ) && ( m_fltScaleSeries1 != null ) )
 						{
-							DrawScale1Value( g, r, PixelPosition, (int) System.Math.Round( intCurrentGridPixel , MidpointRounding.AwayFromZero ) );
+							DrawScale1Value( g, r, PixelPosition, (int) System.Math.Round( fltCurrentGridScaleIndex , MidpointRounding.AwayFromZero ) );
 						}
 
 						fltCurrentPixel = intCurrentPixel + fltDataItemCountMovePerGridWidth;
 						PixelPosition = (int) System.Math.Round( fltCurrentPixel , MidpointRounding.AwayFromZero );
-						intCurrentGridPixel = intCurrentScaleIndex + fltScaleMovePerGridWidth;
+						fltCurrentGridScaleIndex = fltCurrentScaleIndex + fltScaleMovePerGridWidth;
 						while( r.Contains( r.Left + (int)fltCurrentPixel + LineGraphControl.DEFAULT_CURSOR_BAR_HEIGHT, r.Top + 1 ))
 						{
 							// all the grid lines to the right of the origin
@@ -2576,15 +2575,15 @@ namespace Valmebex.Correlators.Controls
 
 							if( ( ScaleFont != null ) && ( m_fltScaleSeries1 != null ) )
 							{
-								DrawScale1Value( g, r, PixelPosition, (int) System.Math.Round( intCurrentGridPixel, MidpointRounding.AwayFromZero ) );
+								DrawScale1Value( g, r, PixelPosition, (int) System.Math.Round( fltCurrentGridScaleIndex, MidpointRounding.AwayFromZero ) );
 							}													
 							fltCurrentPixel += fltDataItemCountMovePerGridWidth; 
 							PixelPosition = (int) System.Math.Round( fltCurrentPixel , MidpointRounding.AwayFromZero );
-							intCurrentGridPixel += fltScaleMovePerGridWidth;						
+							fltCurrentGridScaleIndex += fltScaleMovePerGridWidth;						
 						}
 						if( ( ScaleFont != null ) && ( m_fltScaleSeries1 != null ) )
 						{
-							DrawScale1Value( g, r, PixelPosition, (int) System.Math.Round( intCurrentGridPixel, MidpointRounding.AwayFromZero ) );
+							DrawScale1Value( g, r, PixelPosition, (int) System.Math.Round( fltCurrentGridScaleIndex, MidpointRounding.AwayFromZero ) );
 						}
 					}
 				}
@@ -2820,10 +2819,10 @@ namespace Valmebex.Correlators.Controls
 		/// </summary>
 		protected int ConvertScaleIndexToPixelPosition( int a_intScaleIndex )
 		{				
-			float intDistance = m_intScaleSeries1_ZoomCentreIndex - a_intScaleIndex;
-			intDistance *= m_fltZoomFactor;
+			float fltDistance = m_intScaleSeries1_ZoomCentreIndex - a_intScaleIndex;
+			fltDistance *= m_fltZoomFactor;
 
-			int intIndex = (int) (m_rcGraph.Width * intDistance / ScaleSeries1.Length);
+			int intIndex = (int) (m_rcGraph.Width * fltDistance / ScaleSeries1.Length);
 			int intAdjust = (int) (m_rcGraph.X + m_rcGraph.Width / 2);
 			int intPixel = intAdjust - intIndex;
 			return intPixel;
@@ -2837,9 +2836,9 @@ namespace Valmebex.Correlators.Controls
 		protected int ConvertPixelPositionToScaleIndex( int a_intPixelPosition )
 		{			
 			int intAdjust = (int) (m_rcGraph.X + m_rcGraph.Width / 2);
-			float intPixelDistance = intAdjust - a_intPixelPosition;
-			intPixelDistance /= m_fltZoomFactor;
-			int intIndex = (int) (ScaleSeries1.Length * intPixelDistance / m_rcGraph.Width);
+			float fltPixelDistance = intAdjust - a_intPixelPosition;
+			fltPixelDistance /= m_fltZoomFactor;
+			int intIndex = (int) (ScaleSeries1.Length * fltPixelDistance / m_rcGraph.Width);
 			intIndex = m_intScaleSeries1_ZoomCentreIndex - intIndex;
 			// The upper bound is Length-2, not Length-1, which matches the Length-2 range used for
 			// the grid scaling factor and the scale labels.

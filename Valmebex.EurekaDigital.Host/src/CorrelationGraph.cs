@@ -261,10 +261,10 @@ namespace Valmebex.EurekaDigital.Host
 				// Count of points currently visible. Half of it either side of the centre gives
 				// the visible start and end values. For example, length 1024 at factor 2 gives
 				// 512, so indices run from centre-256 to centre+255.
-				float newZoomHalfSpan = ((float)ScaleSeries1.Length / ZoomFactor);
+				float visiblePointCount = ((float)ScaleSeries1.Length / ZoomFactor);
 				int index = ZoomCentreIndex;
-				float startValue = ScaleSeries1[index - (int)(newZoomHalfSpan / 2)];
-				float endValue = ScaleSeries1[index + (int)(newZoomHalfSpan / 2) - 1];
+				float startValue = ScaleSeries1[index - (int)(visiblePointCount / 2)];
+				float endValue = ScaleSeries1[index + (int)(visiblePointCount / 2) - 1];
 				float newZoomFactor = ZoomFactor;
 				// Scales the factor by visible span over dragged span. For example, a visible span
 				// of 0.9 with a 0.1 drag multiplies it by 9. A zero-width drag gives an infinite

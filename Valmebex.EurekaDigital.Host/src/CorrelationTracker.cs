@@ -271,8 +271,8 @@ namespace Valmebex.EurekaDigital.Host {
         public void Reset() {
             // Re-correlation is requested only when a zoom was applied. An unzoomed view is left
             // alone.
-            bool fltPrevoiusZoomValue = IsZoomed();
-            if (fltPrevoiusZoomValue) {
+            bool bWasZoomed = IsZoomed();
+            if (bWasZoomed) {
                 Clear(true);
                 m_MainForm.ReCorrelate_RealTime(true, false);
             }
@@ -399,33 +399,33 @@ namespace Valmebex.EurekaDigital.Host {
         }
 
         private float SecondFromPixel(float coord) {
-            // distance across a second
-            float fltMillimateresInPixel;
+            // seconds across a pixel
+            float fltSecondsPerPixel;
             float fltDistanceFromLeftEdge;
             float seconds;
 
             fltDistanceFromLeftEdge = coord - m_rcGraphic.X;
-            fltMillimateresInPixel = HorizontalScaleSeconds() / m_rcGraphic.Width;
+            fltSecondsPerPixel = HorizontalScaleSeconds() / m_rcGraphic.Width;
             // The offset from the left edge is scaled to seconds and truncated to whole seconds
             // before the left bound is added. For example, a 300 px width showing 120 s gives 0.4
             // s/px, so 150 px from the edge with left bound 10 gives 70.
-            seconds = (m_iLeftBoundSeconds + (int)(fltDistanceFromLeftEdge * fltMillimateresInPixel));
+            seconds = (m_iLeftBoundSeconds + (int)(fltDistanceFromLeftEdge * fltSecondsPerPixel));
             return seconds;
         }
 
         private float MillisecondFromPixel(float coord) {
-            // distance across a second
-            float fltMillimateresInPixel;
+            // milliseconds across a pixel
+            float fltMillisecondsPerPixel;
             float fltZeroPoint;
             float fltPointOnGraph;
             float milliSeconds;
             // The vertical axis is centred on zero delay. Points above the middle are positive
             // milliseconds and points below are negative. The full height covers
             // VerticalScaleMilliseconds.
-            fltMillimateresInPixel = VerticalScaleMilliseconds() / m_rcGraphic.Height;
+            fltMillisecondsPerPixel = VerticalScaleMilliseconds() / m_rcGraphic.Height;
             fltZeroPoint = m_rcGraphic.Top + m_rcGraphic.Height / 2;
             fltPointOnGraph = (fltZeroPoint - coord);
-            milliSeconds = fltPointOnGraph * fltMillimateresInPixel;
+            milliSeconds = fltPointOnGraph * fltMillisecondsPerPixel;
             return milliSeconds;
         }
 
@@ -488,7 +488,6 @@ namespace Valmebex.EurekaDigital.Host {
                     intMax = rand.Next(40);
                 }
                 else {
-                    intMax = intMax + 1;
                     intMax = 10;
                 }
 
@@ -597,7 +596,7 @@ namespace Valmebex.EurekaDigital.Host {
             RectangleF rcString;
             float fltPosition;
             SizeF szfString;
-            string strString = m_iRightBoundSeconds.ToString();
+            string strString;
             StringFormat fmt = new StringFormat();
             SolidBrush brushColor = new SolidBrush(M_clrOutlineBorderColor);
             RectangleF rcClient = m_rcClient;
@@ -627,7 +626,7 @@ namespace Valmebex.EurekaDigital.Host {
         private void DrawVerticalScale(Graphics g) {
             RectangleF rcString;
             SizeF szfString;
-            string strString = m_iRightBoundSeconds.ToString();
+            string strString;
             StringFormat fmt = new StringFormat();
             SolidBrush brushColor = new SolidBrush(M_clrOutlineBorderColor);
             RectangleF rcClient = m_rcClient;
@@ -662,7 +661,6 @@ namespace Valmebex.EurekaDigital.Host {
 
             // remote Delay
 
-            fltPosition = m_rcGraphic.Left - ScaleFont.GetHeight();
             strString = Language.CorrelationTracker_Delay;
             szfString = g.MeasureString(strString, ScaleFont);
 
@@ -766,10 +764,6 @@ namespace Valmebex.EurekaDigital.Host {
             g.SetClip(m_rcClient);
             g.FillRectangle(m_BackgroundGradientBrush, m_rcGraphic);
             DrawBackground(g);
-
-            float fltLegendHeight = ScaleFont.GetHeight();
-
-            RectangleF rcRange = new RectangleF(m_rcGraphic.X + 1, m_rcGraphic.Y, m_rcGraphic.Width - 2, m_rcGraphic.Height + (float)Math.Ceiling(fltLegendHeight));
 
             // Enumerating a copy keeps the loop valid if the list grows during the paint.
             foreach (NumberTriple numberTriple in m_objTrackSet.ToArray()) { // Protect against changes of the list while enumerating

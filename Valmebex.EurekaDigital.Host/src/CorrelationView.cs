@@ -32,7 +32,7 @@ namespace Valmebex.EurekaDigital.Host
         private        Transducer             m_LeftTransducer        = null;
         private        Transducer             m_RightTransducer       = null;
         private        PipeModel              m_MainPipeModel         = null;
-        private        PipeModel              m_LocalPipeMode         = null;
+        private        PipeModel              m_LocalPipeModel        = null;
         private        bool                   m_bGraphMagnified       = false;
         private        GraphType              m_SelectedGraph         = GraphType.Correlation;
         #region  Initialise, Activate and Rendering
@@ -90,17 +90,17 @@ namespace Valmebex.EurekaDigital.Host
 
             // The tab image key is the two colour ids joined, left first, so the image list must
             // hold a key for each ordered pair.
-            m_TabPage.ImageKey = m_LocalPipeMode.LeftTransducer.colorId.ToString() + m_LocalPipeMode.RightTransducer.colorId.ToString();
+            m_TabPage.ImageKey = m_LocalPipeModel.LeftTransducer.colorId.ToString() + m_LocalPipeModel.RightTransducer.colorId.ToString();
 
             #region Left spectrum button
             { 
                 // The icon resource name is built from the colour id, so every colour in use needs
                 // an embedded icon of this exact name.
-                string strIcon = "Icons." +  m_LocalPipeMode.LeftTransducer.colorId.ToString() + "Spectrum 16x16.ico";
+                string strIcon = "Icons." +  m_LocalPipeModel.LeftTransducer.colorId.ToString() + "Spectrum 16x16.ico";
 
                 Bitmap imageSelected = new Icon(typeof(MainForm), strIcon).ToBitmap();
 
-                string strToolTip = GetSpectrumButtonToolTip(m_LocalPipeMode.LeftTransducer.colorId);
+                string strToolTip = GetSpectrumButtonToolTip(m_LocalPipeModel.LeftTransducer.colorId);
 
    			    valmebexButtonLeftSpectrum.Initialise(imageSelected, strToolTip, null, null);
                 // Both spectrum buttons share one condition; they cannot be enabled one at a time.
@@ -111,11 +111,11 @@ namespace Valmebex.EurekaDigital.Host
 
             #region Right spectrum button
             { 
-                string strIcon = "Icons." +  m_LocalPipeMode.RightTransducer.colorId.ToString() + "Spectrum 16x16.ico";
+                string strIcon = "Icons." +  m_LocalPipeModel.RightTransducer.colorId.ToString() + "Spectrum 16x16.ico";
 
                 Bitmap imageSelected = new Icon(typeof(MainForm), strIcon).ToBitmap();
 
-                string strToolTip = GetSpectrumButtonToolTip(m_LocalPipeMode.RightTransducer.colorId);
+                string strToolTip = GetSpectrumButtonToolTip(m_LocalPipeModel.RightTransducer.colorId);
 
    			    valmebexButtonRightSpectrum.Initialise(imageSelected, strToolTip, null, null);
                 valmebexButtonRightSpectrum.Enabled = this.m_objSpectrumGraph.IsSpectrumPresent(); 
@@ -340,11 +340,11 @@ namespace Valmebex.EurekaDigital.Host
             m_LeftTransducer  = new Transducer(left .colorId);
             m_RightTransducer = new Transducer(right.colorId);
 
-            m_LocalPipeMode = new PipeModel();
-            m_LocalPipeMode.LeftTransducer  = new Transducer(left .colorId);
-            m_LocalPipeMode.RightTransducer = new Transducer(right.colorId);
+            m_LocalPipeModel = new PipeModel();
+            m_LocalPipeModel.LeftTransducer  = new Transducer(left .colorId);
+            m_LocalPipeModel.RightTransducer = new Transducer(right.colorId);
 
-            // SetTransducers ends with RefreshTabsAndButtons, which reads m_LocalPipeMode, so the
+            // SetTransducers ends with RefreshTabsAndButtons, which reads m_LocalPipeModel, so the
             // local model must be built first.
             SetTransducers(left, right);
 
@@ -863,7 +863,7 @@ namespace Valmebex.EurekaDigital.Host
 
         public override string ToString()
         {
-            return GetType().Name + "( " + m_LocalPipeMode.LeftTransducer.ColorString() + " " + m_LocalPipeMode.RightTransducer.ColorString() + " }";
+            return GetType().Name + "( " + m_LocalPipeModel.LeftTransducer.ColorString() + " " + m_LocalPipeModel.RightTransducer.ColorString() + " }";
         }
 
         private void MagnifySelectedGraph()
@@ -1009,16 +1009,15 @@ namespace Valmebex.EurekaDigital.Host
             if (m_MainPipeModel.IsReversed2(m_LeftTransducer, m_RightTransducer))
             { 
                 Transducer tmp = m_LeftTransducer;
-                               m_LeftTransducer  = tmp;
                            m_LeftTransducer  = m_RightTransducer;
                            m_RightTransducer = tmp;
             }
 
             // The local model is rebuilt from the main model for this pair, so the spectrum button
             // icons and the tab image key follow it.
-            m_LocalPipeMode = m_MainPipeModel.CopyForTranducers(m_LeftTransducer, m_RightTransducer);
+            m_LocalPipeModel = m_MainPipeModel.CopyForTranducers(m_LeftTransducer, m_RightTransducer);
 
-            SetTransducers(m_LocalPipeMode.LeftTransducer, m_LocalPipeMode.RightTransducer);
+            SetTransducers(m_LocalPipeModel.LeftTransducer, m_LocalPipeModel.RightTransducer);
 
             // Audio data is kept here so a pipe change does not throw away recorded sound; only
             // the displayed results are cleared.

@@ -1027,20 +1027,20 @@ namespace Valmebex.EurekaDigital.Host
 
 		private TreeNode CreateNewFolder(bool bLeakTest)
 		{
-            NewFolder f = new NewFolder(this, bLeakTest);
+            NewFolder newFolderDialog = new NewFolder(this, bLeakTest);
 			TreeNode node = null;
-            f.ShowDialog(this);
+            newFolderDialog.ShowDialog(this);
             // An empty name from the NewFolder dialog means no folder is created, and null is
             // returned.
-            if ((!string.IsNullOrEmpty(f.m_Name)) && (SelectedNode() != null))
+            if ((!string.IsNullOrEmpty(newFolderDialog.m_Name)) && (SelectedNode() != null))
 			{
 				if (IsLeakTest(SelectedPath()) == true)
 				{
-                    node = NewNode(treeViewFolders.SelectedNode.Parent, f.m_Name, null);
+                    node = NewNode(treeViewFolders.SelectedNode.Parent, newFolderDialog.m_Name, null);
 				}
 				else
 				{
-                    node = NewNode(SelectedNode(), f.m_Name, null);
+                    node = NewNode(SelectedNode(), newFolderDialog.m_Name, null);
 				}
 			}
 

@@ -477,23 +477,23 @@ namespace Valmebex.EurekaDigital.Host
             {
                 foreach (MaterialVelocity materialVelocity in selectedMaterial.MaterialVelocities)
                 {
-                    ListViewItem velocityProfile = new ListViewItem(materialVelocity.DiameterString(), 0);
-                    velocityProfile.Tag = materialVelocity;
+                    ListViewItem item = new ListViewItem(materialVelocity.DiameterString(), 0);
+                    item.Tag = materialVelocity;
                     if (Settings.Instance.UnitsUsed == Units.eUnits.Imperial)
                     {
-                        velocityProfile.SubItems.Add(Units.Convert(materialVelocity.Velocity, Units.eUnitsType.MetreSecond, Units.eUnitsType.FootSecond).ToString("F2"));
+                        item.SubItems.Add(Units.Convert(materialVelocity.Velocity, Units.eUnitsType.MetreSecond, Units.eUnitsType.FootSecond).ToString("F2"));
                     }
                     else
                     {
-                        velocityProfile.SubItems.Add(materialVelocity.Velocity.ToString());
+                        item.SubItems.Add(materialVelocity.Velocity.ToString());
                     }
-                    velocityProfile.SubItems.Add(materialVelocity.RangeString());
+                    item.SubItems.Add(materialVelocity.RangeString());
 
-                    listViewVelocities.Items.Add(velocityProfile);
+                    listViewVelocities.Items.Add(item);
 
                     if (selectedVelocity == materialVelocity)
                     {
-                        velocityProfile.Selected = true;
+                        item.Selected = true;
                         bFoundSelected = true;
                     }
                 }
@@ -554,9 +554,9 @@ namespace Valmebex.EurekaDigital.Host
 
         private MaterialVelocity SelectedMaterialVelocity()
         {
-            foreach (ListViewItem number in listViewVelocities.SelectedItems)
+            foreach (ListViewItem item in listViewVelocities.SelectedItems)
             {
-                MaterialVelocity materialVelocity = number.Tag as MaterialVelocity;
+                MaterialVelocity materialVelocity = item.Tag as MaterialVelocity;
                 if (materialVelocity != null)
                 {
                     return materialVelocity;

@@ -161,18 +161,18 @@ namespace Valmebex.EurekaDigital.Host
             // pipe that is too short returns Cancel and leaves the original model untouched.
             if (m_PipeModelCopy.GetLength() < PipeModel.GetMinLength())
             {
-                double m_MinLength = PipeModel.GetMinLength();
+                double minLength = PipeModel.GetMinLength();
                 string units = Language.PipeEditor_m;
                 if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
                     // The limit is held in metres and is converted only for the message, so the
                     // user sees it in the units they entered.
-                    m_MinLength = Common.Units.Convert(m_MinLength, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet);
+                    minLength = Common.Units.Convert(minLength, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet);
                     units = Language.strFeet;
                 }
 
                 MessageBox.Show(Language.PipeEditor_the_total_pipe_length_must_be_at_least
-                    + " " + m_MinLength.ToString("#.00") + " " + units,
+                    + " " + minLength.ToString("#.00") + " " + units,
                     Language.Eureka_Digital, MessageBoxButtons.OK);
                 return res;
 
@@ -572,12 +572,9 @@ namespace Valmebex.EurekaDigital.Host
 
             // Clear every icon first, so that a section which is no longer at an end does not keep
             // a transducer icon.
-            int i = 0;
-            
             foreach (ListViewItem item in lvPipeSections.Items)
             {
-                lvPipeSections.Items[i].ImageKey = "";
-                i++;
+                item.ImageKey = "";
             }
             // The first row shows the left transducer's colour and the last row the right's. A
             // single-section pipe shows only the left colour. The image key is taken from the
@@ -641,12 +638,12 @@ namespace Valmebex.EurekaDigital.Host
             // field keeps its previous text.
             if (m_PipeModelCopy.IsMiddleTransducerEnabled())
             {
-                double in_out = m_PipeModelCopy.MiddleTransducerDistanceFromLeft;
+                double middleDistance = m_PipeModelCopy.MiddleTransducerDistanceFromLeft;
                 if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
                 {
-                    in_out = Common.Units.Convert(in_out, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet);
+                    middleDistance = Common.Units.Convert(middleDistance, Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet);
                 }
-                textBoxMiddleDistance.Text = in_out.ToString("0.00");
+                textBoxMiddleDistance.Text = middleDistance.ToString("0.00");
             }
             // Setting Checked here raises checkBoxHydrophones_CheckedChanged. That handler has no
             // m_bUserEntry guard, so the refresh also calls UseTransducerType on the copy.
@@ -687,10 +684,8 @@ namespace Valmebex.EurekaDigital.Host
             }
             else 
             {
-                double tmpDiam = pipeSection.Diameter;
-                diameterText = tmpDiam.ToString();
-                double tmpLength = pipeSection.Length;
-                lengthText = tmpLength.ToString();
+                diameterText = pipeSection.Diameter.ToString();
+                lengthText = pipeSection.Length.ToString();
                 velocityText = pipeSection.Velocity.ToString();
                 
             }
@@ -1383,21 +1378,21 @@ namespace Valmebex.EurekaDigital.Host
         /// </summary>
         private void RefreshAll()
         {
-            double middle_distance = m_PipeModelCopy.GetLength() -
+            double maxMiddleDistance = m_PipeModelCopy.GetLength() -
                                             PipeSection.GetMinLength();
 
             double min_length = PipeSection.GetMinLength();
 
             if (Common.Settings.Instance.UnitsUsed == Common.Units.eUnits.Imperial)
             {
-                middle_distance = Math.Round(Common.Units.Convert(middle_distance,
+                maxMiddleDistance = Math.Round(Common.Units.Convert(maxMiddleDistance,
                     Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet), 2);
 
                 min_length = Math.Round(Common.Units.Convert(min_length,
                     Common.Units.eUnitsType.eMetres, Common.Units.eUnitsType.eFeet), 2);
             }
 
-            textBoxMiddleDistance.Initialise(middle_distance, min_length);
+            textBoxMiddleDistance.Initialise(maxMiddleDistance, min_length);
 
             RefreshTransducers();
             RefreshPipeSections();

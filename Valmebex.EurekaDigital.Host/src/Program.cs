@@ -39,11 +39,11 @@ namespace Valmebex.EurekaDigital.Host
                 Screen[] screens = Screen.AllScreens;
                 // Uses the second screen when there is one, otherwise the first. One screen gives
                 // index 0, and three give index 1.
-                int m_nDesktop = Math.Min(1,screens.Length - 1);
-                int nTargetDesktopLeft = screens[m_nDesktop].Bounds.X;
-                int nTargetDesktopTop = screens[m_nDesktop].Bounds.Y;
+                int nDesktop = Math.Min(1,screens.Length - 1);
+                int nTargetDesktopLeft = screens[nDesktop].Bounds.X;
+                int nTargetDesktopTop = screens[nDesktop].Bounds.Y;
 
-                SplashForm objSplash = Program.ShowSplashScreen(m_nDesktop);
+                SplashForm objSplash = Program.ShowSplashScreen(nDesktop);
 
                 MainForm objMainForm = new MainForm(objSplash, bNoiseFloorTrial);
                 // Owning the splash keeps it above the main form until it is closed.

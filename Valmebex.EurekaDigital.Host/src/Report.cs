@@ -924,12 +924,12 @@ namespace Valmebex.EurekaDigital.Host
                 object missing = System.Reflection.Missing.Value;
 
                 // Prepare for Word Application
-                object optional = true;
-                object missingtwo = false;
-                object missingthree = Microsoft.Office.Interop.Word.WdNewDocumentType.wdNewBlankDocument;
+                object visible = true;
+                object newTemplate = false;
+                object documentType = Microsoft.Office.Interop.Word.WdNewDocumentType.wdNewBlankDocument;
 
                 Microsoft.Office.Interop.Word.ApplicationClass objWord = new Microsoft.Office.Interop.Word.ApplicationClass();
-                Microsoft.Office.Interop.Word.Document objdocument = objWord.Documents.Add(ref missing, ref missingtwo, ref missingthree, ref optional);
+                Microsoft.Office.Interop.Word.Document objdocument = objWord.Documents.Add(ref missing, ref newTemplate, ref documentType, ref visible);
 
                 // Copy and Paste from Internet Explorer. Mono's WebBrowser loads no Document, so
                 // there the page is copied from its file.

@@ -80,19 +80,19 @@ namespace Valmebex.EurekaDigital.Host
         #endregion
 
         // events
-        private FilterSelectionChangedDelegate d;
+        private FilterSelectionChangedDelegate m_FilterSelectionChanged;
 
         public event FilterSelectionChangedDelegate FilterSelectionChanged
         {
             add
             {
                 // Subscription is guarded by a lock on the control. The raise in
-                // UpdateFilterSettings reads d without that lock.
-                lock (this) d += value;
+                // UpdateFilterSettings reads m_FilterSelectionChanged without that lock.
+                lock (this) m_FilterSelectionChanged += value;
             }
             remove
             {
-                lock (this) d -= value;
+                lock (this) m_FilterSelectionChanged -= value;
             }
         }
 
@@ -509,7 +509,7 @@ namespace Valmebex.EurekaDigital.Host
         {
             // The user is asked before anything is merged. On Cancel, m_Filters is left unchanged
             // and the graph is only redrawn.
-            DialogResult right = QuerySpectrumUpdate();
+            DialogResult answer = QuerySpectrumUpdate();
 
             // Clone the list into a list of ranges that can be merged            
             List<Range> ranges = new List<Range>();
@@ -517,7 +517,7 @@ namespace Valmebex.EurekaDigital.Host
             {
                 ranges.Add(filter as Range);
             }
-            if (right == DialogResult.Yes)
+            if (answer == DialogResult.Yes)
             {
                 // user wants everything reanalysed and a correlation restret
 
@@ -535,7 +535,7 @@ namespace Valmebex.EurekaDigital.Host
                 // recorrelates.
                 Apply();
             }
-            else if (right == DialogResult.No)
+            else if (answer == DialogResult.No)
             {
                 // user does not want to reset or reanalyse. Just redraw
                 // previous selections with a new value
@@ -572,14 +572,14 @@ namespace Valmebex.EurekaDigital.Host
             m_FilterSettings.m_Filter3 = m_Filters.Count > 2 ? temp[2] : new Filter(false);
 
             // tell all interested parties filter has changed
-            if (d != null)
-                d();
+            if (m_FilterSelectionChanged != null)
+                m_FilterSelectionChanged();
         }
 
         private DialogResult QuerySpectrumUpdate()
         {
             // ask user if they want to reanalyse
-            DialogResult right = MessageBox.Show(ParentForm,
+            DialogResult answer = MessageBox.Show(ParentForm,
                 String.Format("{0}?", Language.SpectrumGraph_Do_you_want_to_reanalyse_with_new_filter_settings),
                 Language.Eureka_Digital,
                 MessageBoxButtons.YesNoCancel,
@@ -588,7 +588,7 @@ namespace Valmebex.EurekaDigital.Host
              );
 
 
-            return right;
+            return answer;
         }
 
 
@@ -654,7 +654,7 @@ namespace Valmebex.EurekaDigital.Host
         private void SortFilters(List<Filter> filters)
         {
             // sort by using the bubble sort! 
-            Filter temp = new Filter();
+            Filter temp;
 
             for (int i = 0; i < filters.Count - 1; i++)
             {
@@ -684,10 +684,8 @@ namespace Valmebex.EurekaDigital.Host
             // No cut-offs are drawn before any data has set a scale, or while correlating.
             if (m_fltHorizontalScale.Length == 0 || m_bCorrelating) return;
 
-            RectangleF rectangle;
             // Alpha 130 keeps the shading translucent so the traces remain visible underneath.
             SolidBrush brush = new SolidBrush(Color.FromArgb(130, Color.LightGray));
-            GraphicsPath path = new GraphicsPath();
 
             // calculate the ranges of each filter
             List<Filter> tempfilters = new List<Filter>(m_Filters);
@@ -700,8 +698,6 @@ namespace Valmebex.EurekaDigital.Host
             // rectangle for the dimmed regions
             foreach (PointF pointF in shadowpixelranges)
             {
-                rectangle = RectangleF.FromLTRB(pointF.X, m_rcGraph.Top, pointF.Y, m_rcGraph.Bottom);
-
                 PointF point1 = new PointF(pointF.X, m_rcGraph.Top);
                 PointF point2 = new PointF(pointF.Y, m_rcGraph.Top);
                 PointF point3 = new PointF(pointF.Y, m_rcGraph.Bottom);
@@ -765,10 +761,10 @@ namespace Valmebex.EurekaDigital.Host
                 {
                     // While dragging, the tooltip shows both ends in ascending order and the
                     // bandwidth. A drag from 3000 to 1000 Hz reads 1000 to 3000 Hz (2000 Hz).
-                    float frequency2 = GetScale1StartDragValue() * 1000;
+                    float dragStartFrequency = GetScale1StartDragValue() * 1000;
 
-                    float maxfrequency = Math.Max(frequency, frequency2);
-                    float minfrequency = Math.Min(frequency, frequency2);
+                    float maxfrequency = Math.Max(frequency, dragStartFrequency);
+                    float minfrequency = Math.Min(frequency, dragStartFrequency);
 
                     float bandwidth = maxfrequency - minfrequency;
 

@@ -119,8 +119,8 @@ namespace Valmebex.EurekaDigital.Host.Wizards
 
             // The base station receives half the duration, truncated. For example, 121 seconds
             // gives 60.
-            int noOfDans = (int) (programDurationSeconds/2d);
-            RecordingProgrameResult objResult = m_objBaseStation.ProgramDelayedRecording(m_dtStart, noOfDans);;
+            int durationInUnitsOf2Seconds = (int) (programDurationSeconds/2d);
+            RecordingProgrameResult objResult = m_objBaseStation.ProgramDelayedRecording(m_dtStart, durationInUnitsOf2Seconds);
             // An error leaves the page with only the status shown. The countdown never starts.
             if (objResult.m_Error != null)
             {
