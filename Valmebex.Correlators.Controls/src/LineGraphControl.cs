@@ -144,7 +144,7 @@ namespace Valmebex.Correlators.Controls
 		/// <summary>
 		/// The number of data points averaged into each bar.
 		/// </summary>
-		private int m_intPointsPerBar = 5;
+		private int m_intPointsPerBar = DEFAULT_POINTS_PER_BAR;
 		#endregion
 
 		#region Member Variables
@@ -308,7 +308,7 @@ namespace Valmebex.Correlators.Controls
 
 		private System.Drawing.Color m_clrCursorHandleFillColor = System.Drawing.Color.Yellow;
 		private System.Drawing.Color m_clrCursorHandleOutlineColor = System.Drawing.Color.Goldenrod;
-		private float m_fltCursorBarHeight = 10.0f;
+		private float m_fltCursorBarHeight = DEFAULT_CURSOR_BAR_HEIGHT;
 
 		private bool m_blnDrawCursor;
 		private CursorModeEnum m_enmCursorMode;
@@ -522,8 +522,8 @@ namespace Valmebex.Correlators.Controls
 				Math.Max( m_ptfDataSeries3 == null ? 0 : m_ptfDataSeries3.Length, m_ptfDataSeries4 == null ? 0 : m_ptfDataSeries4.Length ) );
 			if ( intNumPoints > 0 )
 			{
-				m_fltHorizontalScalingFactor = (float) m_rcGraph.Width / (float) intNumPoints;
-				m_fltVerticalScalingFactor = (float) m_rcGraph.Height / (float) (m_fltDataMaxValue - m_fltDataMinValue);
+				m_fltHorizontalScalingFactor = m_rcGraph.Width / (float) intNumPoints;
+				m_fltVerticalScalingFactor = m_rcGraph.Height / (m_fltDataMaxValue - m_fltDataMinValue);
 			}
 			else
 			{
@@ -535,7 +535,7 @@ namespace Valmebex.Correlators.Controls
 				// Uses Length-2 as the last index, so at least two scale points are needed here;
 				// the ScaleSeries1 setter drops to Length-1 when there are two points or fewer.
 				float xScaleRange = m_fltScaleSeries1[m_fltScaleSeries1.Length - 2] - m_fltScaleSeries1[0];
-				m_fltVerticalGridScalingFactor = (float) xScaleRange / (float) m_rcGraph.Width;
+				m_fltVerticalGridScalingFactor = (float) xScaleRange / m_rcGraph.Width;
 			}
 
 			if (!m_rcClient.IsEmpty)
@@ -1362,7 +1362,7 @@ namespace Valmebex.Correlators.Controls
 					float xScaleRange = m_fltScaleSeries1[m_fltScaleSeries1.Length - 2] - m_fltScaleSeries1[0];
 					// This keeps the grid factor in step with the scale; the setter does not
 					// change it.
-					m_fltVerticalGridScalingFactor = (float) xScaleRange / (float) m_rcGraph.Width;
+					m_fltVerticalGridScalingFactor = (float) xScaleRange / m_rcGraph.Width;
 				}
 				if ( this.DesignMode )
 				{
@@ -1637,8 +1637,8 @@ namespace Valmebex.Correlators.Controls
 					{
 						intNumPoints = (int) m_rcGraph.Width;
 					}
-					m_fltHorizontalScalingFactor = (float) m_rcGraph.Width / (float) intNumPoints;
-					m_fltVerticalScalingFactor = (float) m_rcGraph.Height / (float) (m_fltDataMaxValue - m_fltDataMinValue);
+					m_fltHorizontalScalingFactor = m_rcGraph.Width / (float) intNumPoints;
+					m_fltVerticalScalingFactor = m_rcGraph.Height / (m_fltDataMaxValue - m_fltDataMinValue);
 					
 					if (!m_rcClient.IsEmpty)
 					{
@@ -1679,7 +1679,7 @@ namespace Valmebex.Correlators.Controls
 						} else {
 							xScaleRange = m_fltScaleSeries1[m_fltScaleSeries1.Length - 1] - m_fltScaleSeries1[0];
 						}
-						m_fltVerticalGridScalingFactor = (float) xScaleRange / (float) m_rcGraph.Width;
+						m_fltVerticalGridScalingFactor = (float) xScaleRange / m_rcGraph.Width;
 						float minZero = float.MaxValue;
 						for (int i = 0; i < m_fltScaleSeries1.Length; i ++)
 						{
@@ -1821,8 +1821,8 @@ namespace Valmebex.Correlators.Controls
 					{
 						intNumPoints = (int) m_rcGraph.Width;
 					}
-					m_fltHorizontalScalingFactor = (float) m_rcGraph.Width / (float) intNumPoints;
-					m_fltVerticalScalingFactor = (float) m_rcGraph.Height / (float) (m_fltDataMaxValue - m_fltDataMinValue);
+					m_fltHorizontalScalingFactor = m_rcGraph.Width / (float) intNumPoints;
+					m_fltVerticalScalingFactor = m_rcGraph.Height / (m_fltDataMaxValue - m_fltDataMinValue);
 					
 					if (!m_rcClient.IsEmpty)
 					{
@@ -1905,8 +1905,8 @@ namespace Valmebex.Correlators.Controls
 					{
 						intNumPoints = (int) m_rcGraph.Width;
 					}
-					m_fltHorizontalScalingFactor = (float) m_rcGraph.Width / (float) intNumPoints;
-					m_fltVerticalScalingFactor = (float) m_rcGraph.Height / (float) (m_fltDataMaxValue - m_fltDataMinValue);
+					m_fltHorizontalScalingFactor = m_rcGraph.Width / (float) intNumPoints;
+					m_fltVerticalScalingFactor = m_rcGraph.Height / (m_fltDataMaxValue - m_fltDataMinValue);
 					if (!m_rcClient.IsEmpty)
 					{
 						m_objBmp = new System.Drawing.Bitmap( (int) m_rcClient.Width, (int) m_rcClient.Height );
@@ -1989,8 +1989,8 @@ namespace Valmebex.Correlators.Controls
 					{
 						intNumPoints = (int) m_rcGraph.Width;
 					}
-					m_fltHorizontalScalingFactor = (float) m_rcGraph.Width / (float) intNumPoints;
-					m_fltVerticalScalingFactor = (float) m_rcGraph.Height / (float) (m_fltDataMaxValue - m_fltDataMinValue);
+					m_fltHorizontalScalingFactor = m_rcGraph.Width / (float) intNumPoints;
+					m_fltVerticalScalingFactor = m_rcGraph.Height / (m_fltDataMaxValue - m_fltDataMinValue);
 		
 					if (!m_rcClient.IsEmpty)
 					{

@@ -282,14 +282,14 @@ namespace Valmebex.Correlators.Controls
 			Bitmap bitmap = new Bitmap(this.Width, this.Height);
 			Graphics g = Graphics.FromImage(bitmap);
 			this.Draw(g, 99.0f, 99.0f, false);
-			int width2 = this.Width;
+			int originalWidth = this.Width;
 			int height = this.m_CursorBitmap.Height;
 			this.m_Width = width;
 			this.InternalOnResize();
 			bitmap = new Bitmap(width, height);
 			g = Graphics.FromImage(bitmap);
 			this.Draw(g, 99.0f, 99.0f, false);
-			this.m_Width = width2;
+			this.m_Width = originalWidth;
 			return bitmap;
 		}
 		private void Draw(Graphics graphics, float dBLeft, float dBRight, bool bDrawDBValues)
@@ -305,8 +305,8 @@ namespace Valmebex.Correlators.Controls
 				Pen pen = new Pen(Color.Black);
 				SolidBrush brush = new SolidBrush(Color.Black);
 				this.DrawPipe(graphics2, pen);
-				string str = dBLeft.ToString("#") + " dB";
-				string str2 = dBRight.ToString("#") + " dB";
+				string strLeftDb = dBLeft.ToString("#") + " dB";
+				string strRightDb = dBRight.ToString("#") + " dB";
 				this.CalculateDistances();
 				// Sensor icons are offset 7 px left of the sensor pixel. In distance mode the
 				// offsets change so the icons clear the distance bars.
@@ -318,7 +318,6 @@ namespace Valmebex.Correlators.Controls
 					num2 = this.m_RightSensorPixelLocation - 14;
 				}
 				int num3 = this.imageList.Images[0].Width / 2;
-				int height = this.imageList.Images[0].Height;
 				int num4 = -20;
 				int x = num - num3 - num4;
 				// The image list is keyed by the colour id's name, matching the keys "Red", "Blue"
@@ -330,8 +329,8 @@ namespace Valmebex.Correlators.Controls
 				image = this.imageList.Images[this.m_objPipeModel.RightTransducer.colorId.ToString()];
 				this.pictureBoxRight.Image = image;
 				this.pictureBoxRight.Location = new Point(x, 0);
-				Image image2 = this.m_VolumeLegend.GetImage(dBLeft);
-				Image image3 = this.m_VolumeLegend.GetImage(dBRight);
+				Image leftLevelImage = this.m_VolumeLegend.GetImage(dBLeft);
+				Image rightLevelImage = this.m_VolumeLegend.GetImage(dBRight);
 				if (this.m_LocationLeft != null && this.m_LocationLeft != "")
                 {
 					StringFormat stringFormat = new StringFormat();
@@ -342,8 +341,8 @@ namespace Valmebex.Correlators.Controls
 					graphics2.DrawString(this.m_LocationLeft, this.Font, new SolidBrush(Color.Black), layoutRectangle, stringFormat);
 					if (bDrawDBValues)
                     {
-						graphics2.DrawImage(image2, num + layoutArea.Width + 20.0f, 0.0f);
-						graphics2.DrawString(str, this.Font, new SolidBrush(Color.Black), num + layoutArea.Width + 40.0f, 0.0f, stringFormat);
+						graphics2.DrawImage(leftLevelImage, num + layoutArea.Width + 20.0f, 0.0f);
+						graphics2.DrawString(strLeftDb, this.Font, new SolidBrush(Color.Black), num + layoutArea.Width + 40.0f, 0.0f, stringFormat);
 					}
 				}
 				if (this.m_LocationRight != null && this.m_LocationRight != "")
@@ -356,8 +355,8 @@ namespace Valmebex.Correlators.Controls
 					graphics2.DrawString(this.m_LocationRight, this.Font, new SolidBrush(Color.Black), layoutRectangle2, stringFormat2);
 					if (bDrawDBValues)
                     {
-						graphics2.DrawImage(image3, (float)num2 - layoutArea.Width - 24.0f, 0.0f);
-						graphics2.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)num2 - layoutArea.Width - 24.0f, 0.0f, stringFormat2);
+						graphics2.DrawImage(rightLevelImage, (float)num2 - layoutArea.Width - 24.0f, 0.0f);
+						graphics2.DrawString(strRightDb, this.Font, new SolidBrush(Color.Black), (float)num2 - layoutArea.Width - 24.0f, 0.0f, stringFormat2);
 					}
 				}
 				this.m_CursorBitmap = new Bitmap(this.m_Width, base.Size.Height);
@@ -386,9 +385,9 @@ namespace Valmebex.Correlators.Controls
 			// The correlation range goes beyond both ends of the pipe by a fixed fraction of its
 			// length. This lets a leak outside the sensors still be placed on the scale. The
 			// display range starts equal to the correlation range.
-			double num = this.m_objPipeModel.GetLength() * Valmebex.Correlators.Entities.PipeSection.M_Margin;
-			this.MinCorrelationDistance = -num;
-			this.MaxCorrelationDistance = this.m_objPipeModel.GetLength() + num;
+			double margin = this.m_objPipeModel.GetLength() * Valmebex.Correlators.Entities.PipeSection.M_Margin;
+			this.MinCorrelationDistance = -margin;
+			this.MaxCorrelationDistance = this.m_objPipeModel.GetLength() + margin;
 			this.MinDisplayDistance = this.MinCorrelationDistance;
 			this.MaxDisplayDistance = this.MaxCorrelationDistance;
 			this.m_CursorPosition = 0f;
@@ -420,7 +419,6 @@ namespace Valmebex.Correlators.Controls
             {
 				return;
 			}
-			this.PipeModel.GetLength();
 			int count = this.PipeModel.PipeSections.Count;
 			if (count == 1 && this.PipeModel.PipeSections[0].Length > Valmebex.Correlators.Entities.PipeSection.GetMaxLength())
             {
@@ -550,11 +548,11 @@ namespace Valmebex.Correlators.Controls
 			this.m_SensorPixelDistance = (float)this.m_RightSensorPixelLocation - (float)this.m_LeftSensorPixelLocation;
 			this.m_LeftZoom = (double)((float)this.MinDisplayDistance);
 			this.m_RightZoom = (double)((float)this.MaxDisplayDistance);
-			int num = this.m_RightSensorPixelLocation - this.m_LeftSensorPixelLocation;
-			int num2 = 0;
+			int sensorPixelSpan = this.m_RightSensorPixelLocation - this.m_LeftSensorPixelLocation;
+			int usedWidth = 0;
 			if (this.m_PipeSpans != null)
             {
-				int num3 = this.m_LeftSensorPixelLocation;
+				int spanX = this.m_LeftSensorPixelLocation;
 				try
                 {
 					for(int i = 0; i < this.PipeModel.PipeSections.Count; i++)
@@ -564,7 +562,7 @@ namespace Valmebex.Correlators.Controls
 							// The last span takes whatever width is left between the two sensors,
 							// so that rounding in the earlier spans never leaves a gap or an
 							// overhang at the right sensor.
-							this.m_PipeSpans[i].Width = num - num2 + 1;
+							this.m_PipeSpans[i].Width = sensorPixelSpan - usedWidth + 1;
 						}
 						else
                         {
@@ -572,7 +570,7 @@ namespace Valmebex.Correlators.Controls
 							// whole correlation range, truncated to whole pixels. The truncation
 							// error collects in the last span.
 							this.m_PipeSpans[i].Width = (int)((float)this.PipeModel.PipeSections[i].Length / (float)this.m_CorrelationDistance * (float)(this.m_CorrelationPixels + 1));
-							num2 += this.m_PipeSpans[i].Width;
+							usedWidth += this.m_PipeSpans[i].Width;
 						}
 						string labelText = "";
 						string strExpr = this.PipeModel.PipeSections[i].Material.Abbreviation;
@@ -597,14 +595,12 @@ namespace Valmebex.Correlators.Controls
 							this.m_PipeSpans[i].LabelText = "";
 						// The spans are laid end to end from the left sensor at the pipe's top
 						// row, y = 29, which matches the offset used in DrawPipe.
-						this.m_PipeSpans[i].Location = new Point(num3, 29);
-						num3 += this.m_PipeSpans[i].Width;
+						this.m_PipeSpans[i].Location = new Point(spanX, 29);
+						spanX += this.m_PipeSpans[i].Width;
 					}
 				}
 				catch(Exception)
                 {
-					int n = 0;
-					n++;
 				}
 			}
 		}
@@ -617,7 +613,7 @@ namespace Valmebex.Correlators.Controls
 				if (first == typeof(LeakMarker))
                 {
 					LeakMarker leakMarker = (LeakMarker)control;
-					float distance = (control as LeakMarker).Distance;
+					float distance = leakMarker.Distance;
 					int num = 0;
 					if (leakMarker.Reverse)
                     {
@@ -654,8 +650,6 @@ namespace Valmebex.Correlators.Controls
 				// pixels-per-metre as the spans. A position of exactly 0 is treated as "no cursor"
 				// by the early return above.
 				int x = (int)((double)this.m_CursorPosition / this.m_CorrelationDistance * (double)this.m_CorrelationPixels) + this.m_LeftSensorPixelLocation;
-				int leftMargin = this.LeftMargin;
-				int rightMargin = this.RightMargin;
 				// These are the midpoints of the left and right distance segments, where the two
 				// distance labels are centred.
 				int num = this.m_LeftSensorPixelLocation + (x - this.m_LeftSensorPixelLocation) / 2;

@@ -314,8 +314,8 @@ namespace Valmebex.EurekaDigital.Host
 					float dragStartValue = GetScale1StartDragValue() * ScaleSeries1Multiplier;
 					// Dragging in either direction shows lower to upper. A zero-width drag shows a
 					// single value.
-					float maximum = (float)Math.Max(scaleValue, dragStartValue);
-					float minimum = (float)Math.Min(scaleValue, dragStartValue);
+					float maximum = Math.Max(scaleValue, dragStartValue);
+					float minimum = Math.Min(scaleValue, dragStartValue);
 					float delta = maximum - minimum;
 					display = minimum.ToString("f1") + " " + Language.CorrelationGraph_Millisecond;
 					if (delta > 0)

@@ -153,13 +153,13 @@ namespace Valmebex.EurekaDigital.Host
             // designer constants.
             this.nudSuppressionWidth.Maximum = (decimal)FilterSettings.M_MaxCentreSupressionMilliseconds;
 
-            this.nudFilter1High.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
-            this.nudFilter2High.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
-            this.nudFilter3High.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
+            this.nudFilter1High.Maximum = (decimal)Valmebex.Correlators.Entities.Filter.GetMaxS();
+            this.nudFilter2High.Maximum = (decimal)Valmebex.Correlators.Entities.Filter.GetMaxS();
+            this.nudFilter3High.Maximum = (decimal)Valmebex.Correlators.Entities.Filter.GetMaxS();
 
-            this.nudFilter1Low.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
-            this.nudFilter2Low.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
-            this.nudFilter3Low.Maximum = (decimal)(double)Valmebex.Correlators.Entities.Filter.GetMaxS();
+            this.nudFilter1Low.Maximum = (decimal)Valmebex.Correlators.Entities.Filter.GetMaxS();
+            this.nudFilter2Low.Maximum = (decimal)Valmebex.Correlators.Entities.Filter.GetMaxS();
+            this.nudFilter3Low.Maximum = (decimal)Valmebex.Correlators.Entities.Filter.GetMaxS();
         }
 
         private void Apply()
@@ -289,24 +289,24 @@ namespace Valmebex.EurekaDigital.Host
 
             this.chkFilter1.Checked = m_FilterSettingsCopy.m_Filter1.Enabled;
             this.chkFilter1.Enabled = !m_FilterSettingsCopy.m_bAutoFilter;
-            this.nudFilter1Low.Value = (decimal)(double)m_FilterSettingsCopy.m_Filter1.LowFrequency;
-            this.nudFilter1High.Value = (decimal)(double)m_FilterSettingsCopy.m_Filter1.HighFrequency;
+            this.nudFilter1Low.Value = (decimal)m_FilterSettingsCopy.m_Filter1.LowFrequency;
+            this.nudFilter1High.Value = (decimal)m_FilterSettingsCopy.m_Filter1.HighFrequency;
 
             this.nudFilter1Low.Enabled = !m_FilterSettingsCopy.m_bAutoFilter && m_FilterSettingsCopy.m_Filter1.Enabled;
             this.nudFilter1High.Enabled = !m_FilterSettingsCopy.m_bAutoFilter && m_FilterSettingsCopy.m_Filter1.Enabled;
 
             this.chkFilter2.Checked = m_FilterSettingsCopy.m_Filter2.Enabled;
             this.chkFilter2.Enabled = !m_FilterSettingsCopy.m_bAutoFilter;
-            this.nudFilter2Low.Value = (decimal)(double)m_FilterSettingsCopy.m_Filter2.LowFrequency;
-            this.nudFilter2High.Value = (decimal)(double)m_FilterSettingsCopy.m_Filter2.HighFrequency;
+            this.nudFilter2Low.Value = (decimal)m_FilterSettingsCopy.m_Filter2.LowFrequency;
+            this.nudFilter2High.Value = (decimal)m_FilterSettingsCopy.m_Filter2.HighFrequency;
 
             this.nudFilter2Low.Enabled = !m_FilterSettingsCopy.m_bAutoFilter && m_FilterSettingsCopy.m_Filter2.Enabled;
             this.nudFilter2High.Enabled = !m_FilterSettingsCopy.m_bAutoFilter && m_FilterSettingsCopy.m_Filter2.Enabled;
 
             this.chkFilter3.Checked = m_FilterSettingsCopy.m_Filter3.Enabled;
             this.chkFilter3.Enabled = !m_FilterSettingsCopy.m_bAutoFilter;
-            this.nudFilter3Low.Value = (decimal)(double)m_FilterSettingsCopy.m_Filter3.LowFrequency;
-            this.nudFilter3High.Value = (decimal)(double)m_FilterSettingsCopy.m_Filter3.HighFrequency;
+            this.nudFilter3Low.Value = (decimal)m_FilterSettingsCopy.m_Filter3.LowFrequency;
+            this.nudFilter3High.Value = (decimal)m_FilterSettingsCopy.m_Filter3.HighFrequency;
 
             this.nudFilter3Low.Enabled = !m_FilterSettingsCopy.m_bAutoFilter && m_FilterSettingsCopy.m_Filter3.Enabled;
             this.nudFilter3High.Enabled = !m_FilterSettingsCopy.m_bAutoFilter && m_FilterSettingsCopy.m_Filter3.Enabled;
@@ -319,7 +319,7 @@ namespace Valmebex.EurekaDigital.Host
             this.nudSuppressionWidth.Enabled = m_FilterSettingsCopy.GetCentreSupressionSeconds() != null;
             // This is read even when suppression is off; it relies on
             // GetCentreSupressionMilliseconds handling a null range.
-            this.nudSuppressionWidth.Value = (decimal)(double)m_FilterSettingsCopy.GetCentreSupressionMilliseconds();
+            this.nudSuppressionWidth.Value = (decimal)m_FilterSettingsCopy.GetCentreSupressionMilliseconds();
 
             RefreshButtonStates();
             m_bUserEntry = true;
@@ -996,7 +996,7 @@ namespace Valmebex.EurekaDigital.Host
                 // This assignment runs while m_bUserEntry is still true, so it raises
                 // nudSuppressionWidth_ValueChanged, which writes a range from the old value; the
                 // next line then overwrites it.
-                this.nudSuppressionWidth.Value = (decimal)(double)m_FilterSettingsCopy.GetCentreSupressionMilliseconds();
+                this.nudSuppressionWidth.Value = (decimal)m_FilterSettingsCopy.GetCentreSupressionMilliseconds();
                 // Ticking the box always starts from the default width, not the last value shown;
                 // the same divide-by-2000 gives a range centred on zero. Unticking stores null,
                 // which RefreshAll reads as "suppression off".

@@ -468,7 +468,7 @@ namespace Valmebex.EurekaDigital.Host
 			// Starts at Yes, so the folder is saved without asking when no duplicate name exists.
 			DialogResult result = DialogResult.Yes;
 
-			TreeNode node = new TreeNode();
+			TreeNode node;
             if (SelectedNode() != null)
             {
                 if (!string.IsNullOrEmpty(m_tbLeakTestName.Text))

@@ -416,7 +416,7 @@ namespace Valmebex.EurekaDigital.Host
 
         private void Initialise()
         {
-            m_Timer.Interval = 5 * 60 * 1000; // 5 minutes
+            m_Timer.Interval = AudioChannel.M_MaxRecordingDurationSeconds * 1000; // 5 minutes
 
             try
             {
@@ -471,9 +471,7 @@ namespace Valmebex.EurekaDigital.Host
 
         private string SaveChangesString()
         {
-            string message = Language.MainForm_There_are_unsaved;
-
-            return message;
+            return Language.MainForm_There_are_unsaved;
         }
 
         private void ShowHideCorrelationTabs()
@@ -1397,8 +1395,8 @@ namespace Valmebex.EurekaDigital.Host
             toolStripStatusText.Text = Language.MainForm_Receiving_realtime_data;
 
             // The tick ends the recording, so the interval is the maximum recording time in
-            // milliseconds. For example, 5 * 60 * 1000 = 300000 ms, which is 5 minutes.
-            m_Timer.Interval = m_bNoiseFloorTest ? NoiseFloorTest.BaseStationTestLengthSeconds() * 1000 : 5 * 60 * 1000;
+            // milliseconds. For example, 300 s gives 300000 ms, which is 5 minutes.
+            m_Timer.Interval = m_bNoiseFloorTest ? NoiseFloorTest.BaseStationTestLengthSeconds() * 1000 : AudioChannel.M_MaxRecordingDurationSeconds * 1000;
             m_Timer.Start();
 
             CorrelationView.ActiveInstance.OnRealTimeModeChanged(true);
@@ -1940,7 +1938,7 @@ namespace Valmebex.EurekaDigital.Host
 
                 if (!m_bNoiseFloorTest)
                 {
-                    string s = Language.MainForm_Recording_has_been_stopped_as_it_has_exceeded_the + " " + 5.ToString() + " " + Language.MainForm_minute_maximum_recording_time;
+                    string s = Language.MainForm_Recording_has_been_stopped_as_it_has_exceeded_the + " " + (AudioChannel.M_MaxRecordingDurationSeconds / 60).ToString() + " " + Language.MainForm_minute_maximum_recording_time;
                     toolStripStatusText.Text = s;
                     MessageBox.Show(s, Language.Eureka_Digital, MessageBoxButtons.OK);
                 }

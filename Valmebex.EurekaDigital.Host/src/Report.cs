@@ -736,7 +736,6 @@ namespace Valmebex.EurekaDigital.Host
 
             m_XmlTextWriter.WriteEndElement();
 
-            int i = 1;
             foreach (PipeSection pipeSection in pipeSections)
             {
                 m_XmlTextWriter.WriteStartElement("tr");
@@ -790,8 +789,6 @@ namespace Valmebex.EurekaDigital.Host
                 m_XmlTextWriter.WriteEndElement();
 
                 m_XmlTextWriter.WriteEndElement();
-
-                i++;
             }
             WriteEndTable();
         }

@@ -236,9 +236,8 @@ namespace Valmebex.EurekaDigital.Host
 
                     }
                 }
-                catch (Exception e1)
+                catch (Exception)
                 {
-                    String Hold = e1.ToString();
                     allowed = false;
                 }
             }
