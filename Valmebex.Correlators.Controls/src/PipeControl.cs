@@ -652,14 +652,14 @@ namespace Valmebex.Correlators.Controls
 				int x = (int)((double)this.m_CursorPosition / this.m_CorrelationDistance * (double)this.m_CorrelationPixels) + this.m_LeftSensorPixelLocation;
 				// These are the midpoints of the left and right distance segments, where the two
 				// distance labels are centred.
-				int num = this.m_LeftSensorPixelLocation + (x - this.m_LeftSensorPixelLocation) / 2;
-				int num2 = x + (this.m_RightSensorPixelLocation - x) / 2;
-				int num3 = (int)(this.m_LeftZoom / this.m_CorrelationDistance * (double)this.m_CorrelationPixels) + this.m_LeftSensorPixelLocation;
-				int num4 = (int)(this.m_RightZoom / this.m_CorrelationDistance * (double)this.m_CorrelationPixels) + this.m_LeftSensorPixelLocation;
-				Rectangle rectangle = new Rectangle(num3, 25, num4 - num3 + 1, 27);
+				int leftLabelX = this.m_LeftSensorPixelLocation + (x - this.m_LeftSensorPixelLocation) / 2;
+				int rightLabelX = x + (this.m_RightSensorPixelLocation - x) / 2;
+				int zoomLeftX = (int)(this.m_LeftZoom / this.m_CorrelationDistance * (double)this.m_CorrelationPixels) + this.m_LeftSensorPixelLocation;
+				int zoomRightX = (int)(this.m_RightZoom / this.m_CorrelationDistance * (double)this.m_CorrelationPixels) + this.m_LeftSensorPixelLocation;
+				Rectangle rectangle = new Rectangle(zoomLeftX, 25, zoomRightX - zoomLeftX + 1, 27);
 				// The zoom window is highlighted only when it is narrower than the full span by at
 				// least 50 px, so a window that is not zoomed is not shaded.
-				if (num4 - num3 < this.m_CorrelationPixels - 50)
+				if (zoomRightX - zoomLeftX < this.m_CorrelationPixels - 50)
                 {
 					g.FillRectangle(new SolidBrush(Color.NavajoWhite), rectangle);
 					Pen pen = new Pen(Color.Goldenrod, 1f);
@@ -681,23 +681,23 @@ namespace Valmebex.Correlators.Controls
 				g.FillPath(new SolidBrush(Color.IndianRed), graphicsPath);
 				g.DrawPath(new Pen(Color.Black), graphicsPath);
 				Pen pen3 = new Pen(Color.Black);
-				int num5 = 55;
-				int num6 = 62;
-				int num7 = 60;
-				int num8 = num7 + 25;
-				g.DrawLine(pen3, this.m_LeftSensorPixelLocation, num8, this.m_RightSensorPixelLocation, num8);
-				g.DrawLine(pen3, this.m_LeftSensorPixelLocation, num8 - 5, this.m_LeftSensorPixelLocation, num8 + 5);
-				g.DrawLine(pen3, this.m_RightSensorPixelLocation, num8 - 5, this.m_RightSensorPixelLocation, num8 + 5);
-				this.DrawLeftArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, num8));
-				this.DrawRightArrow(g, pen3, new Point(this.m_RightSensorPixelLocation, num8));
-				Point point = new Point((this.m_LeftSensorPixelLocation + this.m_RightSensorPixelLocation) / 2, num8 + 2);
+				int tickTopY = 55;
+				int tickBottomY = 62;
+				int arrowY = 60;
+				int totalLengthY = arrowY + 25;
+				g.DrawLine(pen3, this.m_LeftSensorPixelLocation, totalLengthY, this.m_RightSensorPixelLocation, totalLengthY);
+				g.DrawLine(pen3, this.m_LeftSensorPixelLocation, totalLengthY - 5, this.m_LeftSensorPixelLocation, totalLengthY + 5);
+				g.DrawLine(pen3, this.m_RightSensorPixelLocation, totalLengthY - 5, this.m_RightSensorPixelLocation, totalLengthY + 5);
+				this.DrawLeftArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, totalLengthY));
+				this.DrawRightArrow(g, pen3, new Point(this.m_RightSensorPixelLocation, totalLengthY));
+				Point point = new Point((this.m_LeftSensorPixelLocation + this.m_RightSensorPixelLocation) / 2, totalLengthY + 2);
 				double length = this.PipeModel.GetLength();
 				StringFormat stringFormat = new StringFormat();
 				stringFormat.Alignment = StringAlignment.Center;
 				string text = "";
 				if(Settings.Instance.UnitsUsed==Units.eUnits.Imperial){
-					double num9 = Math.Round(Units.Convert(length,Units.eUnitsType.Metric,Units.eUnitsType.Imperial),2);
-					text = String.Format(Language.PipeControl_strTotalPipeLengthImperial, num9.ToString());
+					double lengthImperial = Math.Round(Units.Convert(length,Units.eUnitsType.Metric,Units.eUnitsType.Imperial),2);
+					text = String.Format(Language.PipeControl_strTotalPipeLengthImperial, lengthImperial.ToString());
 				}
 				else{
 					text = String.Format(Language.PipeControl_strTotalPipeLengthMetric, length.ToString());
@@ -708,10 +708,10 @@ namespace Valmebex.Correlators.Controls
 				string str2;
 				if(Settings.Instance.UnitsUsed==Units.eUnits.Imperial){
 					label = Language.PipeControl_str_ft;
-					double num10 = Math.Round(Units.Convert((double)this.m_CursorPosition,Units.eUnitsType.Metric,Units.eUnitsType.Imperial),2); 
-					double num11 = Math.Round(Units.Convert((double)(this.m_SensorDistance - this.m_CursorPosition),Units.eUnitsType.Metric,Units.eUnitsType.Imperial),2);
-					str = num10.ToString("0.#") + " " + label;
-					str2 = " " + num11.ToString("0.#") + " " + label;
+					double leftDistanceImperial = Math.Round(Units.Convert((double)this.m_CursorPosition,Units.eUnitsType.Metric,Units.eUnitsType.Imperial),2); 
+					double rightDistanceImperial = Math.Round(Units.Convert((double)(this.m_SensorDistance - this.m_CursorPosition),Units.eUnitsType.Metric,Units.eUnitsType.Imperial),2);
+					str = leftDistanceImperial.ToString("0.#") + " " + label;
+					str2 = " " + rightDistanceImperial.ToString("0.#") + " " + label;
 				}
 				else{
 					str = this.m_CursorPosition.ToString("0.#") + " " + label;
@@ -722,80 +722,80 @@ namespace Valmebex.Correlators.Controls
 				// shown on that side. Near a sensor the arrows are placed so they do not overlap.
 				if (x < this.m_LeftSensorPixelLocation - 15)
                 {
-					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, num5, this.m_LeftSensorPixelLocation, num6);
-					g.DrawLine(pen3, x, 60, this.m_LeftSensorPixelLocation, num7);
-					this.DrawRightArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, num7));
-					this.DrawLeftArrow(g, pen3, new Point(x, num7));
+					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, tickTopY, this.m_LeftSensorPixelLocation, tickBottomY);
+					g.DrawLine(pen3, x, arrowY, this.m_LeftSensorPixelLocation, arrowY);
+					this.DrawRightArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, arrowY));
+					this.DrawLeftArrow(g, pen3, new Point(x, arrowY));
 					str = Language.PipeControl_strOutOfBracket;
-					g.DrawString(str, this.Font, new SolidBrush(Color.Black), (float)num, (float)num6, stringFormat);
+					g.DrawString(str, this.Font, new SolidBrush(Color.Black), (float)leftLabelX, (float)tickBottomY, stringFormat);
 				}
 				else if (x < this.m_LeftSensorPixelLocation + 1)
                 {
-					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, num5, this.m_LeftSensorPixelLocation, num6);
-					this.DrawLeftArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, num7));
-					this.DrawRightArrow(g, pen3, new Point(x, num7));
+					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, tickTopY, this.m_LeftSensorPixelLocation, tickBottomY);
+					this.DrawLeftArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, arrowY));
+					this.DrawRightArrow(g, pen3, new Point(x, arrowY));
 					str = Language.PipeControl_strOutOfBracket;
-					PointF layoutArea = new PointF((float)num, (float)num6);
+					PointF layoutArea = new PointF((float)leftLabelX, (float)tickBottomY);
 					SizeF sizeF = g.MeasureString(str, this.Font, layoutArea, stringFormat);
 					// If the centred text would run past the left edge, it is left-aligned from
 					// the midpoint instead.
-					if (sizeF.Width / 2f > (float)num)
+					if (sizeF.Width / 2f > (float)leftLabelX)
 					{
 						stringFormat.Alignment = StringAlignment.Near;
 					}
-					g.DrawString(str, this.Font, new SolidBrush(Color.Black), (float)num, (float)num6, stringFormat);
+					g.DrawString(str, this.Font, new SolidBrush(Color.Black), (float)leftLabelX, (float)tickBottomY, stringFormat);
 				}
 				else if (x >= this.m_LeftSensorPixelLocation && x <= this.m_LeftSensorPixelLocation + 15)
                 {
-					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, num5, this.m_LeftSensorPixelLocation, num6);
-					g.DrawLine(pen3, this.m_RightSensorPixelLocation, num5, this.m_RightSensorPixelLocation, num6);
-					g.DrawLine(pen3, x, num7, this.m_RightSensorPixelLocation, num7);
-					this.DrawLeftArrow(g, pen3, new Point(x, num7));
-					this.DrawRightArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, num7));
-					g.DrawString(str, this.Font, new SolidBrush(Color.Black), (float)num, (float)num6, stringFormat);
-					g.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)num2, (float)num6, stringFormat);
+					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, tickTopY, this.m_LeftSensorPixelLocation, tickBottomY);
+					g.DrawLine(pen3, this.m_RightSensorPixelLocation, tickTopY, this.m_RightSensorPixelLocation, tickBottomY);
+					g.DrawLine(pen3, x, arrowY, this.m_RightSensorPixelLocation, arrowY);
+					this.DrawLeftArrow(g, pen3, new Point(x, arrowY));
+					this.DrawRightArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, arrowY));
+					g.DrawString(str, this.Font, new SolidBrush(Color.Black), (float)leftLabelX, (float)tickBottomY, stringFormat);
+					g.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)rightLabelX, (float)tickBottomY, stringFormat);
 				}
 				else if (x > this.m_LeftSensorPixelLocation + 15 && x < this.m_RightSensorPixelLocation - 15)
                 {
-					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, num5, this.m_LeftSensorPixelLocation, num6);
-					g.DrawLine(pen3, this.m_RightSensorPixelLocation, num5, this.m_RightSensorPixelLocation, num6);
-					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, num7, this.m_RightSensorPixelLocation, num7);
-					this.DrawLeftArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, num7));
-					this.DrawRightArrow(g, pen3, new Point(x, num7));
-					this.DrawLeftArrow(g, pen3, new Point(x, num7));
-					this.DrawRightArrow(g, pen3, new Point(this.m_RightSensorPixelLocation, num7));
-					g.DrawString(str, this.Font, new SolidBrush(Color.Black), (float)num, (float)num6, stringFormat);
-					g.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)num2, (float)num6, stringFormat);
+					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, tickTopY, this.m_LeftSensorPixelLocation, tickBottomY);
+					g.DrawLine(pen3, this.m_RightSensorPixelLocation, tickTopY, this.m_RightSensorPixelLocation, tickBottomY);
+					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, arrowY, this.m_RightSensorPixelLocation, arrowY);
+					this.DrawLeftArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, arrowY));
+					this.DrawRightArrow(g, pen3, new Point(x, arrowY));
+					this.DrawLeftArrow(g, pen3, new Point(x, arrowY));
+					this.DrawRightArrow(g, pen3, new Point(this.m_RightSensorPixelLocation, arrowY));
+					g.DrawString(str, this.Font, new SolidBrush(Color.Black), (float)leftLabelX, (float)tickBottomY, stringFormat);
+					g.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)rightLabelX, (float)tickBottomY, stringFormat);
 				}
 				else if (x >= this.m_RightSensorPixelLocation - 15 && x <= this.m_RightSensorPixelLocation)
                 {
-					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, num5, this.m_LeftSensorPixelLocation, num6);
-					g.DrawLine(pen3, this.m_RightSensorPixelLocation, num5, this.m_RightSensorPixelLocation, num6);
-					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, num7, x, num7);
-					this.DrawLeftArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, num7));
-					this.DrawRightArrow(g, pen3, new Point(x, num7));
-					this.DrawLeftArrow(g, pen3, new Point(this.m_RightSensorPixelLocation, num7));
-					g.DrawString(str, this.Font, new SolidBrush(Color.Black), (float)num, (float)num6, stringFormat);
-					g.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)num2, (float)num6, stringFormat);
+					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, tickTopY, this.m_LeftSensorPixelLocation, tickBottomY);
+					g.DrawLine(pen3, this.m_RightSensorPixelLocation, tickTopY, this.m_RightSensorPixelLocation, tickBottomY);
+					g.DrawLine(pen3, this.m_LeftSensorPixelLocation, arrowY, x, arrowY);
+					this.DrawLeftArrow(g, pen3, new Point(this.m_LeftSensorPixelLocation, arrowY));
+					this.DrawRightArrow(g, pen3, new Point(x, arrowY));
+					this.DrawLeftArrow(g, pen3, new Point(this.m_RightSensorPixelLocation, arrowY));
+					g.DrawString(str, this.Font, new SolidBrush(Color.Black), (float)leftLabelX, (float)tickBottomY, stringFormat);
+					g.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)rightLabelX, (float)tickBottomY, stringFormat);
 				}
 				else if (x > this.m_RightSensorPixelLocation - 1 && x < this.m_RightSensorPixelLocation + 15)
                 {
-					g.DrawLine(pen3, this.m_RightSensorPixelLocation, num5, this.m_RightSensorPixelLocation, num6);
-					this.DrawLeftArrow(g, pen3, new Point(x, num7));
-					this.DrawRightArrow(g, pen3, new Point(this.m_RightSensorPixelLocation, num7));
+					g.DrawLine(pen3, this.m_RightSensorPixelLocation, tickTopY, this.m_RightSensorPixelLocation, tickBottomY);
+					this.DrawLeftArrow(g, pen3, new Point(x, arrowY));
+					this.DrawRightArrow(g, pen3, new Point(this.m_RightSensorPixelLocation, arrowY));
 					str2 = Language.PipeControl_strOutOfBracket;
-					g.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)num2, (float)num6, stringFormat);
+					g.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)rightLabelX, (float)tickBottomY, stringFormat);
 				}
 				else if (x >= this.m_RightSensorPixelLocation + 15)
                 {
-					g.DrawLine(pen3, this.m_RightSensorPixelLocation, num5, this.m_RightSensorPixelLocation, num6);
-					g.DrawLine(pen3, this.m_RightSensorPixelLocation, num7, x, num7);
-					this.DrawLeftArrow(g, pen3, new Point(this.m_RightSensorPixelLocation, num7));
-					this.DrawRightArrow(g, pen3, new Point(x, num7));
+					g.DrawLine(pen3, this.m_RightSensorPixelLocation, tickTopY, this.m_RightSensorPixelLocation, tickBottomY);
+					g.DrawLine(pen3, this.m_RightSensorPixelLocation, arrowY, x, arrowY);
+					this.DrawLeftArrow(g, pen3, new Point(this.m_RightSensorPixelLocation, arrowY));
+					this.DrawRightArrow(g, pen3, new Point(x, arrowY));
 					str2 = Language.PipeControl_strOutOfBracket;
-					g.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)num2, (float)num6, stringFormat);
+					g.DrawString(str2, this.Font, new SolidBrush(Color.Black), (float)rightLabelX, (float)tickBottomY, stringFormat);
 				}
-				g.DrawLine(pen3, x, num5, x, num6);
+				g.DrawLine(pen3, x, tickTopY, x, tickBottomY);
 			}
 			catch
             {
