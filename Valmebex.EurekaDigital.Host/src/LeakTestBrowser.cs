@@ -37,6 +37,10 @@ namespace Valmebex.EurekaDigital.Host
         private static List<string> m_InvalidFolderNameChars = new List<string>(new string[] { "\\", "/", ":", "*", "?", "\"", ">", "|" });
         private bool m_bCut = false;
         /// <summary>
+        /// Set when a copy is refused or a file could not be copied, so that a move keeps its source.
+        /// </summary>
+        private bool m_bCopyFailed = false;
+        /// <summary>
         /// The folder chosen when the dialog finished. Under Mono a tree view whose window has been
         /// destroyed no longer reports its selected node, so SelectedPath answers from this once
         /// the dialog has closed.
@@ -612,7 +616,7 @@ namespace Valmebex.EurekaDigital.Host
 
 		private void treeViewFolders_ItemDrag(object sender, System.Windows.Forms.ItemDragEventArgs e)
 		{
-			m_FromNode = SelectedNode();
+			m_FromNode = e.Item as TreeNode;
 			// The root can never be dragged. The drag data is never read; the drop handlers use
 			// m_FromNode instead.
 			if (m_FromNode != m_RootNode) this.DoDragDrop("sss", DragDropEffects.Copy | DragDropEffects.Move);
@@ -786,10 +790,11 @@ namespace Valmebex.EurekaDigital.Host
 			try
 			{
 				// Copy the sub nodes
+				m_bCopyFailed = false;
 				CopyNodesTo(fromNode, toNode, 0);
 
-				// Remove them from the source nodes
-				DeleteNode(fromNode);
+				// Remove them from the source nodes, unless they were not all copied
+				if (!m_bCopyFailed) DeleteNode(fromNode);
 
 				// A move empties the clipboard source, so a second paste cannot repeat it.
 				m_FromNode = null;
@@ -802,8 +807,13 @@ namespace Valmebex.EurekaDigital.Host
 
 		private void CopyNodesTo(TreeNode fromNode, TreeNode toNode, int toIndex)
 		{
-			// Read before copying, because copying into the node's own subtree could change its
-			// child count.
+			// A folder cannot be copied into itself or one of its own subfolders.
+			for (TreeNode node = toNode; node != null; node = node.Parent)
+			{
+				if (node == fromNode) { m_bCopyFailed = true; return; }
+			}
+
+			// Read before copying.
 			bool bNoChilds = (fromNode.Nodes.Count == 0);
 
 			// copy the node
@@ -811,14 +821,12 @@ namespace Valmebex.EurekaDigital.Host
 
 			if (bNoChilds) return;
 
-			// If an index specified then use this node otherwise selected node
-			TreeNode targetNode = toIndex == 0 ? copyToNode : toNode.Nodes[toIndex];
+			// The children go into the copy, which may be an existing folder with other children
+			TreeNode targetNode = copyToNode;
 
 			// Copy the sources nodes childs into the the target node
 			{
 				int idx = 0;
-				// Each child is passed its position among fromNode's children, so the first child
-				// gets 0 and is copied into targetNode itself.
 				foreach (TreeNode node in fromNode.Nodes)
 				{
 					CopyNodesTo(node, targetNode, idx);
@@ -868,7 +876,7 @@ namespace Valmebex.EurekaDigital.Host
 				DirectoryInfo toDir = copyToNode.Tag as DirectoryInfo;
 				// Target files are deleted before the source files are copied, because
 				// FileInfo.CopyTo without overwrite throws if the file exists. A failure here is
-				// only logged, and copyToNode is still returned.
+				// logged and kept in m_bCopyFailed, and copyToNode is still returned.
 				FileInfo[] fis = toDir.GetFiles();
 				foreach (var fi in fis)
 				{
@@ -888,6 +896,7 @@ namespace Valmebex.EurekaDigital.Host
 			catch (Exception exception)
 			{
 				ApplicationLog.Log(this, "CopyNodeTo()", " exception: " + exception.ToString());
+				m_bCopyFailed = true;
 			}
 
 			return copyToNode;
