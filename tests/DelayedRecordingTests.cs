@@ -32,6 +32,16 @@ namespace EurekaDigital.Tests
             m_Program.MainForm.BeginInvoke( new Action( m_Program.OnUi( () => (Button)field.GetValue( Wizard() ) ).PerformClick ) );
         }
 
+        /// <summary>The status line of the page the wizard shows.</summary>
+        private string Status()
+        {
+            Assert.True( m_Program.WaitFor( () => Wizard() != null, 10000 ) );
+            return m_Program.OnUi( () => {
+                Control page = Wizard().Controls[0].Controls[0];
+                return ((Label)page.GetType().GetField( "labelStatus", BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( page )).Text;
+            } );
+        }
+
         [Fact]
         public void ProgrammingBothTransmittersThenReadingThemBackCorrelatesTheirSound()
         {
@@ -48,6 +58,8 @@ namespace EurekaDigital.Tests
                 Assert.True( m_Program.WaitFor( () => Wizard() == null, 10000 ) );
 
                 m_Program.Click( "toolStripMenuItemReadback" );
+                // A recording of a normal test lasts minutes, and the first page says so.
+                Assert.Equal( "minutes", Status() );
                 ClickWizard( "buttonNext" );
                 Assert.True( m_Program.WaitFor( () => Wizard().IsReadbackComplete(), 30000 ) );
                 ClickWizard( "buttonFinish" );
@@ -60,6 +72,12 @@ namespace EurekaDigital.Tests
                 m_Program.Click( "toolStripMenuItemFindPeak" );
                 Assert.True( m_Program.WaitFor( () => Math.Abs( leakTest.RedBlueCorrelation.CursorPositionSeconds + 0.0237 ) < 0.001, 5000 ) );
                 m_Program.OnUi( () => leakTest.OnSaved() );
+
+                // Programming again shows the recording the transmitters hold, in minutes too.
+                Assert.True( m_Program.WaitFor( () => m_Program.Field<ToolStripItem>( "toolStripMenuItemProgram" ).Enabled, 10000 ) );
+                m_Program.Click( "toolStripMenuItemProgram" );
+                m_Program.NoToSavePrompt( () => Wizard() != null );
+                Assert.Equal( "minutes", Status() );
             }
             finally
             {

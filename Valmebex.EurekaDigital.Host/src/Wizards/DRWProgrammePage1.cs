@@ -97,7 +97,7 @@ namespace Valmebex.EurekaDigital.Host.Wizards
             if (m_bOkToProceed && objOutstationReadbackLoggers.Count > 0)
             {
                 string strStatus = "";
-                if (FilterSettings.M_bNoiseFloorTest)
+                if (!FilterSettings.M_bNoiseFloorTest)
                 {
                     strStatus = String.Format(Language.DRWProgrammingPage1_Status_Minutes_Plural, objOutstationReadbackLoggers[0].GetRecordedAudioDurationMinutes());
                 }

@@ -84,7 +84,7 @@ namespace Valmebex.EurekaDigital.Host.Wizards
             if (m_bOkToProceed && objTransmittersWithAudio.Count > 0)
             {
                 string strTxt = "";
-                if (Correlators.Entities.FilterSettings.M_bNoiseFloorTest)
+                if (!Correlators.Entities.FilterSettings.M_bNoiseFloorTest)
                 {
                     strTxt = string.Format(Language.DRWReadbackPage1_Status_Minutes_Plural, objTransmittersWithAudio[0].GetRecordedAudioDurationMinutes());
                 }
