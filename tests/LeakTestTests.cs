@@ -163,6 +163,12 @@ namespace EurekaDigital.Tests
                 // A new leak test loads the materials from the file again.
                 NewLeakTest();
                 Assert.Contains( Material.Current, material => material.Name == name );
+
+                // A restart counts new ids from the start again; a new material still gets one of its own.
+                int id = Material.Current.First( material => material.Name == name ).Type;
+                typeof( Material ).GetField( "M_NextId", BindingFlags.Static | BindingFlags.NonPublic ).SetValue( null, id );
+                int newId = Material.NewMaterial().Type;
+                Assert.DoesNotContain( Material.Current, material => material.Type == newId );
             }
             finally
             {

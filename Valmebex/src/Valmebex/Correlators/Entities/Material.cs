@@ -133,16 +133,17 @@ namespace Valmebex.Correlators.Entities
             // Indexing M_Defaults by the enum value works because the defaults are added in
             // e_enuMaterials order starting at 0.
             Material NewMaterial	= new Material();
-            // Post-increment hands out the current value: the first call in a run gives 1001,
-            // above UserDefined (1000) and every built-in id, and the counter moves to 1002.
+            // The counter first moves above every loaded id, so materials created in an earlier
+            // run keep their own; the first new material otherwise gets 1001, above UserDefined
+            // (1000) and every built-in id.
+            foreach (Material mat in M_Current) M_NextId = Math.Max(M_NextId, mat.Type + 1);
             NewMaterial.Type			= M_NextId++;
             NewMaterial.Name			= Language.Material_New;
             NewMaterial.Abbreviation	= Language.Material_NewAbbr;
             NewMaterial.MaterialVelocities = (MaterialVelocities)Mat.MaterialVelocities.Clone();
-            // The velocities are cloned but both filters are the cast iron default's own
-            // instances, so editing them in place also changes that default.
-            NewMaterial.m_AccelerometerFilter = Mat.GetFilter(Transducer.TransducerTypeEnum.Accelerometer);
-            NewMaterial.m_HydrophoneFilter = Mat.GetFilter(Transducer.TransducerTypeEnum.Hydrophone);
+            // The filters are cloned too, so editing them leaves the cast iron default untouched.
+            NewMaterial.m_AccelerometerFilter = Mat.GetFilter(Transducer.TransducerTypeEnum.Accelerometer).Clone();
+            NewMaterial.m_HydrophoneFilter = Mat.GetFilter(Transducer.TransducerTypeEnum.Hydrophone).Clone();
 
             return NewMaterial;
         }
