@@ -95,9 +95,10 @@ namespace Valmebex.Correlators.Controls
 
 		private void DrawBitmap()
 		{
-			// A zero width is raised to 1 because a Bitmap needs a positive width; a zero height
-			// is passed through unchanged.
-			m_Bitmap = new Bitmap(this.Size.Width==0 ? 1 : this.Size.Width , this.Size.Height);
+			// A zero width or height is raised to 1 because a Bitmap needs a positive size. The
+			// bitmap of the last paint is released first.
+			if (m_Bitmap != null) m_Bitmap.Dispose();
+			m_Bitmap = new Bitmap(this.Size.Width==0 ? 1 : this.Size.Width , this.Size.Height==0 ? 1 : this.Size.Height);
 			if (m_Bitmap != null)
 			{
 				Graphics g = Graphics.FromImage(m_Bitmap);
@@ -192,6 +193,7 @@ namespace Valmebex.Correlators.Controls
 				// The label is centred over the whole control area, not just the shaded band.
 				RectangleF rect = new RectangleF(new PointF(0, 0), this.Bounds.Size);
 				g.DrawString(this.LabelText, this.Font, new SolidBrush(this.ForeColor), rect, sf);
+				g.Dispose();
 			}
 		}
 
