@@ -24,7 +24,8 @@ namespace EurekaDigital.Tests
         public void ReportOfASavedLeakTestHoldsItsPipeSectionsNotesAndLeakPosition()
         {
             LeakTest leakTest = new LeakTest();
-            leakTest.Initialise();
+            // Initialising applies the test's filters, which the main window's graphs take up on its own thread.
+            m_Program.OnUi( () => leakTest.Initialise() );
             leakTest.PipeModel.PipeSections[0].Length = 123.5;
             leakTest.PipeModel.CorrelationMode = PipeModel.eCorrelationMode.LocateLeaksThreeSensor;
             leakTest.PipeModel.RefinedLeakPosition = 47.25;
